@@ -1,0 +1,6 @@
+/// <summary>
+/// Which targets an attack can hit.
+/// </summary>
+public enum AttackTypeEnum{
+    Ground, Air, GroundAndAir, Attached
+}

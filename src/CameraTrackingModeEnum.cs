@@ -1,0 +1,8 @@
+/// <summary>
+/// How the camera follows its target.
+/// </summary>
+public enum CameraTrackingModeEnum {
+    Normal,
+    TrackPosition,
+    Stop
+}

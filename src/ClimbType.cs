@@ -1,0 +1,6 @@
+/// <summary>
+/// How an actor is climbing, if at all.
+/// </summary>
+public enum ClimbType{
+    None, Edge, Surface
+}

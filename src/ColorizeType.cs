@@ -1,0 +1,6 @@
+/// <summary>
+/// How a colour package changes the sprite's colours.
+/// </summary>
+public enum ColorizeType{
+    None, Tint, Replace, Overlay
+}

@@ -1,0 +1,7 @@
+public class CorePickup : Pickup
+{
+    protected override PickupType GetPickupType()
+    {
+        return PickupType.Core;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The outcome of a hit.
+/// </summary>
+public enum DamageEffectEnum {
+    NoDamage, Damaged, Destroyed
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Ordered from Light to Strong.
+/// </summary>
+public enum EnemyPresenceEnum {
+    Light, Medium, Strong
+}

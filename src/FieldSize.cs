@@ -1,0 +1,6 @@
+/// <summary>
+/// Playfield shapes.
+/// </summary>
+public enum FieldSize{
+    Tall, Wide, Mini
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Forms an actor can take.
+/// </summary>
+public enum FormType{
+    None, Pilot, Humanoid, Beast
+}

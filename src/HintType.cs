@@ -1,0 +1,6 @@
+/// <summary>
+/// Kinds of hint.
+/// </summary>
+public enum HintType {
+    Main
+}

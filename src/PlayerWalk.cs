@@ -1,0 +1,66 @@
+using Rewired;
+using UnityEngine;
+
+public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
+{
+	public bool DoPhysicsUpdate()
+	{
+		// In the air this component leaves velocity and the moving flag alone.
+		if (this._form.IsGrounded())
+		{
+			if (this._form.CanMove())
+			{
+				this._form.SetMoving(this.ProcessHorizontalMovement());
+			}
+			else
+			{
+				this._form.SetMoving(false);
+			}
+		}
+		return false;
+	}
+
+	private bool ProcessHorizontalMovement()
+	{
+		float x = this._entity.GetInput().GetAxes().x;
+		bool flag = x != 0f;
+		Vector2 velocity = this._form.GetVelocity();
+		// Acceleration scales with ground grip: a grip of 0.5 gives 150 units per second squared.
+		float num = 300f * this._form.GetGroundGrip();
+		if (flag)
+		{
+			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * num, this.walkSpeed, 1f, 30f, false);
+			this._form.SetFacingRight(x > 0f, false);
+		}
+		this._form.SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
+		this._form.SetAnimatorVelocityX(x);
+		return flag;
+	}
+
+	public void PlayStep(int soundPosition)
+	{
+		// Out-of-range sound positions from animation events are ignored.
+		if (soundPosition >= 0 && soundPosition < this.stepSounds.Length)
+		{
+			this._audioManager.Play(this.stepSounds[soundPosition], base.gameObject, false, false, 1f, true, false, false, true);
+		}
+	}
+
+	public int GetPriority()
+	{
+		return 30;
+	}
+
+	/// <summary>
+	/// These constants repeat the literals 300 and 30 used in ProcessHorizontalMovement; change
+	/// both together.
+	/// </summary>
+	private const float GroundAcceleration = 300f;
+
+	private const float MaxSpeedBraking = 30f;
+
+	[Tooltip("Walking speed.")]
+	public float walkSpeed = 5f;
+
+	public AudioClip[] stepSounds;
+}

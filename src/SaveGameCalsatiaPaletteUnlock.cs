@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class SaveGameCalsatiaPaletteUnlock
+{
+	public CalsatiaType calsatia;
+	public int palettes;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class SaveGameModuleUnlock
+{
+	public ModuleEnum module;
+	public UnlockStateEnum unlockState;
+}

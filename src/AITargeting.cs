@@ -151,7 +151,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 		Retrack();
 	}
 
-	public void SetTargetPosition(Vector2 newPosition, bool detachedPosition) {
+	public void SetTargetPosition(Vector2 newPosition, bool detachedPosition = true) {
 		_rawTargetPosition = newPosition;
 		if (detachedPosition) {
 			SetTarget(null, false, false);

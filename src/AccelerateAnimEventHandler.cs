@@ -40,9 +40,9 @@ public class AccelerateAnimEventHandler : SafeBehaviour
 
 	public void OnStateChanged(AnimState oldState, AnimState newState)
 	{
-		// Leaving the standing animation stops both coroutines at their next step and restores
+		// Leaving the playing animation stops both coroutines at their next step and restores
 		// friction.
-		if(newState != AnimState.Standing)
+		if(newState != AnimState.Play)
 		{
 			_movementState = MovementStateEnum.Stopped;
 			_actor.SetState(PhysicalStateEnum.Frictionless, false);

@@ -132,10 +132,10 @@ public class AchievementsManager : BaseManager
 
     public void SyncAchievements()
     {
-        // Every enum value except None is checked.
+        // Every enum value except Unknown is checked.
         foreach (AchievementEnum achievement in Enum.GetValues(typeof(AchievementEnum)))
         {
-            if (achievement == AchievementEnum.None) continue;
+            if (achievement == AchievementEnum.Unknown) continue;
             SyncAchievement(achievement);
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Capsule containing content (e.g. a player) that drops from above into the level upon a certain condition (e.g. player's death).
 /// </summary>
-public class ActionDeliveryCapsule : PlayerOwnedItem, IDamageSource
+public class ActionDeliveryCapsule : PlayerOwnedItem, IDamageSource, IVisible
 {
     /// <summary>
     /// What is the type of content in the capsule.

@@ -84,7 +84,7 @@ public class ActionPlayer : BasePlayer
 		base.RestoreHealth(healing);
 		if (healing > 0)
 		{
-			this._effectsManager.PopDamageNumber(healing, this._entity.GetCenter(), Colors.LightGreen, null, true);
+			this._effectsManager.PopDamageNumber(healing, this._entity.GetCenter(), Colors.LightGreen);
 		}
 	}
 

@@ -268,7 +268,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// <summary>
     /// A false result from the active form blocks even forced shapeshifts.
     /// </summary>
-    public virtual bool CanShapeshift(bool forced) {
+    public virtual bool CanShapeshift(bool forced = false) {
         bool can = true;
         if (!forced) {
             can = can && Time.time > _shapeshiftCooldownUntil;
@@ -424,8 +424,8 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
         return bounds;
     }
 
-    public void SetVelocity(Vector2 velocity) {
-        GetActiveForm().SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
+    public void SetVelocity(Vector2 velocity, HitStopInteractionEnum onHitStop = HitStopInteractionEnum.ApplyAfterHitStop) {
+        GetActiveForm().SetVelocity(velocity, onHitStop);
     }
 
     public Vector2 GetVelocity() {
@@ -840,7 +840,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// Only a longer invulnerability replaces the current one; a shorter one is ignored and the
     /// running blink continues.
     /// </summary>
-    public void StartInvulnerability(float unblinkingTime, float blinkingTime) {
+    public void StartInvulnerability(float unblinkingTime, float blinkingTime = 0f) {
         // This holds the end time, not the current time.
         float now = Time.time + unblinkingTime + blinkingTime;
         if (now > _invulnerableUntil) {

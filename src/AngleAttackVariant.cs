@@ -11,11 +11,11 @@ public class AngleAttackVariant : AttackVariant
 	/// </summary>
 	public override Vector2 GetRecoil()
 	{
-		return angle.AngleToUnaryVector();
+		return ((float)angle).AngleToUnaryVector();
 	}
 
 	public override Vector2 GetDirectionVector()
 	{
-		return angle.AngleToUnaryVector();
+		return ((float)angle).AngleToUnaryVector();
 	}
 }

@@ -87,7 +87,7 @@ public class AnimationController : Preloadable
     // Most functions should be done via state machine triggers.
     
     // Starts playing an animation
-    public virtual float Animate(AnimationClip clip, float speed, bool loop = false, float startTime = 0f)
+    public virtual float Animate(AnimationClip clip, float speed = 1f, bool loop = false, float startTime = 0f)
     {
         // Only one clip may play at a time; callers must end the current animation first, and -1
         // signals refusal.

@@ -66,11 +66,11 @@ public class ArtworkSelectMenu : SubMenu
         // Artwork types not listed here are always unlocked with 0 needed.
         switch (artworkInfo.artworkType)
         {
-            case ArtworkInfo.ArtworkType.HumanoidAchievements:
-            case ArtworkInfo.ArtworkType.BeastAchievements:
+            case ArtworkInfo.ArtworkType.FullArtwork_Humanoid:
+            case ArtworkInfo.ArtworkType.FullArtwork_Beast:
                 // The remaining count may go negative once extra achievements exist; unlocked only
                 // checks that it is at most 0.
-                achievementsNeeded = artworkInfo.artworkType == ArtworkInfo.ArtworkType.HumanoidAchievements ? 
+                achievementsNeeded = artworkInfo.artworkType == ArtworkInfo.ArtworkType.FullArtwork_Humanoid ? 
                     HumanoidAchievementsNeeded : BeastAchievementsNeeded;
                 achievementsNeeded -= _achievementsManager.GetCalsatiaUnlockedAchievementCount(artworkInfo.calsatia);
                 unlocked = achievementsNeeded <= 0;

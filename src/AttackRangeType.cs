@@ -12,5 +12,7 @@ public enum AttackRangeType {
     Impact,
     Environment,
     ResonantProjectile,
-    AntiPilot
+    AntiPilot,
+    AoE,
+    Pushback
 }

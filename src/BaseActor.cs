@@ -172,7 +172,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 		{
 			// Defender hit-stop and the wait both last 0.2 seconds, so the coroutine ends when the
 			// hit-stop does.
-			HitStop(ignored: false, 0.2f);
+			HitStop(isAttacker: false, 0.2f);
 			yield return new WaitForSeconds(0.2f);
 		}
 	}
@@ -270,7 +270,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 		}
 	}
 
-	public void SetOverlayColor(Color color, float strength)
+	public void SetOverlayColor(Color color, float strength = 1f)
 	{
 		_renderers.Colorize(ColorizeType.Overlay, color, strength);
 	}
@@ -389,7 +389,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 		action();
 	}
 
-	public void EndAnimation(bool cancelled)
+	public void EndAnimation(bool cancelled = true)
 	{
 		if (_animationController != null)
 		{

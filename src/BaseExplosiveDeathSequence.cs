@@ -66,7 +66,7 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 			if (explosion != null)
 			{
 				explosion.SetDamage(explosionDamage, _damageSource);
-				explosion.SetFromDeath(value: true);
+				explosion.SetFromDeath(fromDeath: true);
 				explosion.Init(position);
 			}
 			// The wait is skipped when there is no prefab, so the gibs then appear at once.
@@ -78,7 +78,7 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 			_gibs[j].SetPosition(base.transform.position);
 			_gibs[j].SetFacingRight(isFacingRight, false);
 			_gibs[j].SetZ(GetZ());
-			_gibs[j].SetGameObjectActive(value: true);
+			_gibs[j].SetGameObjectActive(active: true);
 		}
 		float gibSpeed = GetGibSpeed();
 		if (gibSpeed > 0f)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Base for pooled shots: OnPop resets per-pool state, ShootFrom resets per-shot damage,
 /// multiplier, source and position from the gun.
 /// </summary>
-public abstract class BaseProjectile : HitStopObject, IProjectile
+public abstract class BaseProjectile : HitStopObject, IProjectile, IDamageSource
 {
     /// <summary>
     /// How a projectile reacts to each kind of contact; only Detonate removes it in this base
@@ -433,7 +433,7 @@ public abstract class BaseProjectile : HitStopObject, IProjectile
 
     public virtual bool HasWarningOutline()
     {
-        return GetFaction() != FactionEnum.Friendly;
+        return GetFaction() != FactionEnum.Players;
     }
     
     public virtual float GetPostShootDelay()

@@ -115,7 +115,7 @@ public abstract class BaseSceneManager : BaseManager
         _canvasManager.UpdateScrap();
     }
 
-    public void AddScrap(int amount, bool wasCollected)
+    public void AddScrap(int amount, bool wasCollected = true)
     {
         SetScrap(GetScrap() + amount);
 

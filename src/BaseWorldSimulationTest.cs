@@ -51,7 +51,7 @@ public abstract class BaseWorldSimulationTest : SafeBehaviour
         // reset keeps the same players.
         playerStates.AddRange(_gameState.PlayerStates);
 
-        _gameState.CurrentRun.Reset(recycleCoopPlayers: true);
+        _gameState.CurrentRun.Reset(resetWorlds: true);
         _gameState.PlayerStates.AddRange(playerStates);
 
         for (int nTier = (int)WorldTierEnum.Egypt; nTier <= (int)WorldTierEnum.Amazon; nTier++)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// A destructible structure that also acts as an entity; most combat and movement members are
 /// no-ops or fixed answers because buildings never move, attack or take debuffs.
 /// </summary>
-public class Building : BaseStructure, IEntity
+public class Building : BaseStructure, IEntity, IObjective
 {
     /// <summary>
     /// Gap in sorting order between consecutive depths, so a building's windows and other parts can

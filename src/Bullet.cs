@@ -90,7 +90,7 @@ public class Bullet : BaseProjectile
     private void CreateMagneticAfterImage(bool attract)
     {
 		var (color, pixelColor) = attract ? (Colors.DarkRed, Colors.Red) : (Colors.DarkBlue, Colors.Blue);
-		_effectsManager.CreateAfterimage(_renderer.sprite, GetPosition(), IsFacingRight(), _renderer, order: -1, color, pixelColor);
+		_effectsManager.CreateAfterimage(_renderer.sprite, GetPosition(), IsFacingRight(), _renderer, zOffset: -1, color, pixelColor);
 	}
 
 	protected virtual TargetTypeEnum[] GetTargetTypes()

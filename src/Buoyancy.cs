@@ -20,7 +20,7 @@ public class Buoyancy : SafeBehaviour {
         base.Initialize();
 
         _physicalObject = GetComponent<PhysicalObject>();
-        _entity = GetComponent<ActorEntity>(mustExist: false);
+        _entity = GetComponent<ActorEntity>(required: false);
     }
 
     /// <summary>

@@ -315,7 +315,7 @@ public class CanvasManager : BaseManager
 	}
 
 	// Cross fade the menu dark filters
-	public void CrossFadeMenuFilter(MenuTypeEnum menuType, float alpha, float duration, bool ignoreTimeScale)
+	public void CrossFadeMenuFilter(MenuTypeEnum menuType, float alpha, float duration, bool ignoreTimeScale = true)
 	{
 		var image = GetMenuDarkFilter(menuType);
 
@@ -354,7 +354,7 @@ public class CanvasManager : BaseManager
 	}
 
 	// Show progessive text at a 'message board'
-	public IEnumerator ShowProgressiveTextCoroutine(string message, bool wordByWord, bool slowDownTime)
+	public IEnumerator ShowProgressiveTextCoroutine(string message, bool wordByWord, bool slowDownTime = false)
 	{
 		var progressiveText = new ProgressiveText();
 
@@ -411,7 +411,7 @@ public class CanvasManager : BaseManager
 	}
 
 	// Enable/Disable boss UI
-	public void EnableBossUI(bool enable)
+	public void EnableBossUI(bool enable = true)
 	{
 		bossName.SetGameObjectActive(enable);
 		bossLifeBar.SetGameObjectActive(enable);

@@ -17,8 +17,8 @@ public class ConfirmMenu : SubMenu
 		_cancelCommand = new YesNoCommand(false, this);
 
 		// Adds Yes first and No second; ResetSelection relies on Yes at index 0 and No at index 1.
-		AddOptionFromPrefab(textOptionPrefab, _acceptCommand, dontAddToReferenceList: false);
-		AddOptionFromPrefab(textOptionPrefab, _cancelCommand, dontAddToReferenceList: false);
+		AddOptionFromPrefab(textOptionPrefab, _acceptCommand);
+		AddOptionFromPrefab(textOptionPrefab, _cancelCommand);
 	}
 
 	public void TransitionFrom(BaseMenu parentMenu, IConfirmationNeededCommand command, int playerSlot)

@@ -136,7 +136,7 @@ public class DamageAchievementsChecker : BaseAchievementsChecker
 		//
 		// FighterRobot destroyed with hammer rockets
 		//
-		if(entity.GetEntityType() == EntityEnum.FighterRobot && result.source.GetGameObject().HasProperty(AchievementPropertyEnum.Module_HammerRockets))
+		if(entity.GetEntityType() == EntityEnum.FighterRobot && HasProperty(result.source.GetGameObject(), AchievementPropertyEnum.Module_HammerRockets))
 		{
 			OnAchievement(AchievementEnum.DestroyFighterRobotWithHammerRockets);
 		}
@@ -180,8 +180,8 @@ public class DamageAchievementsChecker : BaseAchievementsChecker
 					break;
 				case CalsatiaType.Isis:
 					if(!IsUnlocked(AchievementEnum.Isis_DestroyClockTowerWithSarcophagus) &&
-						building.gameObject.HasProperty(AchievementPropertyEnum.Building_ClockTower) &&
-						result.source.GetGameObject().HasProperty(AchievementPropertyEnum.Isis_Sarcophagus))
+						HasProperty(building.gameObject, AchievementPropertyEnum.Building_ClockTower) &&
+						HasProperty(result.source.GetGameObject(), AchievementPropertyEnum.Isis_Sarcophagus))
 					{
 						OnAchievement(AchievementEnum.Isis_DestroyClockTowerWithSarcophagus);
 					}
@@ -206,7 +206,7 @@ public class DamageAchievementsChecker : BaseAchievementsChecker
 		if(!IsUnlocked(AchievementEnum.Isis_DestroyEnemyWithoutLooking))
 		{
 			var origin = result.source.GetRootEntity() as PlayerEntity;
-			if(origin != null && result.source.GetGameObject().HasProperty(AchievementPropertyEnum.Isis_Ankh))
+			if(origin != null && HasProperty(result.source.GetGameObject(), AchievementPropertyEnum.Isis_Ankh))
 			{
 				//
 				// Check if the player saw the enemy

@@ -2,5 +2,5 @@
 /// The outcome of a hit.
 /// </summary>
 public enum DamageEffectEnum {
-    NoDamage, Damaged, Destroyed
+    NoDamage, Damaged, Destroyed, Revived
 }

@@ -42,7 +42,7 @@ public static class DamageUtils
     /// <summary>
     /// Self-hit and direct-damage checks apply only to direct hits; indirect damage skips them.
     /// </summary>
-    public static bool CanHurt(IDamageSource attacker, IDamageable target, bool directly)
+    public static bool CanHurt(this IDamageSource attacker, IDamageable target, bool directly = true)
     {
         if (attacker == null || target == null)
             return false;

@@ -30,7 +30,7 @@ public class DashModule : AnimatedActiveModule
 	{
 		base.SetPlayerForm(moduleHandler, character, moduleIndex, isPassive);
 		// Flyers never land, so only their shorter timer ends the post-dash phase.
-		_postDashWait = character.moveType == MoveTypeEnum.Air ? postDashDuration_flyer : postDashDuration_ground;
+		_postDashWait = character.moveType == MobilityType.Jet ? postDashDuration_flyer : postDashDuration_ground;
 	}
 
 	public override ModuleAnimType GetAnimationType()

@@ -24,7 +24,7 @@ public class DebuffAchievementsChecker : BaseAchievementsChecker
 		//
 		// Medusa: Juggle driller
 		//
-		if(entity.IsEnemyType(EntityEnum.Driller, EntityEnum.DrillerRobot) && !IsUnlocked(AchievementEnum.Medusa_JuggleDriller))
+		if(IsEnemyType(entity, EntityEnum.Driller, EntityEnum.DrillerRobot) && !IsUnlocked(AchievementEnum.Medusa_JuggleDriller))
 		{
 			var playerEntity = result.source.GetRootEntity() as PlayerEntity;
 			// The set stops a second juggle coroutine from starting for an enemy already being
@@ -113,7 +113,7 @@ public class DebuffAchievementsChecker : BaseAchievementsChecker
 				//
 				// Destroy helis with Robot Tank
 				//
-				if(thrown.IsEnemyType(EntityEnum.Tank, EntityEnum.TankRobot) && victim.IsEnemyType(EntityEnum.Helicopter, EntityEnum.HelicopterRobot))
+				if(IsEnemyType(thrown, EntityEnum.Tank, EntityEnum.TankRobot) && IsEnemyType(victim, EntityEnum.Helicopter, EntityEnum.HelicopterRobot))
 				{
 					OnAchievement(AchievementEnum.DestroyHeliWithTank);
 				}

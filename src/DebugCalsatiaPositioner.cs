@@ -41,7 +41,7 @@ public class DebugCalsatiaPositioner : SafeBehaviour
         // The slot is used as an index into positions, so the array needs one entry per slot.
         var desiredPosition = positions[slot];
 
-        Vector2 calsatiaOffset = GetModuleShowcaseOffset(module, player.GetState().startingForm == FormEnum.Humanoid);
+        Vector2 calsatiaOffset = GetModuleShowcaseOffset(module, player.GetState().startingForm == 0);
         player.SetPosition(desiredPosition + calsatiaOffset);
         ((ActionPlayer)player).GetEntity().GetHistory().Clear();
     }

@@ -41,7 +41,7 @@ public class DebugEnemySpawner : BaseEnemySpawner {
         base.Initialize();
 
         _resolvedEnemyPrefab = enemyPrefab;
-        if (_resolvedEnemyPrefab == null && enemy != EntityEnum.None) {
+        if (_resolvedEnemyPrefab == null && enemy != EntityEnum.Unknown) {
             _resolvedEnemyPrefab = GetEnemyPrefab();
         }
 

@@ -245,7 +245,7 @@ public class DebugManager : BaseManager {
 
 	public void SetAllAchievements(bool set) {
 		foreach (AchievementEnum achievement in Enum.GetValues(typeof(AchievementEnum))) {
-			if (achievement == AchievementEnum.Undefined) continue;
+			if (achievement == AchievementEnum.Unknown) continue;
 
 			if (set) {
 				Managers.Achievements.OnAchievement(achievement);
@@ -347,8 +347,8 @@ public class DebugManager : BaseManager {
 		playerState.playerSlot = playerSlot;
 
 		var pap = preinitializedPlayers[playerSlot];
-		// An entry left at None falls back to Ogmios.
-		playerState.SetPlayerType(pap.calsatia == CalsatiaType.None ? CalsatiaType.Ogmios : pap.calsatia, PilotType.AlienHumanoid);
+		// An entry left at Unknown falls back to Ogmios.
+		playerState.SetPlayerType(pap.calsatia == CalsatiaType.Unknown ? CalsatiaType.Ogmios : pap.calsatia, PilotType.AlienHumanoid);
 		playerState.lastCalsatiaType = playerState.calsatiaType;
 		playerState.inputMethod = pap.inputMethod;
 		if (playerState.inputMethod == InputMethodEnum.None) {

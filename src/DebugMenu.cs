@@ -56,7 +56,7 @@ public class DebugMenu : ScrollingMenu
         _sceneManager.SetPlayState(PlayStateEnum.Paused);
     }
 
-    public override CommandResultEnum Exit(int playerSlot)
+    public override CommandResultEnum Exit(int playerSlot = 0)
     {
         // Paused is set before hiding and Playing after, so the resume happens with the menu
         // already closed.

@@ -27,7 +27,7 @@ public static class DirectionUtils
     /// <summary>
     /// Reflects across the vertical axis, e.g. 90 becomes 270. Input 0 gives 360, not 0.
     /// </summary>
-    public static float MirrorAngle(float angle)
+    public static float MirrorAngle(this float angle)
     {
         return 360.0f - angle;
     }
@@ -58,7 +58,7 @@ public static class DirectionUtils
     /// Angles run clockwise from up: right is 90 and left is 270. A zero vector falls back to
     /// Vector2.Angle's result for zero length.
     /// </summary>
-    public static float VectorToAngle360(Vector2 vector)
+    public static float VectorToAngle360(this Vector2 vector)
     {
         float angle = VectorToAngle180(vector);
         if (vector.x < 0.0f)
@@ -70,7 +70,7 @@ public static class DirectionUtils
     /// <summary>
     /// Inverse of VectorToAngle360: sin for x and cos for y, so 0 degrees is up and 90 is right.
     /// </summary>
-    public static Vector2 AngleToUnaryVector(float angle)
+    public static Vector2 AngleToUnaryVector(this float angle)
     {
         return new Vector2(Mathf.Sin(Mathf.Deg2Rad * angle), Mathf.Cos(Mathf.Deg2Rad * angle));
     }
@@ -79,7 +79,7 @@ public static class DirectionUtils
     /// Forward is +x here and Back is -x, whatever the facing. Diagonals are scaled by 1/sqrt(2) so
     /// every result except Neutral has length 1.
     /// </summary>
-    public static Vector2 EnumToUnaryVector(Direction direction)
+    public static Vector2 EnumToUnaryVector(this Direction direction)
     {
         Vector2 vector = Vector2.zero;
         switch (direction)
@@ -310,7 +310,7 @@ public static class DirectionUtils
     /// Facing is held in the sign of localScale.x, and the scale only changes when the sign is
     /// wrong.
     /// </summary>
-    public static void SetFacingRight(Transform transform, bool facingRight)
+    public static void SetFacingRight(this Transform transform, bool facingRight)
     {
         bool needsFlip = (facingRight && transform.localScale.x < 0.0f) ||
             (!facingRight && transform.localScale.x > 0.0f);
@@ -365,7 +365,7 @@ public static class DirectionUtils
     }
 
     // Side: true = right, false = left.
-    public static bool InitializeSide(SideEnum side, SideProgressionEnum progression)
+    public static bool InitializeSide(this SideEnum side, SideProgressionEnum progression)
     {
         bool right = false;
 
@@ -385,7 +385,7 @@ public static class DirectionUtils
     }
 
     // Side: true = right, false = left.
-    public static bool SelectNextSide(bool isCurrentlyRight, SideProgressionEnum progression, Transform transform = null)
+    public static bool SelectNextSide(this bool isCurrentlyRight, SideProgressionEnum progression, Transform transform = null)
     {
         bool right = false;
 

@@ -15,7 +15,7 @@ public class DisabledCommand : BaseMultiTextCommand
     private string _disableReason;
     private bool _addOriginalDescription;
 
-    public DisabledCommand(ICommand underlyingCommand, string disableReason, bool addOriginalDescription)
+    public DisabledCommand(ICommand underlyingCommand, string disableReason, bool addOriginalDescription = false)
     {
         _canvasManager = Managers.Canvas;
         _underlyingCommand = underlyingCommand;

@@ -27,7 +27,7 @@ public class DisplayPositioner
 
 	// Constructors
 
-	public void Initialize(Vector2 position, bool bottom)
+	public void Initialize(Vector2 position, bool bottom = false)
 	{
 		this._currentPosition = position;
 		this._bottom = bottom;

@@ -179,7 +179,7 @@ public class EnemyEntity : AIEntity, IObjective {
         if (IsObjective()) {
             // The stage bonus applies only to the objective whose death leaves no objectives
             // registered.
-            if (_objectiveManager.GetObjectives().Count == 0 && Managers.GameState.currentStageType != StageType.None) {
+            if (_objectiveManager.GetObjectives().Count == 0 && Managers.GameState.currentStageType != StageTypeEnum.Undefined) {
                 bonusValue += (int) ((ActionStageInfo) Managers.ActionScene.GetStage()).bonusValue;
             }
         }

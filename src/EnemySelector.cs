@@ -25,7 +25,7 @@ public class EnemySelector  {
     /// The mandatory list is filtered against the valid enemies here, so a mandatory enemy with no
     /// matching mobility type or elite flag is never forced into a wave.
     /// </summary>
-    public EnemySelector(List<MobilityType> mobilityTypes, float difficultyMultiplier, bool elite, List<EnemyEntity> mandatoryEnemies) {
+    public EnemySelector(List<MobilityType> mobilityTypes, float difficultyMultiplier, bool elite, List<EnemyEntity> mandatoryEnemies = null) {
         _enemySpawnManager = Managers.EnemySpawn;
         _pool = Managers.Pool;
         _elite = elite;

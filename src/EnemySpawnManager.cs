@@ -126,7 +126,7 @@ public class EnemySpawnManager : BaseManager
         return soldier;
     }
 
-    public EnemyEntity Create(EnemyEntity enemyPrefab, bool isObjective, bool isBoss)
+    public EnemyEntity Create(EnemyEntity enemyPrefab, bool isObjective, bool isBoss = false)
     {
         // The false argument is passed through to the pool; Register runs after it.
         EnemyEntity enemy = _pool.PopFromPool<EnemyEntity>(enemyPrefab, null, false);

@@ -28,7 +28,7 @@ public class EntityHistory
 
 	public IEnumerator RewindCoroutine()
 	{
-		this._entity.SetState(PhysicalStateEnum.Rewinding, true, false);
+		this._entity.SetState(PhysicalStateEnum.Rewinding, true);
 		int preRewindHealth = this._entity.GetHealth();
 		EntitySnapshot snapshot = null;
 		int ordinal = 0;
@@ -54,7 +54,7 @@ public class EntityHistory
 		{
 			snapshot.RestoreFinalSnapshot();
 		}
-		this._entity.SetState(PhysicalStateEnum.Rewinding, false, false);
+		this._entity.SetState(PhysicalStateEnum.Rewinding, false);
 		this._entity.GetActiveForm().UpdateGroundedAnimationState();
 		this._entity.SetVelocity(Vector2.zero, HitStopInteractionEnum.ApplyAfterHitStop);
 		if (preRewindHealth < this._entity.GetHealth())

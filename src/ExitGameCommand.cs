@@ -7,7 +7,7 @@ public class ExitGameCommand : BaseConfirmationNeededCommand
     /// <summary>
     /// When warnLoss is set, the confirmation message also warns that progress will be lost.
     /// </summary>
-    public ExitGameCommand(BaseMenu parentMenu, bool warnLoss, Sprite icon = null) : base(parentMenu, icon)
+    public ExitGameCommand(BaseMenu parentMenu, bool warnLoss = false, Sprite icon = null) : base(parentMenu, icon)
     {
         _warnLoss = warnLoss;
     }

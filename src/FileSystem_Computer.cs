@@ -64,6 +64,44 @@ public class FileSystem_Computer : IFileSystem
         }
     }
 
+    /// <summary>
+    /// Preferences live in PlayerPrefs, which holds ints, floats and strings; the default value's
+    /// type picks which one is read.
+    /// </summary>
+    public object GetPref<T>(string prefName, T defaultValue)
+    {
+        object value = defaultValue;
+        if (defaultValue is int intDefault)
+        {
+            value = PlayerPrefs.GetInt(prefName, intDefault);
+        }
+        else if (defaultValue is float floatDefault)
+        {
+            value = PlayerPrefs.GetFloat(prefName, floatDefault);
+        }
+        else if (defaultValue is string stringDefault)
+        {
+            value = PlayerPrefs.GetString(prefName, stringDefault);
+        }
+        return value;
+    }
+
+    public void SetPref<T>(string prefName, T value)
+    {
+        if (value is int intValue)
+        {
+            PlayerPrefs.SetInt(prefName, intValue);
+        }
+        else if (value is float floatValue)
+        {
+            PlayerPrefs.SetFloat(prefName, floatValue);
+        }
+        else if (value is string stringValue)
+        {
+            PlayerPrefs.SetString(prefName, stringValue);
+        }
+    }
+
     public void ResetPreferences()
     {
         PlayerPrefs.DeleteAll();

@@ -109,7 +109,7 @@ public abstract class Form : ControllableActor
 		// since those steps change them.
 		bool isGrounded = other.IsGrounded();
 		bool isOnDropDownPlatform = other.IsOnDropDownPlatform();
-		other.SetGrounded(false, false, immediate: false);
+		other.SetGrounded(false, false, react: false);
 		Vector2 velocity = other.GetVelocity();
 		other.SetGameObjectActive(active: false);
 		SetGameObjectActive(active: true);
@@ -119,7 +119,7 @@ public abstract class Form : ControllableActor
 		SetFacingRight(other.IsFacingRight(), immediate: true);
 		SetPosition(other.GetPosition());
 		SetVelocity(velocity);
-		SetGrounded(isGrounded, isOnDropDownPlatform, immediate: false);
+		SetGrounded(isGrounded, isOnDropDownPlatform, react: false);
 		_entity.SetState(PhysicalStateEnum.Grabbed, _entity.IsState(PhysicalStateEnum.Grabbed));
 		_submersion = other._submersion;
 		UpdateGroundedAnimationState();

@@ -35,7 +35,7 @@ public class FreezeDebuff : BaseDebuff
 
         if (target.IsMobile())
         {
-            target.SetThrown(true, this, Vector2.zero, thrownByNearby: false);
+            target.SetThrown(true, this, Vector2.zero);
         }
 
         var bounds = _target.GetBounds();

@@ -45,7 +45,7 @@ public class GameFlowManager : BaseManager
         Managers.Event.onStageStart += OnStageStart;
     }
 
-    public void ResetGame(bool showLogoIntro)
+    public void ResetGame(bool showLogoIntro = true)
     {
         _state.showLogoIntro = showLogoIntro;
         // The save is written before the state is reset, so it holds the progress made up to now.
@@ -178,7 +178,7 @@ public class GameFlowManager : BaseManager
         ToNextScene(stage.scene.sceneName, stage.type);
     }
 
-    public void ToNextScene(string nextSceneName, StageTypeEnum stageType)
+    public void ToNextScene(string nextSceneName, StageTypeEnum stageType = StageTypeEnum.Undefined)
     {
         Managers.Event.OnSceneChange();
         _state.currentStageType = stageType;

@@ -311,7 +311,7 @@ public class GameState : BasePersistentManager
 		}
 	}
 
-	public int GetPlayerCount(bool includePlayerSelect)
+	public int GetPlayerCount(bool includePlayerSelect = true)
 	{
 		int ret = 0;
 		ForEachPlayerState(delegate

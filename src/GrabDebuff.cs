@@ -128,7 +128,7 @@ public class GrabDebuff : BaseDebuff
 
         // Releasing the controller ties the grab state back to the grabber when the debuff goes
         // away for any reason.
-        _grabController.ReleaseGrab(animate: false);
+        _grabController.ReleaseGrab(removeDebuff: false);
 
         base.Remove(reason);
     }

@@ -80,7 +80,7 @@ public abstract class GroundableActor : BaseActor {
 		_dustEmitter = _pool.PopFromPool(_effectsManager.dustEmitter, null, true, true);
 		// Starts silent; emission rises only while a slide factor is set.
 		_dustEmitter.SetEmissionRate(0f);
-		_dustEmitter.SetZ(_renderer, RelativeRenderLayer.VFXUnderBack);
+		_dustEmitter.SetZ(_renderer, -1);
 		_dustEmitter.name = "Dust Emitter (" + name + ")";
 
 		// Get handles
@@ -198,7 +198,7 @@ public abstract class GroundableActor : BaseActor {
 	 * @param	onDropDownPlatform	Whether this is currently on a drop-down platform
 	 * @param	react				Whether to perform game reactions for landing on the ground
 	 **/
-	public void SetGrounded(bool grounded, bool onDropDownPlatform, bool react) {
+	public void SetGrounded(bool grounded, bool onDropDownPlatform = false, bool react = true) {
 		// Skips calls that would not change state, so the landing reaction never fires twice for
 		// one landing.
 		if (_groundable != null && _groundable.IsGrounded() != grounded) {

@@ -128,10 +128,10 @@ public class HapticsManager : BaseManager
     {
         this._audioManager.PlayMenuSound(commandResult);
 
-        // A rejected command only plays its sound and never vibrates.
-        if (commandResult != CommandResultEnum.NotAccepted)
+        // A None result only plays its sound and never vibrates.
+        if (commandResult != CommandResultEnum.None)
         {
-            if (commandResult == CommandResultEnum.Sucessful || commandResult == CommandResultEnum.Forward)
+            if (commandResult == CommandResultEnum.Ok || commandResult == CommandResultEnum.Next)
             {
                 VibrateMenu(this.strongMenuCommandIntensity, this.strongMenuCommandDuration, inputMethod);
             }

@@ -128,7 +128,7 @@ public class HazardManager : BaseManager
         }
     }
 
-    public Sprite GetHazardLargeIcon(HazardEnum type, bool enabled)
+    public Sprite GetHazardLargeIcon(HazardEnum type, bool enabled = true)
     {
         Sprite icon = unknownHazardIcon;
         if (enabled)
@@ -145,7 +145,7 @@ public class HazardManager : BaseManager
     private BaseHazard GetHazardPrefab(HazardEnum type)
     {
         BaseHazard prefab = null;
-        if (type != HazardEnum.Undefined)
+        if (type != HazardEnum.None)
         {
             for (int i = 0; i < hazards.Length && prefab == null; ++i)
             {
@@ -249,7 +249,7 @@ public class HazardManager : BaseManager
 
     public float GetHazardIncidence(int worldTier)
     {
-        hazardStageIncidence.Recalculate(tier: worldTier);
+        hazardStageIncidence.Recalculate(worldTier: worldTier);
         // Applies relative noise of StageIncidenceNoise (0.4) to the tier value, then clamps the
         // result to 0..1 so it works as a probability. For example, 0.5 with the maximum noise
         // gives 0.7.

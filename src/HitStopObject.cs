@@ -23,7 +23,7 @@ public abstract class HitStopObject : PhysicalObject {
         return GetState().IsInHitStop();
     }
 
-    public void HitStop(bool isAttacker, float duration) {
+    public void HitStop(bool isAttacker, float duration = TimeConstants.DefenderHitStop_Bullet) {
         if (!this.IsActive()) {
             Log.Err(string.Format("Hitstop called on inactive or null object ({0}.", gameObject != null ? gameObject.name : "null"));
             return;

@@ -204,6 +204,11 @@ public static class InputDisplayUtils
         return string.Format(format, buttonVisualString, buttonLabel);
     }   
 
+    public static string ApplyButtonVisual(string buttonLabel, bool isKey)
+    {
+        return ApplyButtonVisual(buttonLabel, isKey, true, false, false, DefaultButtonColor);
+    }
+
     /// <summary>
     /// These characters are glyph slots in the game font, chosen by key or pad, size and pressed or
     /// released state.

@@ -170,7 +170,7 @@ public static class Managers
         return (!PersistentManagers.ContainsKey(type)) || (PersistentManagers[type] == manager);
     }
 
-    private static void OnSceneUnloaded(Scene scene)
+    private static void OnSceneUnloaded(UnityEngine.SceneManagement.Scene scene)
     {
         Log.Debug("Scene '" + scene.name + "' unloaded: setting managers as uninitialized.");
         // This only marks the registry as stale. The next EnsureInitialized call rescans the newly

@@ -173,7 +173,7 @@ public class MapSceneManager : GameSceneManager
 		yield return _mapMovement.MapMovementCoroutine(turns, playerOrigin, cause);
 	}
 
-	public bool CheckStageEntry(bool manualEntry)
+	public bool CheckStageEntry(bool manualEntry = true)
 	{
 		MapStage stageToEnter = null;
 
@@ -589,7 +589,7 @@ public class MapSceneManager : GameSceneManager
 				{
 					// A tile gets fog when it cannot be seen from the player position within the
 					// widest vision range among players.
-					defog = !_mapState.IsVisible(_mapState.playerPosition, tilePosition, range);
+					defog = !_mapState.IsVisible(_mapState.playerPosition, tilePosition, range, true);
 					SetFogOfWar(tilePosition, defog);
 				}
 			}

@@ -187,7 +187,7 @@ public class MapState : BasePersistentManager
 		return result;
 	}
 
-	public bool IsVisible(Vector2i origin, Vector2i destination, int range, bool isPlayer)
+	public bool IsVisible(Vector2i origin, Vector2i destination, int range, bool isPlayer = false)
 	{
 		bool result = true;
 		Vector2i delta = origin - destination;

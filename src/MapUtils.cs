@@ -38,7 +38,7 @@ public static class MapUtils
 	/// <summary>
 	/// Invisible disables the renderer; Fogged stays drawn but is tinted gray.
 	/// </summary>
-	public static void SetRendererVisibility(SpriteRenderer renderer, MapVisibilityEnum visibility)
+	public static void SetRendererVisibility(this SpriteRenderer renderer, MapVisibilityEnum visibility)
 	{
 		renderer.enabled = (visibility != MapVisibilityEnum.Invisible);
 		renderer.color = (visibility == MapVisibilityEnum.Fogged ? Colors.Gray : Colors.White);

@@ -76,7 +76,7 @@ public static class MaterialExtensions
                material.HasProperty(OutlineRoundingShaderParam);
     }
 
-    public static void SetOutline(this Material material, Color color, int width, float roundness = 1f)
+    public static void SetOutline(this Material material, Color color, int width = 1, float roundness = 1f)
     {
         material.SetColor(OutlineColorShaderParam, color);
         material.SetFloat(OutlineWidthShaderParam, width);

@@ -58,7 +58,7 @@ public static class MathUtils
 	/// Rounds randomly with the fraction as the odds: 2.3 gives 3 with 30% chance, else 2. For
 	/// -1.25, floor is -2 and -1 comes up 75% of the time.
 	/// </summary>
-	public static int CollapseFloat(float value)
+	public static int CollapseFloat(this float value)
 	{
 		int value_floor = Mathf.FloorToInt(value);
 		value -= value_floor;

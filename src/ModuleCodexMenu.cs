@@ -43,7 +43,7 @@ public class ModuleCodexMenu : ScrollingMenu
     {
         // Switches between the two forms; every multi form entry changes together, not only the
         // selected one.
-        _formType = _formType == FormType.Humanoid ? FormType.Vehicle : FormType.Humanoid;
+        _formType = _formType == FormType.Humanoid ? FormType.Beast : FormType.Humanoid;
         foreach (ModuleCodexCommand command in _multiFormCommands.Values)
         {
             command.SetForm(_formType);

@@ -135,7 +135,7 @@ public class ModuleManager : BaseManager
     /// <summary>
     /// Get the module array for a specific calsatia
     /// </summary>
-    public ModulesState GetPlayerModules(int playerSlot, int formIndex, bool forceGetCalsatiaModules)
+    public ModulesState GetPlayerModules(int playerSlot, int formIndex, bool forceGetCalsatiaModules = false)
     {
         ModulesState result;
         PlayerState playerState = _state.GetPlayerState(playerSlot);
@@ -171,7 +171,7 @@ public class ModuleManager : BaseManager
         {
             // Create state for each form
             //
-            FormType formType = i == 0 ? FormType.Altair : FormType.Castor;
+            FormType formType = i == 0 ? FormType.Humanoid : FormType.Beast;
             newModuleForms[i] = new ModulesState(formType);
 
             // Set loadouts
@@ -243,7 +243,7 @@ public class ModuleManager : BaseManager
     /// <summary>
     /// Get the icon for the given module slot
     /// </summary>
-    public Sprite GetModuleIcon(ModuleSlot moduleSlot, bool large)
+    public Sprite GetModuleIcon(ModuleSlot moduleSlot, bool large = false)
     {
         Sprite result = null;
 

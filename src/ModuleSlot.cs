@@ -35,7 +35,7 @@ public class ModuleSlot
     /// <summary>
     /// A module that does not fit leaves both the id and the cooldown unchanged.
     /// </summary>
-    public bool SetModule(ModuleEnum module, float cooldown)
+    public bool SetModule(ModuleEnum module, float cooldown = 0f)
     {
         bool success = CanFit(module);
         if (success)

@@ -32,7 +32,7 @@ public class MovingAIForm : AIForm {
             _isMoveSoundPlaying = playMoveSound;
             if (playMoveSound) {
                 // The churning of flesh sound sounds too echoey on the arena
-                _audioManager.Play(moveSound, gameObject, loopedSound: true);
+                _audioManager.Play(moveSound, gameObject, loop: true);
             } else {
                 _audioManager.Stop(moveSound, gameObject);
             }

@@ -90,7 +90,7 @@ public class MultiExplosionDeathSequence : BaseExplosiveDeathSequence {
       if (blink && i > startBlinkingOnStep) {
         _form.SetVisible(i % 2 == 0);
       }
-      _entity.SetColorization(ColorizeSourceEnum.Death, turnWhite ? ColorizeType.Additive : ColorizeType.Replace,
+      _entity.SetColorization(ColorizeSourceEnum.Death, turnWhite ? ColorizeType.Overlay : ColorizeType.Replace,
           turnWhite ? Colors.White : Colors.DarkRed, Mathf.Min(1f, i * colorizationFactor / steps));
 
       stepDelay -= stepDelayDelta;

@@ -7,12 +7,17 @@ public static class ObjectUtils
 	/// <summary>
 	/// Equals(null) also catches Unity objects that were destroyed but are still referenced.
 	/// </summary>
-	public static bool IsNull(GameObject obj)
+	public static bool IsNull(this GameObject obj)
 	{
 		return obj == null || obj.Equals(null);
 	}
 
-	public static bool IsNull(Component obj)
+	public static bool IsNull(this UnityEngine.Object obj)
+	{
+		return obj == null || obj.Equals(null);
+	}
+
+	public static bool IsNull(this Component obj)
 	{
 		return obj == null || obj.Equals(null) || IsNull(obj.gameObject);
 	}
@@ -21,24 +26,34 @@ public static class ObjectUtils
 	/// With an interface, == null only compares references, so destroyed objects need Equals(null)
 	/// and the GameObject check.
 	/// </summary>
-	public static bool IsNull(IComponent obj)
+	public static bool IsNull(this IComponent obj)
 	{
 		return obj == null || obj.Equals(null) || IsNull(obj.GetGameObject());
 	}
 
-	public static bool IsActive(GameObject obj)
+	public static bool IsNull<T>(this T obj) where T : Component, IComponent
+	{
+		return IsNull((Component)obj);
+	}
+
+	public static bool IsActive(this GameObject obj)
 	{
 		return !IsNull(obj) && obj.activeInHierarchy;
 	}
 
-	public static bool IsActive(Component obj)
+	public static bool IsActive(this Component obj)
 	{
 		return !IsNull(obj) && obj.gameObject.activeInHierarchy;
 	}
 
-	public static bool IsActive(IComponent obj)
+	public static bool IsActive(this IComponent obj)
 	{
 		return !IsNull(obj) && obj.GetGameObject().activeInHierarchy;
+	}
+
+	public static bool IsActive<T>(this T obj) where T : Component, IComponent
+	{
+		return IsActive((Component)obj);
 	}
 
 	/// <summary>
@@ -63,8 +78,9 @@ public static class ObjectUtils
 	/// Snaps the chosen axes of the child's center to the parent's center plus offset. Z is applied
 	/// after the position.
 	/// </summary>
-	public static void MoveChild(SafeBehaviour child, SafeBehaviour parent, MoveParams moveParams)
+	public static void MoveChild(this SafeBehaviour child, SafeBehaviour parent, MoveParams moveParams = null)
 	{
+		moveParams = moveParams ?? MoveParams.Default;
 		Vector2 childPosition = child.GetCenter();
 		Vector2 parentPosition = parent.GetCenter();
 		if (moveParams.offset != Vector3.zero)
@@ -98,7 +114,7 @@ public static class ObjectUtils
 	/// <summary>
 	/// oldSize components must be nonzero. Example: scale x 2 with width 10 resized to 5 becomes 1.
 	/// </summary>
-	public static void ScaleResize(Component component, Vector2 oldSize, Vector2 newSize)
+	public static void ScaleResize(this Component component, Vector2 oldSize, Vector2 newSize)
 	{
 		component.transform.localScale = new Vector3(component.transform.localScale.x * (newSize.x / oldSize.x),
 			component.transform.localScale.y * (newSize.y / oldSize.y),

@@ -43,7 +43,7 @@ public class ParticleExplosion : ResizableExplosion {
 
 	#region Z and Visibility
 
-	public override void SetZ(Renderer reference, int zOffset) {
+	public override void SetZ(Renderer reference, int zOffset = 0) {
 		particleWrapper.SetZ(reference.sortingLayerID, reference.sortingOrder + zOffset);
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Cycles the run-history filter through calsatias; None stands for no filter.
+/// Cycles the run-history filter through calsatias; Unknown stands for no filter.
 /// </summary>
 public class PastRunCalsatiaFilterCommand : EnumSelectorCommand<CalsatiaType>
 {
@@ -20,9 +20,9 @@ public class PastRunCalsatiaFilterCommand : EnumSelectorCommand<CalsatiaType>
         IconOption iconOption = subOption as IconOption;
         if (iconOption != null)
         {
-            if (value == CalsatiaType.None)
+            if (value == CalsatiaType.Unknown)
             {
-                // None has no portrait and uses the menu's no-selection icon.
+                // Unknown has no portrait and uses the menu's no-selection icon.
                 iconOption.iconImage.sprite = _menu.noSelectionIcon;
             }
             else
@@ -54,7 +54,7 @@ public class PastRunCalsatiaFilterCommand : EnumSelectorCommand<CalsatiaType>
     public override string GetDescription(CalsatiaType calsatia)
     {
         string name;
-        if (calsatia == CalsatiaType.None)
+        if (calsatia == CalsatiaType.Unknown)
         {
             name = MenuStrings.FilterByCalsatiaDescription_Any;
         }

@@ -13,7 +13,7 @@ public class PetrificationDebuff : BaseDebuff
 
         if (target.IsMobile())
         {
-            target.SetThrown(true, this, Vector2.zero, thrownByNearby: false);
+            target.SetThrown(true, this, Vector2.zero);
         }
     }
 

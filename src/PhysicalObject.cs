@@ -376,13 +376,13 @@ public abstract class PhysicalObject : BoundedSpawnable {
         return GetState().IsState(state);
     }
 
-    public void SetState(PhysicalStateEnum state, bool enable) {
+    public void SetState(PhysicalStateEnum physicalState, bool state = true) {
         // Thrown is rejected here and logged instead.
-        if (state == PhysicalStateEnum.Thrown) {
+        if (physicalState == PhysicalStateEnum.Thrown) {
             Log.Err("'Thrown' state cannot be set through SetState: please use SetThrown instead.");
             return;
         }
-        GetState().SetState(state, enable);
+        GetState().SetState(physicalState, state);
     }
 
     public bool IsClung() {

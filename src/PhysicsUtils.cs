@@ -77,12 +77,12 @@ public static class PhysicsUtils
 		pursuerBody.velocity = DirectionUtils.AngleToUnaryVector(angle) * speed;
 	}
 
-	public static void HomeIn(IBounded pursuer, Rigidbody2D pursuerBody, IBounded target, float acceleration, float maxSpeed, bool preventOvershot)
+	public static void HomeIn(IBounded pursuer, Rigidbody2D pursuerBody, IBounded target, float acceleration, float maxSpeed, bool preventOvershot = false)
 	{
 		HomeIn(pursuer, pursuerBody, target.GetCenter(), Vector2.one * acceleration, maxSpeed, preventOvershot);
 	}
 
-	public static void HomeIn(IBounded pursuer, Rigidbody2D pursuerBody, Vector2 targetPosition, float acceleration, float maxSpeed, bool preventOvershot)
+	public static void HomeIn(IBounded pursuer, Rigidbody2D pursuerBody, Vector2 targetPosition, float acceleration, float maxSpeed, bool preventOvershot = false)
 	{
 		HomeIn(pursuer, pursuerBody, targetPosition, Vector2.one * acceleration, maxSpeed, preventOvershot);
 	}

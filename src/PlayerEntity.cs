@@ -396,7 +396,7 @@ public abstract class PlayerEntity : ActorEntity
     public override CanAttackEnum CanAttack()
     {
         var result = base.CanAttack();
-        if (result == CanAttackEnum.Yes)
+        if (result == CanAttackEnum.Enabled)
         {
             // A player at zero health cannot attack even when the base class allows it.
             if (_player.GetHealth() <= 0)

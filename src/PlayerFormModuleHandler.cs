@@ -264,7 +264,7 @@ public class PlayerFormModuleHandler : BasePlayerFormComponent, IActorControlCom
                 canDamage = true;
                 break;
             case AttackRangeType.Projectile:
-                if (damageable.GetTargetType() == TargetType.Structure)
+                if (damageable.GetTargetType() == TargetTypeEnum.Structure)
                 {
                     // Plain projectiles only apply module debuffs to structures when this form has
                     // resonance or the hit already deals structure damage.

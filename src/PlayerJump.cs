@@ -78,7 +78,7 @@ public class PlayerJump : BasePlayerFormComponent, IActorControlComponent
     {
         if (_form.IsGrounded() || !_entity.GetState().CanUseThrusters())
         {
-            if (_thrusters != null && _thrusters.GetThrusterState() != JumpThrusterArray.ThrusterState.Off)
+            if (_thrusters != null && _thrusters.GetThrusterState() != ThrusterStateEnum.Off)
             {
                 _thrusters.CutThrusters();
             }

@@ -160,9 +160,9 @@ public class PlayerState : ICloneable, IComparable<PlayerState>
         return health > 0;
     }
 
-    public bool IsActive(bool includeCalsatiaSelect)
+    public bool IsActive(bool includeCalsatiaSelect = false, bool useHp = false)
     {
-        return includeCalsatiaSelect || !IsCalsatiaSelect();
+        return (includeCalsatiaSelect || !IsCalsatiaSelect()) && (!useHp || IsAlive());
     }
 
     #endregion

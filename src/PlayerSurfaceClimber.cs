@@ -10,7 +10,7 @@ public class PlayerSurfaceClimber : BasePlayerClimber
 
 	protected override void SetClung(bool clung)
 	{
-		this._entity.SetState(PhysicalStateEnum.ClungToSurface, clung, false);
+		this._entity.SetState(PhysicalStateEnum.ClungToSurface, clung);
 	}
 
 	protected override void ProcessClimbMovement(Vector2i joy)

@@ -29,7 +29,7 @@ public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
 		float num = 300f * this._form.GetGroundGrip();
 		if (flag)
 		{
-			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * num, this.walkSpeed, 1f, 30f, false);
+			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * num, this.walkSpeed, 1f, 30f);
 			this._form.SetFacingRight(x > 0f, false);
 		}
 		this._form.SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);

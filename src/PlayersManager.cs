@@ -344,7 +344,7 @@ public class PlayersManager : BaseManager {
 	/// <summary>
 	/// Skips players whose state isn't active, with player select counted only when asked.
 	/// </summary>
-	public void ForEachPlayer(Action<BasePlayer> action, bool includePlayerSelect) {
+	public void ForEachPlayer(Action<BasePlayer> action, bool includePlayerSelect = false) {
 		for (int i = 0; i < _playerList.Count; i++) {
 			if (_playerList[i].GetState().IsActive(includePlayerSelect)) {
 				action(_playerList[i]);

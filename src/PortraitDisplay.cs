@@ -8,7 +8,7 @@ public class PortraitDisplay : BaseDisplay
 	{
 		PlayerState playerState = player.GetState();
 		// A state with no character type leaves the previous portrait in place.
-		if (playerState.calsatiaType != PlayerEnum.None)
+		if (playerState.calsatiaType != CalsatiaType.Unknown)
 		{
 			PlayerInfo playerInfo = Managers.PlayerInfo.GetPlayerInfo(playerState);
 			portrait.SetPalettes(playerState);

@@ -129,7 +129,7 @@ public class ProjectileManager : BaseManager {
 		ActorEntity entity = GetEntity(lightning);
 		if (entity != null && entity.IsMindControlled()) {
 			material = mindControlledLightningMaterial;
-		} else if (lightning.GetFaction() != Faction.Players) {
+		} else if (lightning.GetFaction() != FactionEnum.Players) {
 			material = _enemyLightningMaterial;
 		} else {
 			material = lightning.GetDefaultMaterial();

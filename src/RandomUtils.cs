@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class RandomUtils
 {
-	public static float Range(float min, float max, bool clamp)
+	public static float Range(float min, float max, bool clamp = false)
 	{
 		float value = min + UnityEngine.Random.value * (max - min);
 		if (clamp)
@@ -22,12 +22,12 @@ public static class RandomUtils
 		return min + Mathf.FloorToInt(UnityEngine.Random.value * (max + 1 - min));
 	}
 
-	public static Vector2 RandomVector(Vector2 min, Vector2 max, bool clamp)
+	public static Vector2 RandomVector(Vector2 min, Vector2 max, bool clamp = false)
 	{
 		return new Vector2(Range(min.x, max.x, clamp), Range(min.y, max.y, clamp));
 	}
 
-	public static Vector2 RandomPosition(Bounds bounds, bool clamp)
+	public static Vector2 RandomPosition(this Bounds bounds, bool clamp = false)
 	{
 		return RandomVector(bounds.min, bounds.max, clamp);
 	}
@@ -36,7 +36,7 @@ public static class RandomUtils
 	/// Picks a random corner, then slides along one axis toward the center, landing on a horizontal
 	/// or vertical edge. With proportionalToEdgeLength, wider boxes favor horizontal edges.
 	/// </summary>
-	public static Vector2 RandomEdgePosition(Bounds bounds, bool proportionalToEdgeLength)
+	public static Vector2 RandomEdgePosition(Bounds bounds, bool proportionalToEdgeLength = false)
 	{
 		Vector2 position = (Vector2)bounds.extents * new Vector2(Sign(), Sign());
 		if (proportionalToEdgeLength ? (bounds.size.x * UnityEngine.Random.value > bounds.size.y * UnityEngine.Random.value) : Bool())
@@ -73,12 +73,12 @@ public static class RandomUtils
 		return UnityEngine.Random.Range(-maxNoise, maxNoise);
 	}
 
-	public static Vector2 Noise(Vector2 maxNoise, bool clamp)
+	public static Vector2 Noise(Vector2 maxNoise, bool clamp = false)
 	{
 		return new Vector2(Noise(maxNoise.x, clamp), Noise(maxNoise.y, clamp));
 	}
 
-	public static float Noise(float maxNoise, bool clamp)
+	public static float Noise(float maxNoise, bool clamp = false)
 	{
 		return Range(-maxNoise, maxNoise, clamp);
 	}
@@ -156,7 +156,7 @@ public static class RandomUtils
 		return RandomElement((T[])Enum.GetValues(typeof(T)));
 	}
 
-	public static T RandomElement<T>(T[] array)
+	public static T RandomElement<T>(this T[] array)
 	{
 		T element = default(T);
 		if (array.Length > 0)
@@ -166,7 +166,7 @@ public static class RandomUtils
 		return element;
 	}
 
-	public static T RandomElement<T>(List<T> list)
+	public static T RandomElement<T>(this List<T> list)
 	{
 		T element = default(T);
 		if (list.Count > 0)
@@ -180,7 +180,7 @@ public static class RandomUtils
 	/// Uniform over all elements of all lists; needs at least one element in total. It walks the
 	/// lists, subtracting each count until the index falls inside one.
 	/// </summary>
-	public static T RandomElement<T>(List<List<T>> metaList)
+	public static T RandomElement<T>(this List<List<T>> metaList)
 	{
 		int length = 0;
 		for (int i = 0; i < metaList.Count; i++)
@@ -229,7 +229,7 @@ public static class RandomUtils
 	/// <summary>
 	/// Fisher–Yates: the int Range excludes n, so k runs from i to n-1.
 	/// </summary>
-	public static void Shuffle<T>(IList<T> list)
+	public static void Shuffle<T>(this IList<T> list)
 	{
 		int n = list.Count;
 		int k;
@@ -247,7 +247,7 @@ public static class RandomUtils
 	/// Ties among top scorers are picked uniformly. The running best starts at 0, so if every score
 	/// is negative nothing is collected and default is returned.
 	/// </summary>
-	public static T PickRandomHighestScoring<T>(List<T> elements, IScorer<T> scorer)
+	public static T PickRandomHighestScoring<T>(this List<T> elements, IScorer<T> scorer)
 	{
 		List<T> highestScore = new List<T>();
 		int elementScore = 0;
@@ -272,7 +272,7 @@ public static class RandomUtils
 	/// Returns -1 for an empty list or a total of 0 or less. Weights [1, 3] give index 0 about 25%
 	/// of the time. Zero-weight entries are never chosen.
 	/// </summary>
-	public static int RandomWeight(List<float> weights)
+	public static int RandomWeight(this List<float> weights)
 	{
 		int result = -1;
 		float weightMax = 0;

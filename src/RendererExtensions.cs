@@ -29,6 +29,12 @@ public static class RendererExtensions
         color.a = alpha;
         renderer.color = color;
     }
+
+    public static Color SetAlpha(this Color color, float alpha)
+    {
+        color.a = alpha;
+        return color;
+    }
     
     public static void Colorize(this SpriteRenderer renderer, ColorizeType type, Color color, float strength)
     {

@@ -87,7 +87,7 @@ public class RunHistoryMenu : SubMenu {
         List<RunState> runHistory = Managers.Save.RunHistory;
 
         // Filter by any active filters
-        if (_filterByCalsatia != CalsatiaType.Any) {
+        if (_filterByCalsatia != CalsatiaType.Unknown) {
             // FindAll returns a new list, so filtering never changes the saved history list.
             runHistory = runHistory.FindAll(run => run.OnlyUsesCalsatia(_filterByCalsatia));
         }

@@ -60,11 +60,11 @@ public abstract class SafeBehaviour : MonoBehaviour {
 		return GetComponent<T>(true);
 	}
 
-	public T GetComponent<T>(bool logIfMissing) {
+	public T GetComponent<T>(bool required) {
 		T component = base.GetComponent<T>();
 		// The second Equals(null) check catches destroyed Unity objects, which compare equal to
 		// null through Equals even when the reference itself is not null.
-		if (IsNull(component) && logIfMissing) {
+		if (IsNull(component) && required) {
 			Log.Err(typeof(T) + " missing from " + gameObject + ".");
 		}
 		return component;
@@ -158,7 +158,7 @@ public abstract class SafeBehaviour : MonoBehaviour {
 		SetZ(other.GetReferenceRenderer(), zOffset);
 	}
 
-	virtual public void SetZ(Renderer reference, int zOffset) {
+	virtual public void SetZ(Renderer reference, int zOffset = 0) {
 		SetZ(reference.sortingLayerID, reference.sortingOrder + zOffset);
 	}
 
@@ -205,7 +205,7 @@ public abstract class SafeBehaviour : MonoBehaviour {
 	/// Shakes out and back each cycle: +d, then -2d, then +d, so the object ends where it started.
 	/// The amplitude falls off linearly with the remaining time. Each pass uses two periods.
 	/// </summary>
-	protected IEnumerator VibrateCoroutine(float duration, Vector2 distance, float period) {
+	protected IEnumerator VibrateCoroutine(float duration, Vector2 distance, float period = DamageConstants.HitStopVibrationPeriod) {
 		float remainingTime = duration;
 		WaitForSeconds periodWait = new WaitForSeconds(period);
 		while (remainingTime > 0) {
@@ -236,7 +236,7 @@ public abstract class SafeBehaviour : MonoBehaviour {
 		return ObjectUtils.IsActive(this);
 	}
 
-	public void SetAnchors(Vector2 anchorMin, Vector2 anchorMax, bool fitToAnchors, bool flipAnchors = false) {
+	public void SetAnchors(Vector2 anchorMin, Vector2 anchorMax, bool fitToAnchors = false, bool flipAnchors = false) {
 		EnsureInitialized();
 
 		if (_rectTransform != null) {

@@ -171,9 +171,9 @@ public class SaveManager : BasePersistentManager
 		WriteSaveGame();
 	}
 	
-	public void EnemyKilled(EntityEnum enemy, bool elite)
+	public void EnemyKilled(EntityEnum enemy, bool elite = false)
 	{
-		if (enemy != EntityEnum.None)
+		if (enemy != EntityEnum.Unknown)
 		{
 			_saveGame.EnemyKilled(enemy, elite);
 		}
@@ -210,7 +210,7 @@ public class SaveManager : BasePersistentManager
 	{
 		RunState runState = Managers.GameState.CurrentRun.runState;
 		runState.dateEnded = DateTime.Now;
-		runState.currentState = succeeded ? RunState.RunStateEnum.Victory : RunState.RunStateEnum.GameOver;
+		runState.currentState = succeeded ? RunState.RunStateEnum.Succeeded : RunState.RunStateEnum.Failed;
 		
 		_saveGame.completedRuns.Add(runState);
 		WriteSaveGame();

@@ -223,7 +223,7 @@ public class SceneComponentsManager : BaseManager
         _topHillHeight = Mathf.Max(_topHillHeight, height);
     }
 
-    public float GetGroundLevel(bool includeHills, bool includePlatforms)
+    public float GetGroundLevel(bool includeHills = false, bool includePlatforms = true)
     {
         EnsureInitialized();
 

@@ -125,7 +125,7 @@ public abstract class ScrollingMenu : SubMenu {
             _targetY = -option.transform.localPosition.y;
             // The selected option is centred, but clamped so that options near either end don't
             // scroll out of the pane.
-            _targetY = Cap(_targetY, _minY, _maxY);
+            _targetY = _targetY.Cap(_minY, _maxY);
         } else {
             // With no selection, or a null slot selected, the pane returns to its unshifted
             // position.

@@ -62,7 +62,7 @@ public class ShapeshiftLockDebuff : BaseDebuff
         if (_entity.CanShapeshift(true))
         {
             Managers.Audio.Play(sound, gameObject, false, false, 2.0f, true, false, false, false);
-            yield return _entity.ShapeshiftCoroutine(_entity.GetNextFormIndex(1), abruptly: true);
+            yield return _entity.ShapeshiftCoroutine(_entity.GetNextFormIndex(1), voluntary: false);
 
             // Shows each tint color for colorInterval seconds, then clears the tint.
             for (int i = 0; i < colors.Length; i++)

@@ -94,7 +94,7 @@ public class ShapeshiftLockHazard : PeriodicHazard
     protected override void AffectEntity(IEntity entity)
     {
         // CopyAndApply can return null, in which case nothing is registered.
-        ShapeshiftLockDebuff debuff = debuffPrefab.CopyAndApply<ShapeshiftLockDebuff>(this, entity);
+        ShapeshiftLockDebuff debuff = (ShapeshiftLockDebuff)debuffPrefab.CopyAndApply(this, entity);
 
         if (debuff != null)
         {

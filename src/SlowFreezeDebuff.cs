@@ -50,7 +50,7 @@ public class SlowFreezeDebuff : BaseDebuff
         _entity = (ActorEntity)target;
         _intensity = BaseIntensity;
 
-        if (target.GetFaction() == FactionEnum.Player)
+        if (target.GetFaction() == FactionEnum.Players)
         {
             _freezeTime = playerFreezeTime;
             _thawTime = playerThawTime;

@@ -79,7 +79,7 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
         bool alreadySelected = false;
         for (int i = 0; i < _gameState.PlayerStates.Count && !alreadySelected; i++)
         {
-            if (_gameState.PlayerStates[i].calsatiaType != CalsatiaTypeEnum.None)
+            if (_gameState.PlayerStates[i].calsatiaType != CalsatiaType.Unknown)
             {
                 alreadySelected = true;
             }

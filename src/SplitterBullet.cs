@@ -10,7 +10,7 @@ public class SplitterBullet : HomingBullet
         base.SpawnExplosion(reason);
         for (int i = 0; i < directions.Length; i++)
         {
-            DestructibleBullet spawnedBullet = Managers.Pool.PopFromPool<DestructibleBullet>(spawnedBulletPrefab, null, isPermanent: true);
+            DestructibleBullet spawnedBullet = Managers.Pool.PopFromPool<DestructibleBullet>(spawnedBulletPrefab, null);
             spawnedBullet.ShootFrom(_gun, DirectionUtils.AngleToUnaryVector(directions[i])); // Shoot it with the _gun, that way it avoids collision with owners bullet (if bullet came from this _gun)
             spawnedBullet.SetCenter(GetCenter());
 

@@ -10,11 +10,11 @@ using UnityEngine;
 public static class SpriteUtils {
 
     /// <summary> 暗示位置被限幅到最接近的0.1的倍数。保持Z不变。 </summary>
-    public static void ClampPosition(MonoBehaviour behaviour) { ClampPosition(behaviour.gameObject); }
+    public static void ClampPosition(this MonoBehaviour behaviour) { ClampPosition(behaviour.gameObject); }
     /// <summary>
     /// Snaps X and Y to the 0.1 grid and leaves Z alone, so sorting depth is kept.
     /// </summary>
-    public static void ClampPosition(GameObject obj) {
+    public static void ClampPosition(this GameObject obj) {
         obj.SetPosition(ClampPosition(obj.GetPosition()));
     }
     public static Vector3 ClampPosition(Vector3 position) {
@@ -27,7 +27,7 @@ public static class SpriteUtils {
     /// <summary>
     /// Rounds to the nearest multiple of 0.1, for example 1.26 becomes 1.3 and 1.24 becomes 1.2.
     /// </summary>
-    public static float Clamp(float value) {
+    public static float Clamp(this float value) {
         return value.RoundToStep(0.1f);
     }
 
@@ -63,7 +63,7 @@ public static class SpriteUtils {
     /// Toggles visibility every two end-of-frame yields until the time has passed, and always
     /// leaves the element visible when it returns.
     /// </summary>
-    public static IEnumerator BlinkCoroutine(IVisible visible, float time, TimeUtils.BoolDelegate shouldInterrupt = null) {
+    public static IEnumerator BlinkCoroutine(IVisible visible, float time = 1f, TimeUtils.BoolDelegate shouldInterrupt = null) {
         //确保在无敌时间中止的情况下可见性始终不变
         //此方法保证visible元素以visible状态结束运行（除非在运行过程中被更改）
 
@@ -96,7 +96,7 @@ public static class SpriteUtils {
     /// Builds local bounds from the sprite mesh vertices. This assumes the sprite has at least one
     /// vertex.
     /// </summary>
-    public static Bounds GetSpriteBounds(Sprite sprite) {
+    public static Bounds GetSpriteBounds(this Sprite sprite) {
         var vertices = sprite.vertices;
         var bounds = new Bounds(vertices[0], Vector2.zero);
         for(int i = 1; i < vertices.Length; i++) {
@@ -139,7 +139,7 @@ public static class SpriteUtils {
     /// <summary>
     /// Same fallback as the sprite lookup: a missing slot gets the first palette.
     /// </summary>
-    public static Material GetPlayerSlotPalette(Material[] palettes, int playerSlot) {
+    public static Material GetPlayerSlotPalette(this Material[] palettes, int playerSlot) {
         Material result;
         if(playerSlot >= palettes.Length) {
             result = palettes[0];

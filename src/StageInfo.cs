@@ -74,7 +74,7 @@ public abstract class StageInfo : SafeBehaviour
         bool canSpawn = CanSpawnIn(tile.terrain);
         if (!canSpawn)
         {
-            FeatureEnum[] features = tile.features;
+            var features = tile.features;
             foreach (FeatureEnum feature in features)
             {
                 if (CanSpawnIn(feature))

@@ -26,9 +26,9 @@ public class StageToShieldLightning : ElectricitySprite {
 		Direction direction;
 		// Past the band it turns back toward the centre line.
 		if (_segmentPosition.y > _maxY) {
-			direction = _direction == Direction.Back ? Direction.BackRight : Direction.FrontRight;
+			direction = _direction == Direction.Back ? Direction.DownBack : Direction.Back;
 		} else if (_segmentPosition.y < _minY) {
-			direction = _direction == Direction.Back ? Direction.BackLeft : Direction.FrontRight;
+			direction = _direction == Direction.Back ? Direction.UpBack : Direction.Back;
 		} else {
 			direction = base.GetNextDirection();
 		}

@@ -62,7 +62,7 @@ public class StormLightning : Lightning
     {
         _remainingBranches--;
         // Spawn lightning strike
-        StormLightning newStrike = (StormLightning)_pool.PopFromPool<IPoolObject>(Prefab, transform.parent, isPermanent: true);
+        StormLightning newStrike = (StormLightning)_pool.PopFromPool<IPoolObject>(Prefab, transform.parent);
         int remainingBranches = _remainingBranches / 2;
         newStrike._remainingBranches = remainingBranches;
         newStrike._remainingSegments = _remainingSegments;
@@ -95,7 +95,7 @@ public class StormLightning : Lightning
 
     private void OnActive()
     {
-        Explosion explosion = Managers.Pool.PopFromPool<Explosion>(explosionPrefab, isPermanent: true);
+        Explosion explosion = Managers.Pool.PopFromPool<Explosion>(explosionPrefab);
         if (explosion != null)
         {
             explosion.SetDamage(new ActualDamage(explosionDamage), this);

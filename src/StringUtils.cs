@@ -11,15 +11,15 @@ public static class StringUtils {
     /// text.
     /// </summary>
     private const string HighlightString = "<color=#{0}>{1}</color>";
-    public static string Highlight(string text) {
+    public static string Highlight(this string text) {
         return Highlight(text, Colors.HighlightColor);
     }
 
-    public static string Disable(string text) {
+    public static string Disable(this string text) {
         return Highlight(text, Colors.DisableColor);
     }
 
-    public static string Highlight(string text, Color color) {
+    public static string Highlight(this string text, Color color) {
         return string.Format(HighlightString, ColorUtility.ToHtmlStringRGB(color), text);
     }
 
@@ -29,7 +29,7 @@ public static class StringUtils {
     /// </summary>
     private static readonly TextGenerator textGenerator = new TextGenerator();
 
-    public static Vector2 GetTextSize(Text text) {
+    public static Vector2 GetTextSize(this Text text) {
         TextGenerationSettings settings = text.GetGenerationSettings(text.rectTransform.rect.size);
         return new Vector2(textGenerator.GetPreferredWidth(text.text, settings), textGenerator.GetPreferredHeight(text.text, settings));
     }
@@ -52,7 +52,7 @@ public static class StringUtils {
     /// Shows hours:minutes:seconds, for example 3725 seconds becomes "1:02:05". Days are dropped by
     /// TimeSpan.Hours.
     /// </summary>
-    public static string FormatTimeSpan(float seconds) {
+    public static string FormatTimeSpan(this float seconds) {
         TimeSpan time = TimeSpan.FromSeconds(seconds);
         string result = string.Format("{0:D1}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
         return result;

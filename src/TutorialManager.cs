@@ -215,7 +215,7 @@ public class TutorialManager : BaseManager
 		return queued;
 	}
 
-	public void DisplayTutorial(TutorialContent content, TutorialMode mode, bool fromQueue)
+	public void DisplayTutorial(TutorialContent content, TutorialMode mode, bool fromQueue = false)
 	{
 		_mode = mode;
 

@@ -39,7 +39,7 @@ public class TutorialPage : PoolObject
             if (texts[i] is SymbolText)
             {
                 SymbolText symbolText = (SymbolText)texts[i];
-                if (symbolText.inputDisplayMode != SymbolTextInputModes.Disabled)
+                if (symbolText.inputDisplayMode != SymbolTextInputDisplayMode.NoInputs)
                 {
                     _symbolTexts.Add(symbolText);
                 }

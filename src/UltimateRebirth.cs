@@ -41,7 +41,7 @@ public class UltimateRebirth : PoolObject
 
     public void StartRebirth(PlayerEntity entity)
     {
-        PlayerForm form = entity.GetActiveForm();
+        PlayerForm form = (PlayerForm)entity.GetActiveForm();
         _formIndex = form.GetFormIndex();
 
         // Health and ammo are stored before ejecting so the rebuilt machine gets them back.

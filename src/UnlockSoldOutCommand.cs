@@ -4,7 +4,7 @@
 class UnlockSoldOutCommand : BaseCommand
 {
     public UnlockSoldOutCommand()
-        : base(Managers.Module.GetSoldOutIcon(beast: true))
+        : base(Managers.Module.GetSoldOutIcon(large: true))
     {
     }
 

@@ -43,7 +43,7 @@ public class UnlocksManager : BaseManager
 
 		foreach (ModuleEnum module in Enum.GetValues(typeof(ModuleEnum)))
 		{
-			if (!module.IsEmpty() && (_moduleManager.GetModuleUnlockState(module) == ModuleUnlockEnum.Locked))
+			if (!module.IsEmpty() && (_moduleManager.GetModuleUnlockState(module) == UnlockStateEnum.Locked))
 			{
 				unlockables.Add(module);
 			}

@@ -43,7 +43,7 @@ public class VictoryAchievementsChecker : BaseAchievementsChecker
 			//
 			// Ogmios - Destroy a City stage only with punches
 			//
-			if(_canEarnOgmiosPunchOnlyAchievement && !result.source.GetGameObject().HasProperty(AchievementPropertyEnum.Ogmios_Punch))
+			if(_canEarnOgmiosPunchOnlyAchievement && !HasProperty(result.source.GetGameObject(), AchievementPropertyEnum.Ogmios_Punch))
 			{
 				_canEarnOgmiosPunchOnlyAchievement = false;
 			}
@@ -64,7 +64,7 @@ public class VictoryAchievementsChecker : BaseAchievementsChecker
 		{
 			// Overwritten on every objective destruction, so only the last objective's killer
 			// counts.
-			_lastObjectiveDestroyedByUltimate = result.source.GetGameObject().HasProperty(AchievementPropertyEnum.Ultimate);
+			_lastObjectiveDestroyedByUltimate = HasProperty(result.source.GetGameObject(), AchievementPropertyEnum.Ultimate);
 		}
 	}
 

@@ -125,7 +125,7 @@ public class VictoryManager : BaseManager
 			// Health is restored after pickups, so it is not counted until collection is done.
 			for (int i = 0; i < players.Count; i++)
 			{
-				players[i].RestoreHealth();
+				players[i].RestoreHealth(DamageConstants.HealthRestoredOnVictory);
 			}
 
 			// Wait a split second before going back to the map

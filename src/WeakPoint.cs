@@ -24,7 +24,7 @@ public class WeakPoint : PoolObject, ITarget
     /// Shared converter for debris explosion particle counts.
     /// </summary>
     private static readonly IntConverter DamageToParticlesConverter =
-        new IntConverter(minT: 0.3f, maxT: 1f);
+        new IntConverter(ratio: 0.3f, constant: 1f);
 
     public SpriteRenderer cracksRenderer;
     public SpriteRenderer holeRenderer;
@@ -315,6 +315,14 @@ public class WeakPoint : PoolObject, ITarget
     public void SetHitStun(float duration)
     {
         // Weak points ignore hit-stun debuffs.
+    }
+
+    /// <summary>
+    /// Deals lethal environment damage, as for any other target.
+    /// </summary>
+    public void InstantKill()
+    {
+        DamageUtils.InstantKill(this);
     }
 
     /// <summary>

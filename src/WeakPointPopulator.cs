@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Utility class for <see cref="BaseStructure"/>s that need to instantiate <see cref="WeakPoint"/> grids.
 /// </summary>
-public class WeakPointPopulator : Preloadable, IAttachable
+public class WeakPointPopulator : Preloadable, IAttachable, IOccludable
 {
     [Tooltip("Minimum space between two weak points.")]
     public Vector2 innerWeakPointSpacing = new Vector2(1.9f, 1.9f);

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marks the holders of attack tokens.
+/// </summary>
+public interface IAttackTokenRequester {
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something actors can stand on.
+/// </summary>
+public interface IPlatform {
+    PlatformType GetPlatformType();
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Marks projectiles (bullets, lightning, chains).
+/// </summary>
+public interface IProjectile {
+}

@@ -1,0 +1,5 @@
+public enum IconShapeEnum {
+    Square,
+    Round,
+    Octogonal
+}

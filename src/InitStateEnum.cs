@@ -1,0 +1,5 @@
+public enum InitStateEnum {
+    Uninitialized,
+    Initializing,
+    Initialized
+}

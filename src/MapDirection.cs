@@ -1,0 +1,8 @@
+public enum MapDirection {
+    NotDefined,
+    Neutral,
+    North,
+    East,
+    South,
+    West
+}

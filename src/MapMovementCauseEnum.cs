@@ -1,0 +1,5 @@
+public enum MapMovementCauseEnum {
+    PlayerMovement,
+    ReturnToMap,
+    DebugSkipTurn
+}

@@ -1,0 +1,8 @@
+public enum MapNavEnum {
+    Default,
+    EasyTerrain,
+    HardTerrain,
+    Road,
+    Water,
+    Lava
+}

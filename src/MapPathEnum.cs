@@ -1,0 +1,5 @@
+public enum MapPathEnum {
+    Road,
+    River,
+    LavaRiver
+}

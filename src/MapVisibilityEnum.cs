@@ -1,0 +1,5 @@
+public enum MapVisibilityEnum {
+    Invisible,
+    Fogged,
+    Visible
+}

@@ -1,0 +1,4 @@
+public enum ModuleAnchorType {
+    Hand,
+    Eye
+}

@@ -1,0 +1,6 @@
+public enum ModuleAnimType {
+    None,
+    Command,
+    Throw,
+    Dash
+}

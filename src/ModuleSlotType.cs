@@ -1,0 +1,12 @@
+public enum ModuleSlotType {
+    None,
+    Normal,
+    CantSwap,
+    CantReplace,
+    Passive,
+    Primary,
+    Secondary,
+    Core,
+    Calsatia,
+    Universal
+}

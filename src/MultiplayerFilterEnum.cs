@@ -1,0 +1,6 @@
+public enum MultiplayerFilterEnum {
+    Any,
+    All,
+    SinglePlayer,
+    MultiPlayer
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// WeakPoint relies on the order None < Minor < Major < Full.
+/// </summary>
+public enum OcclusionEnum {
+    None,
+    Minor,
+    Major,
+    Full
+}

@@ -1,0 +1,11 @@
+public enum PickupType {
+    SmallScrap,
+    LargeScrap,
+    Health,
+    SmallAmmo,
+    LargeAmmo,
+    ModuleCharge,
+    EjectCharge,
+    Ultimate,
+    Core
+}

@@ -1,0 +1,5 @@
+public enum PilotType {
+    Unknown,
+    AlienHumanoid,
+    Ephra
+}

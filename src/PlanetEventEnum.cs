@@ -1,0 +1,7 @@
+public enum PlanetEventEnum {
+    Heart,
+    ActiveModule,
+    PassiveModule,
+    ShieldCollapse,
+    Exit
+}

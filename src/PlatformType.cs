@@ -1,0 +1,9 @@
+public enum PlatformType {
+    Standard,
+    Terrain,
+    Bridge,
+    DropDown,
+    DropDownNonShadowable,
+    StructureTop_Standard,
+    StructureTop_ReceiveShadows
+}

@@ -1,0 +1,14 @@
+public enum PlayStateEnum {
+    Preloading,
+    StageIntro,
+    Playing,
+    Paused,
+    PausedPlusNewPlayer,
+    NewPlayer,
+    Continue,
+    GameOver,
+    Victory,
+    ChoosingSector,
+    ActionCutscene,
+    MapCutscene
+}

@@ -1,0 +1,6 @@
+public enum PlayerUIScaleEnum {
+    Any,
+    SinglePlayer,
+    TwoPlayers,
+    ThreeOrFourPlayers
+}

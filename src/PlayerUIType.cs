@@ -1,0 +1,5 @@
+public enum PlayerUIType {
+    None,
+    HealthOnly,
+    Full
+}

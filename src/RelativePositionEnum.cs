@@ -1,0 +1,7 @@
+public enum RelativePositionEnum {
+    Close,
+    Mid,
+    Far,
+    Above,
+    Below
+}

@@ -1,0 +1,5 @@
+public enum SideEnum {
+    Left,
+    Right,
+    Random
+}

@@ -1,0 +1,6 @@
+public enum SideProgressionEnum {
+    Fixed,
+    Alternating,
+    Random,
+    Closest
+}

@@ -1,0 +1,19 @@
+public enum SpawnCauseEnum {
+    Player_PreExisting,
+    Player_DebugPreinitialized,
+    Player_StartPressed,
+    Player_CalsatiaSelected,
+    Player_DeliveryCapsule,
+    Player_CalsatiaEntrance,
+    Player_PilotEntrance,
+    Player_EjectPilot,
+    Player_RideCalsatia,
+    Player_Respawn,
+    Player_Resurrection,
+    Player_ShopRevive,
+    Player_UltimateEjectPilot,
+    Player_UltimateCalsatiaRebirth,
+    Enemy_SpawnedByAnotherEnemy,
+    Drone_Undock,
+    Spawnable_Spawner
+}

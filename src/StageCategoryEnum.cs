@@ -1,0 +1,8 @@
+public enum StageCategoryEnum {
+    None,
+    Map,
+    Spaceship,
+    FreeModule,
+    ExtraHeart,
+    Boss
+}

@@ -1,0 +1,8 @@
+public enum StageStateEnum {
+    Normal,
+    Easy,
+    ExtraEasy,
+    Fleeing,
+    Exploding,
+    Destroyed
+}

@@ -1,0 +1,20 @@
+public enum StageTypeEnum {
+    Undefined,
+    City,
+    ShieldGenerator,
+    TruckConvoy,
+    TankSquad,
+    BomberSquad,
+    Supertank,
+    Battleship,
+    KnightRobotPrototypeBoss,
+    KnightRobotBoss,
+    ActiveModule,
+    PassiveModule,
+    HeartInstall,
+    Spaceship,
+    ExitSpaceship,
+    Credits,
+    CreditsFromMap,
+    CreditsFromCodex
+}

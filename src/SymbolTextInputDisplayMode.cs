@@ -1,0 +1,6 @@
+public enum SymbolTextInputDisplayMode {
+    PlayerChoice,
+    Actions,
+    Inputs,
+    NoInputs
+}

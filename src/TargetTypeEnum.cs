@@ -1,0 +1,7 @@
+public enum TargetTypeEnum {
+    Actor,
+    WeakPoint,
+    Bullet,
+    Structure,
+    Other
+}

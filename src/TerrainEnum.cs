@@ -1,0 +1,8 @@
+public enum TerrainEnum {
+    Undefined,
+    None,
+    Desert,
+    Beach,
+    Water,
+    Lava
+}

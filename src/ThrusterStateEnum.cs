@@ -1,0 +1,8 @@
+public enum ThrusterStateEnum {
+    Off,
+    Jump,
+    SuperJump,
+    Hover,
+    WaterHover,
+    Dash
+}

@@ -1,0 +1,6 @@
+public enum TutorialMode {
+    Popup,
+    MainMenu,
+    Pause,
+    PauseMenu
+}

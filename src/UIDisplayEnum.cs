@@ -1,0 +1,7 @@
+public enum UIDisplayEnum {
+    Scrap,
+    Cores,
+    Credits,
+    CurrentWorld,
+    PressStartToJoin
+}

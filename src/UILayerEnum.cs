@@ -1,0 +1,14 @@
+public enum UILayerEnum {
+    GameUI,
+    ActionUI,
+    PlayerUI,
+    PickupTravelers,
+    FreeModuleUI,
+    CalsatiaSelectMenu,
+    Menu,
+    Tutorial,
+    Cutscene,
+    EndingCredits,
+    SystemUI,
+    Debug
+}

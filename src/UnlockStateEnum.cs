@@ -1,0 +1,6 @@
+public enum UnlockStateEnum {
+    Locked,
+    Mystified,
+    Unlocked_Unseen,
+    Unlocked_Seen
+}

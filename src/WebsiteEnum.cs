@@ -1,0 +1,12 @@
+public enum WebsiteEnum {
+    OfficialWebsite,
+    Steam,
+    HumbleStore,
+    Discord,
+    Twitter,
+    DSFanatic1,
+    DSFanatic2,
+    Fox,
+    MetalHeadbanger,
+    RetroFan
+}

@@ -4,9 +4,9 @@
 //
 // Notes for the other parts of the stand-in (same assembly):
 // - Engine components that need to know when they become enabled/active, disabled or destroyed can override the internal
-//   hooks Component.OnEngineEnable / OnEngineDisable / OnEngineDestroy (script messages are only sent to MonoBehaviours
+//   hooks Component.OnEngineAwake / OnEngineEnable / OnEngineDisable / OnEngineDestroy (script messages are only sent to MonoBehaviours
 //   and ScriptableObjects, as in the engine).
-// - GameObject.SendMessageToComponents(name, arg) (see GameObject.cs) delivers a message such as OnTriggerEnter2D to every
+// - GameObject.SendMessageToComponents(target, name, arg) (see GameObject.cs) delivers a message such as OnTriggerEnter2D to every
 //   MonoBehaviour of a GameObject (also disabled ones, like the engine's physics messages).
 // - [RequireComponent] on a component type is honoured by AddComponent (a RectTransform replaces the plain Transform).
 using System;

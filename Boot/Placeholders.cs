@@ -7,6 +7,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -22,21 +23,70 @@ static class Placeholders
     private static readonly Dictionary<Type, Type[]> Companions = new Dictionary<Type, Type[]>
     {
         { typeof(MusicAudioSource), new[] { typeof(AudioSource) } },
+        { typeof(PoolAudioSource), new[] { typeof(AudioSource) } },
         { typeof(CanvasManager), new[] { typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler) } },
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
         { typeof(Emitter), new[] { typeof(ParticleSystem), typeof(ParticleSystemRenderer) } },
+        { typeof(Camera), new[] { typeof(PostProcessing) } },
+        { typeof(WorldCanvas), new[] { typeof(Canvas) } },
+        { typeof(MainMenuCalsatiaArt), new[] { typeof(Animator) } },
+        { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
+    };
+
+    // Arrays that the game's code reads its first element from: they get one placeholder element.
+    private static readonly HashSet<string> OneElementArrays = new HashSet<string>
+    {
+        "MainMenuCalsatiaArt.images", "MultiTextMenuOption.texts",
+        "PatchNotesDisplay.patchNotesFiles",
+    };
+
+    // Serialized values that the scenes and prefabs set and the game's code can't run without.
+    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    {
+        { "SinglePlayerMenu.columns", 1 },
+    };
+
+    // The prefab that stands for a field of an abstract type: the named type, else the first
+    // concrete type of the game that derives from it.
+    private static readonly Dictionary<Type, Type> Concrete = new Dictionary<Type, Type>
+    {
+        { typeof(BaseMenuOption), typeof(TextMenuOption) },
+        { typeof(BasePlayer), typeof(CalsatiaSelectPlayer) },
+    };
+
+    // Fields of an abstract type whose prefab is a given concrete type.
+    private static readonly Dictionary<string, Type> FieldTypes = new Dictionary<string, Type>
+    {
+        { "MainMenuManager.mainMenuPrefab", typeof(MainMenu) },
     };
 
     private static Component AddWithCompanions(GameObject go, Type type)
     {
-        if (Companions.TryGetValue(type, out Type[] companions))
+        for (Type t = type; t != null; t = t.BaseType)
         {
-            foreach (Type companion in companions)
+            if (Companions.TryGetValue(t, out Type[] companions))
             {
-                go.AddComponent(companion);
+                foreach (Type companion in companions)
+                {
+                    go.AddComponent(companion);
+                }
             }
         }
         return go.AddComponent(type);
+    }
+
+    private static Type ConcreteType(Type type)
+    {
+        if (!type.IsAbstract)
+        {
+            return type;
+        }
+        if (!Concrete.TryGetValue(type, out Type concrete))
+        {
+            concrete = type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).FirstOrDefault();
+            Concrete[type] = concrete;
+        }
+        return concrete;
     }
 
     /// <summary>A live scene object holding a component of type T, its references filled.</summary>
@@ -59,11 +109,26 @@ static class Placeholders
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!IsSerialized(field) || !IsEmpty(field.GetValue(target)))
+                if (!IsSerialized(field))
                 {
                     continue;
                 }
-                object value = Make(field.FieldType, field.Name, target as Component, depth, path);
+                if (Values.TryGetValue(type.Name + "." + field.Name, out object set))
+                {
+                    field.SetValue(target, set);
+                }
+                if (!IsEmpty(field.GetValue(target)))
+                {
+                    continue;
+                }
+                object value = Make(FieldTypes.TryGetValue(type.Name + "." + field.Name, out Type fieldType) ? fieldType : field.FieldType,
+                    field.Name, target as Component, depth, path);
+                if (value is Array array && array.Length == 0 && OneElementArrays.Contains(type.Name + "." + field.Name))
+                {
+                    array = Array.CreateInstance(field.FieldType.GetElementType(), 1);
+                    array.SetValue(Make(field.FieldType.GetElementType(), field.Name, target as Component, depth, path), 0);
+                    value = array;
+                }
                 if (value != null)
                 {
                     field.SetValue(target, value);
@@ -137,6 +202,15 @@ static class Placeholders
 
     private static Object New(Type type)
     {
+        if (type == typeof(Sprite))
+        {
+            return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        }
+        if (type == typeof(AudioClip))
+        {
+            // One second of silence.
+            return AudioClip.Create("Silence", 44100, 1, 44100, false);
+        }
         if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null)
         {
             return (Object)Activator.CreateInstance(type, true);
@@ -158,7 +232,8 @@ static class Placeholders
 
     private static Component MakeComponent(Type type, string fieldName, Component owner, int depth, HashSet<Type> path)
     {
-        if (type.IsAbstract || type.IsInterface || depth >= MaxDepth || path.Contains(type))
+        type = type.IsInterface ? null : ConcreteType(type);
+        if (type == null || type.IsAbstract || type.IsInterface || depth >= MaxDepth || path.Contains(type))
         {
             return null;
         }
@@ -175,7 +250,7 @@ static class Placeholders
                 go.AddComponent<RectTransform>();
                 prefab = AddWithCompanions(go, type);
                 Prefabs[type] = prefab;
-                Fill(prefab, depth + 1, deeper);
+                Fill(prefab, 0, deeper);
             }
             return prefab;
         }

@@ -51,7 +51,7 @@ public static class Program
         Console.WriteLine(EngineLoop.QuitRequested ? "== Quit after " + Time.frameCount + " frames" : "== Stopped after " + frames + " frames");
         Console.WriteLine("== Scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Console.WriteLine("== Texts on screen:");
-        foreach (string text in Screen.Texts())
+        foreach (string text in DisplayTexts.Texts())
         {
             Console.WriteLine("  " + text);
         }

@@ -3,6 +3,8 @@
 // the managers that Managers.EnsureInitialized finds, and the persistent managers (kept across loads
 // by the game itself), with their inspector references as blank placeholders.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -21,16 +23,16 @@ public static class Scenes
         typeof(AchievementsManager), typeof(AnimationManager), typeof(AudioManager), typeof(CameraManager),
         typeof(CanvasManager), typeof(DebugManager), typeof(EffectsManager), typeof(EventManager),
         typeof(GameFlowManager), typeof(HapticsManager), typeof(LayerManager), typeof(ModuleManager),
-        typeof(PauseManager), typeof(PhysicsManager), typeof(PlayerInputManager), typeof(PlayersManager),
+        typeof(PhysicsManager), typeof(PlayerInputManager), typeof(PlayersManager),
         typeof(PoolManager), typeof(ScreenManager), typeof(TimeManager), typeof(TutorialManager),
-        typeof(UIManager), typeof(UnlocksManager), typeof(HazardManager), typeof(PlanetaryResistanceManager),
-        typeof(WorldCanvas), typeof(StageInfoManager), typeof(PlayerInfoManager), typeof(FluidManager),
+        typeof(UIManager), typeof(UnlocksManager), typeof(SpawnManager), typeof(HazardManager), typeof(PlanetaryResistanceManager),
+        typeof(WorldCanvas), typeof(WorldManager), typeof(StageInfoManager), typeof(PlayerInfoManager), typeof(FluidManager),
     };
 
     public static void Register()
     {
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
-        SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(typeof(MainMenuManager)));
+        SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager)));
     }
 
     private static void BuildLoadingScreen()
@@ -40,22 +42,19 @@ public static class Scenes
     }
 
     /// <summary>A scene with its scene manager, the managers and the persistent managers.</summary>
-    public static void BuildManagedScene(Type sceneManager, params Type[] sceneManagers)
+    public static void BuildManagedScene(string name, Type sceneManager, params Type[] sceneManagers)
     {
+        Placeholders.Add<Scene>(new GameObject("Scene", typeof(RectTransform))).sceneName = name;
         var root = new GameObject("Managers", typeof(RectTransform));
         foreach (Type type in PersistentManagers)
         {
-            Placeholders.Add(new GameObject(type.Name, typeof(RectTransform)), type);
-        }
-        foreach (Type type in CommonManagers)
-        {
-            Child(root, type);
-        }
-        foreach (Type type in sceneManagers)
-        {
-            Child(root, type);
+            Setup(Placeholders.Add(new GameObject(type.Name, typeof(RectTransform)), type));
         }
         Child(root, sceneManager);
+        foreach (Type type in CommonManagers.Concat(sceneManagers))
+        {
+            Child(root, type);
+        }
     }
 
     private static Component Child(GameObject root, Type type)
@@ -72,6 +71,44 @@ public static class Scenes
                 Placeholders.Add<LayerCanvas>(canvas).layer = layer;
             }
         }
-        return Placeholders.Add(go, type);
+        return Setup(Placeholders.Add(go, type));
+    }
+
+    /// <summary>The scene data that a manager's code can't run without.</summary>
+    private static Component Setup(Component component)
+    {
+        if (component is AchievementsManager achievements)
+        {
+            // One pair of blank icons an achievement.
+            achievements.achievementIcons = Enum.GetValues(typeof(AchievementEnum)).Cast<AchievementEnum>().Distinct().Select(achievement =>
+            {
+                var icons = new AchievementsManager.AchievementIcons { achievement = achievement };
+                Placeholders.Fill(icons, 0, new HashSet<Type>());
+                return icons;
+            }).ToArray();
+        }
+        if (component is MusicManager music)
+        {
+            // One list of tracks a music type, each with its blank default track.
+            music.soundtrack = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Distinct().Select(musicType =>
+            {
+                var tracks = new MusicManager.MusicTypeTracks { music = musicType };
+                Placeholders.Fill(tracks, 0, new HashSet<Type>());
+                return tracks;
+            }).ToArray();
+        }
+        if (component is WorldManager worlds)
+        {
+            // One world type information a world type, each a child of the world manager.
+            worlds.worldTypes = Enum.GetValues(typeof(WorldType)).Cast<WorldType>().Distinct().Select(worldType =>
+            {
+                var info = new GameObject(worldType.ToString(), typeof(RectTransform));
+                info.transform.SetParent(worlds.transform, false);
+                WorldTypeInfo worldInfo = Placeholders.Add<WorldTypeInfo>(info);
+                worldInfo.worldType = worldType;
+                return worldInfo;
+            }).ToArray();
+        }
+        return component;
     }
 }

@@ -66,13 +66,17 @@ public static class ComponentExtensions
     }
 
     /// <summary>
-    /// Instantiates the prefab under the parent and then sets the copy's active state, whatever the
+    /// Instantiates the prefab under the parent with the copy in the given active state, whatever the
     /// prefab's own state was.
     /// </summary>
     public static T InstantiateActive<T>(this T prefab, Transform parent = null, bool active = true) where T : Component
     {
+        // The copy is made in the wanted state, so an inactive one gets no Awake or OnEnable yet.
+        GameObject original = prefab.gameObject;
+        bool wasActive = original.activeSelf;
+        original.SetActive(active);
         T instance = Object.Instantiate(prefab, parent);
-        instance.gameObject.SetActive(active);
+        original.SetActive(wasActive);
         return instance;
     }
 }

@@ -1,11 +1,13 @@
 public static class PlayStateEnumExtensions
 {
     /// <summary>
-    /// Menu movement is allowed only while paused, in victory, or during the stage intro.
+    /// Menu movement is allowed while playing (the main menu and the scenes' own menus), paused, in
+    /// victory, or during the stage intro.
     /// </summary>
     public static bool AllowsMenuMovement(this PlayStateEnum state)
     {
-        return (state == PlayStateEnum.Paused
+        return (state == PlayStateEnum.Playing
+            || state == PlayStateEnum.Paused
             || state == PlayStateEnum.Victory
             || state == PlayStateEnum.StageIntro);
     }

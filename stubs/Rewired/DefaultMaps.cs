@@ -33,7 +33,7 @@ namespace Rewired
                 Key(menu, "Return", Actions.Accept, Pole.Positive);
                 Key(menu, "Backspace", Actions.Cancel, Pole.Positive);
                 Key(menu, "Escape", Actions.Menu, Pole.Positive);
-                Key(menu, "Return", Actions.Start, Pole.Positive);
+                Key(menu, "Escape", Actions.Start, Pole.Positive);
                 Key(menu, "F1", Actions.DebugMenu, Pole.Positive);
             }
             else

@@ -39,11 +39,6 @@ namespace Rewired
         public event Action<TimedOutEventData> TimedOutEvent;
         public event Action<ConflictFoundEventData> ConflictFoundEvent;
 
-        public bool isRunning
-        {
-            get { return _state != State.Idle; }
-        }
-
         public bool Start(Context context)
         {
             if (context == null || context.controllerMap == null || context.controllerMap.controller == null

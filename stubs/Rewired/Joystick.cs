@@ -46,11 +46,6 @@ namespace Rewired
             AddElement(new ControllerElement(DPadLeft, "D-Pad Left", ControllerElementType.Button));
         }
 
-        public int vibrationMotorCount
-        {
-            get { return MotorCount; }
-        }
-
         /// <summary>
         /// Runs a motor at a level from 0 to 1. A duration above 0 ends the vibration after that many
         /// unscaled seconds; otherwise it runs until stopped.

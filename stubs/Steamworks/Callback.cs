@@ -17,26 +17,15 @@ namespace Steamworks
             SteamAPI.ResetActions.Add(() => Registered.Clear());
         }
 
-        public Callback(DispatchDelegate func)
+        Callback(DispatchDelegate func)
         {
-            Register(func);
+            _func = func;
+            Registered.Add(this);
         }
 
         public static Callback<T> Create(DispatchDelegate func)
         {
             return new Callback<T>(func);
-        }
-
-        public void Register(DispatchDelegate func)
-        {
-            _func = func;
-            if (!Registered.Contains(this))
-                Registered.Add(this);
-        }
-
-        public void Unregister()
-        {
-            Registered.Remove(this);
         }
 
         internal static void Dispatch(T data)

@@ -11,9 +11,12 @@ namespace UnityEngine.UI
 
         public virtual Color color { get; set; } = Color.white;
 
+        private static Material s_DefaultMaterial;
+
+        // With no material set, a graphic answers with the default UI material, as in the engine.
         public virtual Material material
         {
-            get { return _material; }
+            get { return _material ?? (s_DefaultMaterial ?? (s_DefaultMaterial = new Material((Shader)null) { name = "Default UI Material" })); }
             set { _material = value; }
         }
 

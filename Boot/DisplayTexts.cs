@@ -1,10 +1,11 @@
-// The start's screen for a run with no display: the texts that the active UI shows, in hierarchy order.
+// The start's screen for a run with no display: the texts that the active UI shows (active, under no
+// disabled canvas), in hierarchy order.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Screen
+public static class DisplayTexts
 {
     public static List<string> Texts()
     {
@@ -13,7 +14,8 @@ public static class Screen
         {
             foreach (Text text in root.GetComponentsInChildren<Text>())
             {
-                if (text.isActiveAndEnabled && !string.IsNullOrWhiteSpace(text.text))
+                if (text.isActiveAndEnabled && !string.IsNullOrWhiteSpace(text.text)
+                    && text.GetComponentsInParent<Canvas>().All(canvas => canvas.enabled))
                 {
                     texts.Add(text.text.Replace("\n", " "));
                 }

@@ -1,0 +1,37 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class BootTests
+{
+    [Fact]
+    public void StartGoesFromSceneZeroToTheMainMenuOptions()
+    {
+        string dataPath = GameStart.ToMainMenu();
+
+        Assert.Equal("Main Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(File.Exists(Path.Combine(dataPath, "saveGame.sav")));
+        var texts = DisplayTexts.Texts();
+        Assert.Contains(MenuStrings.StartGame, texts);
+        Assert.Contains(MenuStrings.ExitGame, texts);
+    }
+
+    [Fact]
+    public void ExitConfirmedWritesTheSaveAndQuits()
+    {
+        string dataPath = GameStart.ToMainMenu();
+        File.Delete(Path.Combine(dataPath, "saveGame.sav"));
+
+        foreach (string press in new[] { "Cancel", "Accept", "Up", "Accept" })
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(30);
+        }
+
+        Assert.True(EngineLoop.QuitRequested);
+        Assert.True(File.Exists(Path.Combine(dataPath, "saveGame.sav")));
+    }
+}

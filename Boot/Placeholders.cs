@@ -60,8 +60,66 @@ static class Placeholders
         { "MainMenuManager.mainMenuPrefab", typeof(MainMenu) },
     };
 
+    private static readonly Dictionary<Type, List<Type>> EngineCompanions = new Dictionary<Type, List<Type>>();
+
+    /// <summary>
+    /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), read from
+    /// the calls in its methods' bodies: the prefab in the scene would have carried them.
+    /// </summary>
+    private static List<Type> GetEngineCompanions(Type type)
+    {
+        if (EngineCompanions.TryGetValue(type, out List<Type> found))
+        {
+            return found;
+        }
+        found = new List<Type>();
+        // SafeBehaviour's own lookups are optional: they look for what a script may carry.
+        for (Type t = type; t != null && t != typeof(SafeBehaviour) && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+        {
+            foreach (MethodBase method in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .Cast<MethodBase>().Concat(t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)))
+            {
+                byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+                for (int i = 0; il != null && i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x28 && il[i] != 0x6F)
+                    {
+                        continue;
+                    }
+                    MethodBase called;
+                    try
+                    {
+                        called = t.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), t.GetGenericArguments(), method.IsGenericMethod ? method.GetGenericArguments() : null);
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
+                    if (called is MethodInfo info && info.IsGenericMethod && info.Name == "GetComponent")
+                    {
+                        Type component = info.GetGenericArguments()[0];
+                        if (component.Assembly == typeof(Component).Assembly && typeof(Component).IsAssignableFrom(component)
+                            && !component.IsAbstract && component != typeof(Transform) && component != typeof(RectTransform) && !found.Contains(component))
+                        {
+                            found.Add(component);
+                        }
+                    }
+                }
+            }
+        }
+        EngineCompanions[type] = found;
+        return found;
+    }
+
     private static Component AddWithCompanions(GameObject go, Type type)
     {
+        foreach (Type companion in GetEngineCompanions(type))
+        {
+            if (go.GetComponents<Component>().All(c => c.GetType() != companion))
+            {
+                go.AddComponent(companion);
+            }
+        }
         for (Type t = type; t != null; t = t.BaseType)
         {
             if (Companions.TryGetValue(t, out Type[] companions))

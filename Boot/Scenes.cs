@@ -29,10 +29,28 @@ public static class Scenes
         typeof(WorldCanvas), typeof(WorldManager), typeof(StageInfoManager), typeof(PlayerInfoManager), typeof(FluidManager),
     };
 
+    // The game's scenes hold every manager of the game but the scene managers, the persistent ones and
+    // the scene-specific players managers.
+    private static readonly Type[] GameManagers = typeof(BaseManager).Assembly.GetTypes()
+        .Where(t => !t.IsAbstract && typeof(BaseManager).IsAssignableFrom(t) && !typeof(BasePersistentManager).IsAssignableFrom(t)
+            && !typeof(BaseSceneManager).IsAssignableFrom(t) && t.BaseType != typeof(PlayersManager))
+        .OrderBy(t => t.Name).ToArray();
+
     public static void Register()
     {
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
-        SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager)));
+        SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager), CommonManagers));
+        Register(GameFlowManager.SceneName_Spaceship, typeof(SpaceshipSceneManager), typeof(SpaceshipPlayersManager));
+        Register(GameFlowManager.SceneName_MapGenerator, typeof(MapGeneratorSceneManager));
+        Register(GameFlowManager.SceneName_Map, typeof(MapSceneManager), typeof(MapPlayersManager));
+        Register(GameFlowManager.SceneName_Credits, typeof(CreditsSceneManager));
+    }
+
+    /// <summary>A game scene: its scene manager, its own managers in place of the ones they derive from, and the others.</summary>
+    private static void Register(string name, Type sceneManager, params Type[] ownManagers)
+    {
+        Type[] managers = GameManagers.Where(t => !ownManagers.Any(own => own.IsSubclassOf(t))).Concat(ownManagers).ToArray();
+        SceneManager.RegisterScene(name, () => BuildManagedScene(name, sceneManager, managers));
     }
 
     private static void BuildLoadingScreen()
@@ -42,7 +60,7 @@ public static class Scenes
     }
 
     /// <summary>A scene with its scene manager, the managers and the persistent managers.</summary>
-    public static void BuildManagedScene(string name, Type sceneManager, params Type[] sceneManagers)
+    public static void BuildManagedScene(string name, Type sceneManager, Type[] managers)
     {
         Placeholders.Add<Scene>(new GameObject("Scene", typeof(RectTransform))).sceneName = name;
         var root = new GameObject("Managers", typeof(RectTransform));
@@ -51,7 +69,7 @@ public static class Scenes
             Setup(Placeholders.Add(new GameObject(type.Name, typeof(RectTransform)), type));
         }
         Child(root, sceneManager);
-        foreach (Type type in CommonManagers.Concat(sceneManagers))
+        foreach (Type type in managers)
         {
             Child(root, type);
         }

@@ -48,3 +48,28 @@ public class EngineLoopTests
         Assert.True(Time.time >= 0.5f);
     }
 }
+
+[Collection("Engine")]
+public class GameLoopTests
+{
+    /// <summary>
+    /// In the started game the logo (awake through SafeBehaviour, its intro a coroutine of timed waits) is skipped by
+    /// a press that its Update sees: the main menu comes at once instead of after the intro.
+    /// </summary>
+    [Fact]
+    public void PressDuringTheLogoIntroSkipsToTheMainMenu()
+    {
+        EngineLoop.Reset();
+        Managers.PersistentManagers.Clear();
+        Program.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.IO.Path.GetRandomFileName()));
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<GameLogo>() != null && !Managers.GameState.showLogoIntro, 600));
+        EngineLoop.RunFrames(10);
+        Assert.Null(Object.FindObjectOfType<MainMenu>());
+
+        Keys.Press("Accept", true);
+        EngineLoop.RunFrames(Keys.HoldFrames);
+        Keys.Press("Accept", false);
+
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<MainMenu>() != null, 5));
+    }
+}

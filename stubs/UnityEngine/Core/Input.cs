@@ -14,6 +14,9 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
+        // The keys of the Rewired stand-in's default keyboard map, so that its presses reach anyKey too.
+        Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, S = 115, Z = 122,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, F1 = 282,
         Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
         Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
         C = 99, F = 102, M = 109, N = 110, U = 117, V = 118, X = 120,

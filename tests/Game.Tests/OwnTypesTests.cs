@@ -6,6 +6,7 @@ using Xunit;
 /// Rules carried by the game's own types that were missing: integer vectors as the map and menus use
 /// them, enum cycling, the enum orders the code relies on, and planet names.
 /// </summary>
+[Collection("Engine")]
 public class OwnTypesTests
 {
     [Fact]

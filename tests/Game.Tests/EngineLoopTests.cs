@@ -59,9 +59,7 @@ public class GameLoopTests
     [Fact]
     public void PressDuringTheLogoIntroSkipsToTheMainMenu()
     {
-        EngineLoop.Reset();
-        Managers.PersistentManagers.Clear();
-        Program.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.IO.Path.GetRandomFileName()));
+        GameStart.Begin();
         Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<GameLogo>() != null && !Managers.GameState.showLogoIntro, 600));
         EngineLoop.RunFrames(10);
         Assert.Null(Object.FindObjectOfType<MainMenu>());

@@ -1,16 +1,28 @@
+using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
-/// <summary>Starts the game as the start program does, from a clean engine and a fresh data folder.</summary>
+/// <summary>Starts the game as the start program does, from a clean engine, as a new run of the program.</summary>
 public static class GameStart
 {
-    public static string ToMainMenu()
+    /// <summary>Resets the engine and the game's statics, then loads scene 0 with the given (or a fresh) data folder.</summary>
+    public static string Begin(string dataPath = null, Action beforeStart = null)
     {
         EngineLoop.Reset();
         Managers.PersistentManagers.Clear();
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+        // The game lets Steam start once a process, and a test process runs many sessions.
+        typeof(SteamManager).GetField("EverInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        dataPath ??= Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+        beforeStart?.Invoke();
         Program.Start(dataPath);
-        EngineLoop.RunUntil(() => Object.FindObjectOfType<MainMenu>() is MainMenu menu && menu.CanMove(), 3000);
+        return dataPath;
+    }
+
+    public static string ToMainMenu(string dataPath = null, Action beforeStart = null)
+    {
+        dataPath = Begin(dataPath, beforeStart);
+        EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainMenu>() is MainMenu menu && menu.CanMove(), 3000);
         return dataPath;
     }
 }

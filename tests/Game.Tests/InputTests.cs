@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The game's input code over the Rewired stand-in: a gamepad press reaching PlayerInput as the
-/// game action, and a remap of the binding rows that InputMappingCommand shows.
+/// game action, and a remap made in the running game's controls menu.
 /// </summary>
 [Collection("Engine")]
 public class InputTests
@@ -50,72 +50,55 @@ public class InputTests
     }
 
     [Fact]
-    public void RemapChangesWhichButtonFiresTheAction()
+    public void RemapInTheControlsMenuChangesWhichPadButtonJumps()
     {
-        EngineLoop.Reset();
-        new EnglishLocalizer().Localize();
-        var input = new PlayerInput(InputMethodEnum.Gamepad1);
+        GameStart.ToMainMenu();
         Joystick pad = ReInput.controllers.ConnectJoystick();
-        new GameObject("Rewired Input Manager").AddComponent<InputManager>();
-        Assert.True(ReInput.isReady);
 
-        // The map and rows that the remapping menu builds for the pad.
-        ControllerMap map = InputUtils.GetControllerMap(InputMethodEnum.Gamepad1);
-        var jumpRow = new InputMappingCommand(RewiredConsts.Action.Jump, AxisRange.Full, null, map);
-        var meleeRow = new InputMappingCommand(RewiredConsts.Action.Melee, AxisRange.Full, null, map);
-        Assert.NotEqual(string.Empty, jumpRow.GetText(2));
-        Assert.NotEqual(string.Empty, meleeRow.GetText(2));
-        ActionElementMap jumpBinding = InputUtils.GetBoundButton(InputMethodEnum.Gamepad1, RewiredConsts.Action.Jump);
-        Assert.Equal(Joystick.FaceButtonDown, jumpBinding.elementIdentifierId);
+        // Main menu: down to Options, opened with the pad's Accept, so that Configure Controls
+        // (the first option) opens the remapping menu for this pad.
+        foreach (string press in new[] { "Down", "Down", "Down" })
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(30);
+        }
+        Press(pad, Joystick.FaceButtonDown);
+        Press(pad, Joystick.FaceButtonDown);
+        Assert.True(Object.FindObjectOfType<InputMappingMenu>().isActiveAndEnabled);
 
-        // The menu's listen (InputMappingMenu.StartListening), answering the conflict as it does for
-        // an action the player may rebind.
-        var mapper = new InputMapper();
-        mapper.options.timeout = 5f;
-        InputMapper.ConflictFoundEventData conflict = null;
-        ActionElementMap mapped = null;
-        bool stopped = false;
-        mapper.ConflictFoundEvent += data =>
-        {
-            conflict = data;
-            data.responseCallback(InputMapper.ConflictResponse.Replace);
-        };
-        mapper.InputMappedEvent += data => mapped = data.actionElementMap;
-        mapper.StoppedEvent += data => stopped = true;
-        mapper.Start(new InputMapper.Context
-        {
-            actionId = RewiredConsts.Action.Jump, controllerMap = map, actionRange = AxisRange.Full, actionElementMapToReplace = jumpBinding
-        });
-        EngineLoop.RunFrame();
+        // Accept on the Jump row listens; the next button pressed, Melee's, becomes Jump's.
+        Press(pad, Joystick.FaceButtonDown);
+        Press(pad, Joystick.FaceButtonLeft);
+
+        PlayerInput input = Managers.Input.GetInput(InputMethodEnum.Gamepad1);
         pad.SetButton(Joystick.FaceButtonLeft, true);
         EngineLoop.RunFrame();
+        Assert.True(input.IsButtonHeld(InputActionEnum.Jump));
+        Assert.NotNull(input.FindButtonChange(InputActionEnum.Jump, true, false));
+        Assert.False(input.IsButtonHeld(InputActionEnum.Melee));
         pad.SetButton(Joystick.FaceButtonLeft, false);
-        EngineLoop.RunFrame();
+        EngineLoop.RunFrames(30);
 
-        Assert.NotNull(conflict);
-        Assert.False(conflict.isProtected);
-        Assert.Equal(RewiredConsts.Action.Melee, conflict.conflicts[0].action.id);
-        Assert.Equal(RewiredConsts.Action.Jump, mapped.actionId);
-        Assert.True(stopped);
-
-        // The rows now read the new bindings: Jump is bound, Melee lost its button.
-        jumpRow.Refresh();
-        meleeRow.Refresh();
-        Assert.NotEqual(string.Empty, jumpRow.GetText(2));
-        Assert.Equal(string.Empty, meleeRow.GetText(2));
-        Assert.Equal(Joystick.FaceButtonLeft, InputUtils.GetBoundButton(InputMethodEnum.Gamepad1, RewiredConsts.Action.Jump).elementIdentifierId);
-
-        // The old button no longer jumps; the new one does.
-        input.ClearQueue();
+        // Back in the options menu, the old Jump button is only Accept.
+        Keys.Press("Cancel", true);
+        EngineLoop.RunFrames(Keys.HoldFrames);
+        Keys.Press("Cancel", false);
+        EngineLoop.RunFrames(30);
+        Assert.True(Object.FindObjectOfType<OptionsMenu>().isActiveAndEnabled);
         pad.SetButton(Joystick.FaceButtonDown, true);
         EngineLoop.RunFrame();
-        input.Update();
+        Assert.True(input.IsButtonHeld(InputActionEnum.Accept));
+        Assert.False(input.IsButtonHeld(InputActionEnum.Jump));
         Assert.Null(input.FindButtonChange(InputActionEnum.Jump, true, false));
-        pad.SetButton(Joystick.FaceButtonDown, false);
-        pad.SetButton(Joystick.FaceButtonLeft, true);
-        EngineLoop.RunFrame();
-        input.Update();
-        Assert.NotNull(input.FindButtonChange(InputActionEnum.Jump, true, false));
-        Assert.Null(input.FindButtonChange(InputActionEnum.Melee, true, false));
+    }
+
+    private static void Press(Joystick pad, int button)
+    {
+        pad.SetButton(button, true);
+        EngineLoop.RunFrames(Keys.HoldFrames);
+        pad.SetButton(button, false);
+        EngineLoop.RunFrames(30);
     }
 }

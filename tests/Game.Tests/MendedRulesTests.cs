@@ -7,6 +7,7 @@ using Xunit;
 /// Rules that were mended in the game's own files (restored defaults, helpers made extensions,
 /// FileSystem_Computer preferences) and that other code relies on.
 /// </summary>
+[Collection("Engine")]
 public class MendedRulesTests
 {
     [Fact]

@@ -1,57 +1,43 @@
-using System;
 using Steamworks;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's Steam core, made by SteamManager.CreateCore, against the Steamworks stand-in:
-/// achievements go both ways and the stats request is answered at the next update.
+/// The running game's SteamManager against the Steamworks stand-in: an unlock goes to Steam at once,
+/// and at start the save and Steam each get the achievements that only the other held.
 /// </summary>
 [Collection("Engine")]
 public class SteamTests
 {
     [Fact]
-    public void SteamCoreSyncsAchievementsBothWaysWithTheService()
+    public void UnlocksReachSteamAndAtStartSaveAndSteamShareTheirAchievements()
     {
-        EngineLoop.Reset();
-        ISteamCore core = SteamManager.CreateCore();
-        Assert.NotNull(core);
-        Assert.True(core.IsInitialized());
-        Assert.Equal(Environment.UserName, core.GetUserName());
+        // First session: an unlock is written to the save and set on Steam.
+        string dataPath = Start(null);
+        Assert.True(Managers.Steam.IsAvailable());
+        Managers.Achievements.OnAchievement(AchievementEnum.Medusa_FinishGame);
+        Assert.True(SteamUserStats.GetAchievement(nameof(AchievementEnum.Medusa_FinishGame), out bool onSteam));
+        Assert.True(onSteam);
 
-        // Game to service.
-        Assert.True(core.SetAchievement(AchievementEnum.Medusa_FinishGame));
-        Assert.True(SteamUserStats.GetAchievement(AchievementEnum.Medusa_FinishGame.ToString(), out bool onService));
-        Assert.True(onService);
-
-        // Service to game: unlocked elsewhere, seen by the game.
-        Assert.True(core.GetAchievement(AchievementEnum.Medusa_DestroyBuildingFarAway, out bool isSet));
-        Assert.False(isSet);
-        SteamUserStats.SetAchievement(AchievementEnum.Medusa_DestroyBuildingFarAway.ToString());
-        Assert.True(core.GetAchievement(AchievementEnum.Medusa_DestroyBuildingFarAway, out isSet));
-        Assert.True(isSet);
-
-        Assert.True(core.ClearAchievement(AchievementEnum.Medusa_FinishGame));
-        Assert.True(core.GetAchievement(AchievementEnum.Medusa_FinishGame, out isSet));
-        Assert.False(isSet);
-
-        // After shutdown the service answers nothing.
-        core.Shutdown();
-        Assert.False(core.GetAchievement(AchievementEnum.Medusa_DestroyBuildingFarAway, out isSet));
+        // Next session on that save: the stand-in's Steam starts empty (as if that unlock was made
+        // offline) but for one unlocked on another machine. The stats answer syncs both ways.
+        Start(dataPath, AchievementEnum.Isis_FinishGame);
+        Assert.True(Managers.Achievements.IsUnlocked(AchievementEnum.Isis_FinishGame));
+        Assert.True(SteamUserStats.GetAchievement(nameof(AchievementEnum.Medusa_FinishGame), out onSteam));
+        Assert.True(onSteam);
     }
 
-    [Fact]
-    public void StatsRequestIsAnsweredAtTheNextCallbackRun()
+    /// <summary>The game started on a save folder, with Steam already holding some achievements.</summary>
+    private static string Start(string dataPath, params AchievementEnum[] onSteam)
     {
-        EngineLoop.Reset();
-        Assert.True(SteamAPI.Init());
-        EResult? received = null;
-        Callback<UserStatsReceived_t>.Create(stats => received = stats.m_eResult);
-
-        Assert.True(SteamUserStats.RequestCurrentStats());
-        Assert.Null(received);
-        SteamAPI.RunCallbacks();
-        Assert.Equal(EResult.k_EResultOK, received);
-        SteamAPI.Shutdown();
+        return GameStart.ToMainMenu(dataPath, () =>
+        {
+            SteamAPI.Init();
+            foreach (AchievementEnum achievement in onSteam)
+            {
+                SteamUserStats.SetAchievement(achievement.ToString());
+            }
+            SteamAPI.Shutdown();
+        });
     }
 }

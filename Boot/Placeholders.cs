@@ -16,7 +16,7 @@ static class Placeholders
 {
     private const int MaxDepth = 4;
     private static readonly Dictionary<Type, Object> Assets = new Dictionary<Type, Object>();
-    private static readonly Dictionary<Type, Component> Prefabs = new Dictionary<Type, Component>();
+    private static readonly Dictionary<string, Component> Prefabs = new Dictionary<string, Component>();
 
     // Components that a prefab holds beside the one that its field's type names, where the game's
     // code gets them from the same object.
@@ -27,17 +27,54 @@ static class Placeholders
         { typeof(CanvasManager), new[] { typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler) } },
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
         { typeof(Emitter), new[] { typeof(ParticleSystem), typeof(ParticleSystemRenderer) } },
-        { typeof(Camera), new[] { typeof(PostProcessing) } },
+        { typeof(Camera), new[] { typeof(PostProcessing), typeof(UnityEngine.U2D.PixelPerfectCamera) } },
         { typeof(WorldCanvas), new[] { typeof(Canvas) } },
         { typeof(MainMenuCalsatiaArt), new[] { typeof(Animator) } },
         { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
     };
 
-    // Arrays that the game's code reads its first element from: they get one placeholder element.
-    private static readonly HashSet<string> OneElementArrays = new HashSet<string>
+    // Arrays that the game's code reads a number of elements from: they get that many placeholders.
+    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
-        "MainMenuCalsatiaArt.images", "MultiTextMenuOption.texts",
-        "PatchNotesDisplay.patchNotesFiles",
+        { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
+        { "PatchNotesDisplay.patchNotesFiles", 1 },
+        { "MenuCursor.cursorSprites", 1 }, // SpriteUtils.GetPlayerSlotSprite falls back to the first
+        { "WorldTypeInfo.skyInfos", 1 }, // SkyManager.GetSkyInfo cycles through them
+        { "PlayerInfo.palettes", 4 }, // one for each of CalsatiaInfo.freePalettes
+        { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
+    };
+
+    // Fields that hold a prefab though not named so, or whose prefab the game's code gets more
+    // engine components from than its type brings: those components.
+    private static readonly Dictionary<string, Type[]> PrefabFields = new Dictionary<string, Type[]>
+    {
+        { "SpaceshipPlayersManager.calsatiaSelectPlayer", new Type[0] },
+        { "SkyManager.skyPrefab", new[] { typeof(SpriteRenderer) } },
+    };
+
+    // Arrays that the game's code looks its entries up in by an enum field: one entry (a prefab of
+    // its own, where a component) a value of that enum but the default (0, which stands for none),
+    // with that field set.
+    private static readonly Dictionary<string, string> Keyed = new Dictionary<string, string>
+    {
+        { "AchievementsManager.achievementIcons", "achievement" },
+        { "MusicManager.soundtrack", "music" }, // MusicManager.PlayMusic
+        { "WorldManager.worldTypes", "worldType" }, // WorldManager.GetWorldInfo
+        { "PlayerInfoManager.calsatiaInfos", "type" }, // CalsatiaSelectMenu: a column each
+        { "PlayerInfoManager.pilotInfos", "type" }, // CalsatiaSelectPlayer.OnCalsatiaHighlighted
+        { "StageInfoManager.stages", "type" }, // StageSceneManager.Initialize
+        { "TutorialManager.tutorials", "tutorial" }, // TutorialManager.GetTutorialPage: page 0 each
+    };
+
+    // Scene objects that the scene's scripts all reference under one field name: one a scene
+    // (the main camera, that CameraManager and PixelPerfectCameraManager both drive).
+    private static readonly HashSet<Type> OnePerScene = new HashSet<Type> { typeof(Camera) };
+    private static readonly Dictionary<string, Component> SceneObjects = new Dictionary<string, Component>();
+
+    // Fields of a prefab that the game's code sets itself when it makes an instance: left empty.
+    private static readonly HashSet<string> SetByCode = new HashSet<string>
+    {
+        "CalsatiaSelectMenu.cursors", // SpaceshipSceneManager.CreateCalsatiaSelectMenu
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.
@@ -167,11 +204,12 @@ static class Placeholders
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!IsSerialized(field))
+                if (!IsSerialized(field) || SetByCode.Contains(target.GetType().Name + "." + field.Name))
                 {
                     continue;
                 }
-                if (Values.TryGetValue(type.Name + "." + field.Name, out object set))
+                string name = type.Name + "." + field.Name;
+                if (Values.TryGetValue(name, out object set))
                 {
                     field.SetValue(target, set);
                 }
@@ -179,13 +217,27 @@ static class Placeholders
                 {
                     continue;
                 }
-                object value = Make(FieldTypes.TryGetValue(type.Name + "." + field.Name, out Type fieldType) ? fieldType : field.FieldType,
-                    field.Name, target as Component, depth, path);
-                if (value is Array array && array.Length == 0 && OneElementArrays.Contains(type.Name + "." + field.Name))
+                object value;
+                if (Keyed.TryGetValue(name, out string keyField))
                 {
-                    array = Array.CreateInstance(field.FieldType.GetElementType(), 1);
-                    array.SetValue(Make(field.FieldType.GetElementType(), field.Name, target as Component, depth, path), 0);
+                    value = KeyedArray(field.FieldType.GetElementType(), name, keyField, target as Component, depth, path);
+                }
+                else if (PrefabFields.TryGetValue(name, out Type[] extras))
+                {
+                    value = Prefab(field.FieldType, name, extras, path);
+                }
+                else if (Lengths.TryGetValue(name, out int length))
+                {
+                    var array = Array.CreateInstance(field.FieldType.GetElementType(), length);
+                    for (int i = 0; i < length; i++)
+                    {
+                        array.SetValue(Make(field.FieldType.GetElementType(), field.Name, target as Component, depth, path), i);
+                    }
                     value = array;
+                }
+                else
+                {
+                    value = Make(FieldTypes.TryGetValue(name, out Type fieldType) ? fieldType : field.FieldType, field.Name, target as Component, depth, path);
                 }
                 if (value != null)
                 {
@@ -193,6 +245,23 @@ static class Placeholders
                 }
             }
         }
+    }
+
+    /// <summary>One entry a value of the key field's enum, each a new object.</summary>
+    private static Array KeyedArray(Type elementType, string name, string keyField, Component owner, int depth, HashSet<Type> path)
+    {
+        FieldInfo key = elementType.GetField(keyField);
+        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0).ToArray();
+        Array array = Array.CreateInstance(elementType, values.Length);
+        for (int i = 0; i < values.Length; i++)
+        {
+            object entry = typeof(ScriptableObject).IsAssignableFrom(elementType) ? NewAsset(elementType, depth, path)
+                : typeof(Component).IsAssignableFrom(elementType) ? Prefab(elementType, name + "." + values[i], new Type[0], path)
+                : Make(elementType, values[i].ToString(), owner, depth, path);
+            key.SetValue(entry, values[i]);
+            array.SetValue(entry, i);
+        }
+        return array;
     }
 
     private static bool IsSerialized(FieldInfo field)
@@ -237,12 +306,7 @@ static class Placeholders
         }
         if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
         {
-            return Asset(type, () =>
-            {
-                ScriptableObject asset = ScriptableObject.CreateInstance(type);
-                Fill(asset, depth + 1, new HashSet<Type>(path) { type });
-                return asset;
-            });
+            return Asset(type, () => NewAsset(type, depth, path));
         }
         if (typeof(Object).IsAssignableFrom(type))
         {
@@ -256,6 +320,13 @@ static class Placeholders
             return value;
         }
         return null;
+    }
+
+    private static ScriptableObject NewAsset(Type type, int depth, HashSet<Type> path)
+    {
+        ScriptableObject asset = ScriptableObject.CreateInstance(type);
+        Fill(asset, depth + 1, new HashSet<Type>(path) { type });
+        return asset;
     }
 
     private static Object New(Type type)
@@ -300,22 +371,42 @@ static class Placeholders
             return Child(owner, fieldName);
         }
         var deeper = new HashSet<Type>(path) { type };
+        string sceneObject = type.Name + " " + fieldName;
+        if (OnePerScene.Contains(type) && owner != null && SceneObjects.TryGetValue(sceneObject, out Component shared) && shared != null)
+        {
+            return shared;
+        }
         if (fieldName.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || owner == null)
         {
-            if (!Prefabs.TryGetValue(type, out Component prefab) || prefab == null)
-            {
-                GameObject go = EngineLoop.CreatePrefab(type.Name);
-                go.AddComponent<RectTransform>();
-                prefab = AddWithCompanions(go, type);
-                Prefabs[type] = prefab;
-                Fill(prefab, 0, deeper);
-            }
-            return prefab;
+            return Prefab(type, type.FullName, new Type[0], path);
         }
         Transform child = Child(owner, fieldName);
         Component component = AddWithCompanions(child.gameObject, type);
+        if (OnePerScene.Contains(type))
+        {
+            SceneObjects[sceneObject] = component;
+        }
         Fill(component, depth + 1, deeper);
         return component;
+    }
+
+    /// <summary>A prefab of its own for each key, with the extra engine components.</summary>
+    private static Component Prefab(Type type, string key, Type[] extras, HashSet<Type> path)
+    {
+        type = ConcreteType(type);
+        if (!Prefabs.TryGetValue(key, out Component prefab) || prefab == null)
+        {
+            GameObject go = EngineLoop.CreatePrefab(type.Name);
+            go.AddComponent<RectTransform>();
+            foreach (Type extra in extras)
+            {
+                go.AddComponent(extra);
+            }
+            prefab = AddWithCompanions(go, type);
+            Prefabs[key] = prefab;
+            Fill(prefab, 0, new HashSet<Type>(path) { type });
+        }
+        return prefab;
     }
 
     private static Transform Child(Component owner, string fieldName)

@@ -3,7 +3,6 @@
 // the managers that Managers.EnsureInitialized finds, and the persistent managers (kept across loads
 // by the game itself), with their inspector references as blank placeholders.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -44,6 +43,18 @@ public static class Scenes
         Register(GameFlowManager.SceneName_MapGenerator, typeof(MapGeneratorSceneManager));
         Register(GameFlowManager.SceneName_Map, typeof(MapSceneManager), typeof(MapPlayersManager));
         Register(GameFlowManager.SceneName_Credits, typeof(CreditsSceneManager));
+        foreach (StageTypeEnum stage in Enum.GetValues(typeof(StageTypeEnum)))
+        {
+            // The action stages, and the stages where a module or a heart is installed.
+            Type stageSceneManager = stage.IsEnemy() ? typeof(ActionSceneManager)
+                : stage == StageTypeEnum.HeartInstall ? typeof(HeartInstallSceneManager)
+                : stage == StageTypeEnum.ActiveModule || stage == StageTypeEnum.PassiveModule ? typeof(ModuleInstallSceneManager)
+                : null;
+            if (stageSceneManager != null)
+            {
+                Register(StageSceneName(stage), stageSceneManager);
+            }
+        }
     }
 
     /// <summary>A game scene: its scene manager, its own managers in place of the ones they derive from, and the others.</summary>
@@ -95,38 +106,38 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
-        if (component is AchievementsManager achievements)
+        if (component is StageInfoManager stageInfos)
         {
-            // One pair of blank icons an achievement.
-            achievements.achievementIcons = Enum.GetValues(typeof(AchievementEnum)).Cast<AchievementEnum>().Distinct().Select(achievement =>
+            // Each stage names the scene that GameFlowManager.ToNextScene(StageInfo) loads for it.
+            foreach (StageInfo stage in stageInfos.stages)
             {
-                var icons = new AchievementsManager.AchievementIcons { achievement = achievement };
-                Placeholders.Fill(icons, 0, new HashSet<Type>());
-                return icons;
-            }).ToArray();
+                stage.scene.sceneName = StageSceneName(stage.type);
+            }
         }
-        if (component is MusicManager music)
+        if (component is PixelPerfectCameraManager pixelPerfect)
         {
-            // One list of tracks a music type, each with its blank default track.
-            music.soundtrack = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Distinct().Select(musicType =>
-            {
-                var tracks = new MusicManager.MusicTypeTracks { music = musicType };
-                Placeholders.Fill(tracks, 0, new HashSet<Type>());
-                return tracks;
-            }).ToArray();
-        }
-        if (component is WorldManager worlds)
-        {
-            // One world type information a world type, each a child of the world manager.
-            worlds.worldTypes = Enum.GetValues(typeof(WorldType)).Cast<WorldType>().Distinct().Select(worldType =>
-            {
-                var info = new GameObject(worldType.ToString(), typeof(RectTransform));
-                info.transform.SetParent(worlds.transform, false);
-                WorldTypeInfo worldInfo = Placeholders.Add<WorldTypeInfo>(info);
-                worldInfo.worldType = worldType;
-                return worldInfo;
-            }).ToArray();
+            // The camera's reference resolution is the native one that CameraManager.CalculateMultipliers fits.
+            var camera = pixelPerfect.mainCamera.GetComponent<UnityEngine.U2D.PixelPerfectCamera>();
+            camera.refResolutionX = (int)SpaceConstants.NativeResolution.x;
+            camera.refResolutionY = (int)SpaceConstants.NativeResolution.y;
         }
         return component;
+    }
+
+    /// <summary>The scene of a stage: the spaceship's and the credits' own, else one named after the stage.</summary>
+    private static string StageSceneName(StageTypeEnum stage)
+    {
+        switch (stage)
+        {
+            case StageTypeEnum.Spaceship:
+            case StageTypeEnum.ExitSpaceship:
+                return GameFlowManager.SceneName_Spaceship;
+            case StageTypeEnum.Credits:
+            case StageTypeEnum.CreditsFromMap:
+            case StageTypeEnum.CreditsFromCodex:
+                return GameFlowManager.SceneName_Credits;
+            default:
+                return stage.ToString();
+        }
     }
 }

@@ -34,4 +34,26 @@ public class BootTests
         Assert.True(EngineLoop.QuitRequested);
         Assert.True(File.Exists(Path.Combine(dataPath, "saveGame.sav")));
     }
+
+    [Fact]
+    public void StartGameOnTheFirstTierReachesTheSpaceshipsCalsatiaSelect()
+    {
+        GameStart.ToMainMenu();
+
+        // Start game, then the tier-1 shortcut.
+        foreach (string press in new[] { "Accept", "Accept" })
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(60);
+        }
+        EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
+        EngineLoop.RunFrames(60);
+
+        Assert.Equal("Spaceship", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Contains(UIStrings.PressStart.Replace("\n", " "), DisplayTexts.Texts());
+        Assert.Single(Managers.Players.GetPlayers());
+        Assert.NotNull(Object.FindObjectOfType<MenuCursor>());
+    }
 }

@@ -194,13 +194,16 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
+        // The object searched from counts whatever its own state (the game's pool sets up its new objects
+        // while they are off: PoolObject.OnRootPop, SkyManager.CreateSky); below it, an object switched
+        // off is skipped with its children unless includeInactive.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return default;
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in m_Transform.m_Children)
             {
+                if (!includeInactive && !child.m_GameObject.activeSelf) continue;
                 T found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
@@ -231,12 +234,14 @@ namespace UnityEngine
 
         private void CollectInChildren<T>(bool includeInactive, List<T> results)
         {
-            if (!includeInactive && !activeInHierarchy) return;
             foreach (Component c in m_Components)
             {
                 if (c is T t && !c.m_Destroyed) results.Add(t);
             }
-            foreach (Transform child in m_Transform.m_Children) child.m_GameObject.CollectInChildren(includeInactive, results);
+            foreach (Transform child in m_Transform.m_Children)
+            {
+                if (includeInactive || child.m_GameObject.activeSelf) child.m_GameObject.CollectInChildren(includeInactive, results);
+            }
         }
 
         public T[] GetComponentsInParent<T>(bool includeInactive = false)

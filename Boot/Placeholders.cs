@@ -40,7 +40,8 @@ static class Placeholders
         { "PatchNotesDisplay.patchNotesFiles", 1 },
         { "MenuCursor.cursorSprites", 1 }, // SpriteUtils.GetPlayerSlotSprite falls back to the first
         { "WorldTypeInfo.skyInfos", 1 }, // SkyManager.GetSkyInfo cycles through them
-        { "PlayerInfo.palettes", 4 }, // one for each of CalsatiaInfo.freePalettes
+        { "PlayerInfo.palettes", 8 }, // CalsatiaInfo.freePalettes (4), then one for each of UnlocksManager.PaletteUnlockCosts
+        { "EnemyCodexMenu.entries", 1 }, // EnemyCodexMenu.Initialize starts the rows from the first entry
         { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
     };
 
@@ -57,6 +58,8 @@ static class Placeholders
     // with that field set.
     private static readonly Dictionary<string, string> Keyed = new Dictionary<string, string>
     {
+        { "ModuleManager.activeModulePrefabs", "moduleType" }, // ModuleManager.GetActiveModulePrefab
+        { "ModuleManager.passiveModulePrefabs", "moduleType" }, // ModuleManager.GetPassiveModulePrefab
         { "AchievementsManager.achievementIcons", "achievement" },
         { "MusicManager.soundtrack", "music" }, // MusicManager.PlayMusic
         { "WorldManager.worldTypes", "worldType" }, // WorldManager.GetWorldInfo
@@ -65,6 +68,25 @@ static class Placeholders
         { "StageInfoManager.stages", "type" }, // StageSceneManager.Initialize
         { "TutorialManager.tutorials", "tutorial" }, // TutorialManager.GetTutorialPage: page 0 each
     };
+
+    // Keyed arrays that hold only the values the game's code looks up in them: the values that pass.
+    private static readonly Dictionary<string, Func<object, bool>> KeyedValues = new Dictionary<string, Func<object, bool>>
+    {
+        { "ModuleManager.activeModulePrefabs", GameRule("ModuleEnumExtensionMethods", "IsActive") }, // ModuleManager.GetModulePrefab
+        { "ModuleManager.passiveModulePrefabs", GameRule("ModuleEnumExtensionMethods", "IsPassive") },
+        // ControlsFromPause's pages are other tutorials' (TutorialManager.GetTutorialPage), and the codex lists
+        // every other type that has pages (TutorialManager.ShowTutorialInCodex), so each of those needs a name
+        // (ShowTutorialCommand.GetTutorialName): the ones the default language leaves unnamed have no pages.
+        { "TutorialManager.tutorials", v => !new HashSet<TutorialType> { TutorialType.ControlsFromPause, TutorialType.Controls,
+            TutorialType.GenericGamepadControls, TutorialType.MapStageSpawned, TutorialType.ExitMapSpawn }.Contains((TutorialType)v) },
+    };
+
+    /// <summary>One of the game's own tests of an enum value (its extension classes are internal).</summary>
+    private static Func<object, bool> GameRule(string type, string method)
+    {
+        MethodInfo rule = typeof(BaseManager).Assembly.GetType(type).GetMethod(method, BindingFlags.Public | BindingFlags.Static);
+        return value => (bool)rule.Invoke(null, new[] { value });
+    }
 
     // Scene objects that the scene's scripts all reference under one field name: one a scene
     // (the main camera, that CameraManager and PixelPerfectCameraManager both drive).
@@ -81,6 +103,15 @@ static class Placeholders
     private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
     {
         { "SinglePlayerMenu.columns", 1 },
+        // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.
+        { "CalsatiaInfo.redPaletteIndex", 4 },
+    };
+
+    // Names of blank assets that the game's code reads: an audio clip's name holds the track's
+    // author and title as its third and fourth " - " parts (PlayMusicTrackCommand).
+    private static readonly Dictionary<Type, string> AssetNames = new Dictionary<Type, string>
+    {
+        { typeof(AudioClip), "Silence - 0 - Blank - Silence" },
     };
 
     // The prefab that stands for a field of an abstract type: the named type, else the first
@@ -97,15 +128,17 @@ static class Placeholders
         { "MainMenuManager.mainMenuPrefab", typeof(MainMenu) },
     };
 
-    private static readonly Dictionary<Type, List<Type>> EngineCompanions = new Dictionary<Type, List<Type>>();
+    private static readonly Dictionary<Type, List<Type>> CodeCompanions = new Dictionary<Type, List<Type>>();
 
     /// <summary>
-    /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), read from
-    /// the calls in its methods' bodies: the prefab in the scene would have carried them.
+    /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), and the
+    /// game's components that it gets with SafeBehaviour's required GetComponent&lt;T&gt;() (which
+    /// logs them as missing), or that it uses from SafeBehaviour's optional lookups, read from the
+    /// calls and fields in its methods' bodies: the prefab in the scene would have carried them.
     /// </summary>
-    private static List<Type> GetEngineCompanions(Type type)
+    private static List<Type> GetCodeCompanions(Type type)
     {
-        if (EngineCompanions.TryGetValue(type, out List<Type> found))
+        if (CodeCompanions.TryGetValue(type, out List<Type> found))
         {
             return found;
         }
@@ -119,6 +152,25 @@ static class Placeholders
                 byte[] il = method.GetMethodBody()?.GetILAsByteArray();
                 for (int i = 0; il != null && i + 4 < il.Length; i++)
                 {
+                    if (il[i] == 0x7B)
+                    {
+                        // SafeBehaviour's optional lookups that the script's own code then uses (e.g. _renderer).
+                        FieldInfo field;
+                        try
+                        {
+                            field = t.Module.ResolveField(BitConverter.ToInt32(il, i + 1), t.GetGenericArguments(), method.IsGenericMethod ? method.GetGenericArguments() : null);
+                        }
+                        catch (Exception)
+                        {
+                            continue;
+                        }
+                        if (field.DeclaringType == typeof(SafeBehaviour) && typeof(Component).IsAssignableFrom(field.FieldType)
+                            && field.FieldType != typeof(RectTransform) && !found.Contains(field.FieldType))
+                        {
+                            found.Add(field.FieldType);
+                        }
+                        continue;
+                    }
                     if (il[i] != 0x28 && il[i] != 0x6F)
                     {
                         continue;
@@ -135,7 +187,9 @@ static class Placeholders
                     if (called is MethodInfo info && info.IsGenericMethod && info.Name == "GetComponent")
                     {
                         Type component = info.GetGenericArguments()[0];
-                        if (component.Assembly == typeof(Component).Assembly && typeof(Component).IsAssignableFrom(component)
+                        bool required = component.Assembly == typeof(Component).Assembly
+                            || (component.Assembly == typeof(SafeBehaviour).Assembly && info.DeclaringType == typeof(SafeBehaviour) && info.GetParameters().Length == 0);
+                        if (required && typeof(Component).IsAssignableFrom(component)
                             && !component.IsAbstract && component != typeof(Transform) && component != typeof(RectTransform) && !found.Contains(component))
                         {
                             found.Add(component);
@@ -144,17 +198,24 @@ static class Placeholders
                 }
             }
         }
-        EngineCompanions[type] = found;
+        CodeCompanions[type] = found;
         return found;
     }
 
     private static Component AddWithCompanions(GameObject go, Type type)
     {
-        foreach (Type companion in GetEngineCompanions(type))
+        foreach (Type companion in GetCodeCompanions(type))
         {
             if (go.GetComponents<Component>().All(c => c.GetType() != companion))
             {
-                go.AddComponent(companion);
+                if (companion.Assembly == typeof(Component).Assembly)
+                {
+                    go.AddComponent(companion);
+                }
+                else
+                {
+                    Fill(AddWithCompanions(go, companion), 0, new HashSet<Type> { companion });
+                }
             }
         }
         for (Type t = type; t != null; t = t.BaseType)
@@ -167,7 +228,13 @@ static class Placeholders
                 }
             }
         }
-        return go.AddComponent(type);
+        Component added = go.AddComponent(type);
+        if (added is UnityEngine.UI.Text text)
+        {
+            // The editor gives every new text the built-in font (TextPaginator measures with it).
+            text.font = (Font)Asset(typeof(Font), () => New(typeof(Font)));
+        }
+        return added;
     }
 
     private static Type ConcreteType(Type type)
@@ -251,7 +318,8 @@ static class Placeholders
     private static Array KeyedArray(Type elementType, string name, string keyField, Component owner, int depth, HashSet<Type> path)
     {
         FieldInfo key = elementType.GetField(keyField);
-        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0).ToArray();
+        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0)
+            .Where(v => !KeyedValues.TryGetValue(name, out Func<object, bool> include) || include(v)).ToArray();
         Array array = Array.CreateInstance(elementType, values.Length);
         for (int i = 0; i < values.Length; i++)
         {
@@ -335,6 +403,12 @@ static class Placeholders
         {
             return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
         }
+        if (type == typeof(TextAsset))
+        {
+            // A title line over one line of text: the patch notes read a title and show at least a page
+            // (PatchNotes, PatchNotesDisplay.OnPageSelected).
+            return new TextAsset("TextAsset\nTextAsset");
+        }
         if (type == typeof(AudioClip))
         {
             // One second of silence.
@@ -353,7 +427,7 @@ static class Placeholders
         if (!Assets.TryGetValue(type, out Object asset) || asset == null)
         {
             asset = create();
-            asset.name = type.Name;
+            asset.name = AssetNames.TryGetValue(type, out string name) ? name : type.Name;
             Assets[type] = asset;
         }
         return asset;

@@ -73,7 +73,11 @@ public static class Scenes
     /// <summary>A scene with its scene manager, the managers and the persistent managers.</summary>
     public static void BuildManagedScene(string name, Type sceneManager, Type[] managers)
     {
-        Placeholders.Add<Scene>(new GameObject("Scene", typeof(RectTransform))).sceneName = name;
+        Scene scene = Placeholders.Add<Scene>(new GameObject("Scene", typeof(RectTransform)));
+        scene.sceneName = name;
+        // The stage backgrounds are picked for the current stage and world (SceneComponentScorer): only
+        // the game's scenes have them.
+        scene.enableBackgroundManager = typeof(GameSceneManager).IsAssignableFrom(sceneManager);
         var root = new GameObject("Managers", typeof(RectTransform));
         foreach (Type type in PersistentManagers)
         {

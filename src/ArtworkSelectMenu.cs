@@ -27,7 +27,7 @@ public class ArtworkSelectMenu : SubMenu
 		_achievementsManager = Managers.Achievements;
 
 		// The pop-up is created once on the menu layer and reused for every artwork.
-		_artworkPopUp = _canvasManager.CreateUI(UILayerEnum.Menu, artworkPopUpPrefab);
+		_artworkPopUp = _canvasManager.CreateUI(UILayerEnum.Menu, artworkPopUpPrefab, false);
     }
 
     protected override void Start()

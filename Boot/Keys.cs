@@ -1,4 +1,4 @@
-// The start's hands on the stand-in keyboard: an action name (RewiredConsts.Action, e.g. Accept) is
+// The start's hands on the stand-in keyboard: an action name (ButtonConstants, e.g. Accept) is
 // pressed on the key that the keyboard's map binds to it; a direction (Up, Down, Left, Right) on the
 // key of the movement axis; anything else is taken as a key name (e.g. Return).
 using System;
@@ -27,7 +27,7 @@ public static class Keys
             case "Right": actionId = RewiredConsts.Action.Horizontal; break;
             case "Left": actionId = RewiredConsts.Action.Horizontal; pole = Pole.Negative; break;
             default:
-                var field = typeof(RewiredConsts.Action).GetField(name);
+                var field = typeof(ButtonConstants).GetField(name);
                 if (field == null)
                 {
                     return 0;

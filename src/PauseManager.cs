@@ -26,8 +26,8 @@ public class PauseManager : BaseManager
 
     protected virtual void Start()
     {
-        _pauseMenu = Managers.Canvas.CreateUI<PauseMenu>(UILayerEnum.Menu, pauseMenuPrefab);
-        _newInputMethodMenu = Managers.Canvas.CreateUI<NewInputMethodMenu>(UILayerEnum.SystemUI, newInputMethodMenuPrefab);
+        _pauseMenu = Managers.Canvas.CreateUI<PauseMenu>(UILayerEnum.Menu, pauseMenuPrefab, false);
+        _newInputMethodMenu = Managers.Canvas.CreateUI<NewInputMethodMenu>(UILayerEnum.SystemUI, newInputMethodMenuPrefab, false);
     }
 
     /// <summary>

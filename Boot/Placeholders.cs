@@ -43,6 +43,7 @@ static class Placeholders
         { "PlayerInfo.palettes", 8 }, // CalsatiaInfo.freePalettes (4), then one for each of UnlocksManager.PaletteUnlockCosts
         { "EnemyCodexMenu.entries", 1 }, // EnemyCodexMenu.Initialize starts the rows from the first entry
         { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
+        { "CalsatiaInfo.formsInfo", 2 }, // ModuleManager.InitializeCalsatiaModules: a humanoid and a beast form
     };
 
     // Fields that hold a prefab though not named so, or whose prefab the game's code gets more
@@ -462,6 +463,12 @@ static class Placeholders
         }
         Fill(component, depth + 1, deeper);
         return component;
+    }
+
+    /// <summary>A prefab of the type, its references filled (the same one for each key).</summary>
+    public static Component Prefab(Type type, string key)
+    {
+        return Prefab(type, key, new Type[0], new HashSet<Type>());
     }
 
     /// <summary>A prefab of its own for each key, with the extra engine components.</summary>

@@ -3,6 +3,7 @@
 // the managers that Managers.EnsureInitialized finds, and the persistent managers (kept across loads
 // by the game itself), with their inspector references as blank placeholders.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,6 +35,14 @@ public static class Scenes
         .Where(t => !t.IsAbstract && typeof(BaseManager).IsAssignableFrom(t) && !typeof(BasePersistentManager).IsAssignableFrom(t)
             && !typeof(BaseSceneManager).IsAssignableFrom(t) && t.BaseType != typeof(PlayersManager))
         .OrderBy(t => t.Name).ToArray();
+
+    // The player prefab of a scene, by its scene manager: the spaceship's players are SpaceshipPlayers
+    // (SpaceshipSceneManager.DeployCoroutine deploys them; SpaceshipPlayer.Initialize casts the scene manager),
+    // one for every calsatia (it keeps BasePlayer.GetPrefabCalsatiaType, Unknown, PlayersManager.GetPlayerPrefab's fallback).
+    private static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
+    {
+        { typeof(SpaceshipSceneManager), typeof(SpaceshipPlayer) },
+    };
 
     public static void Register()
     {
@@ -87,6 +96,10 @@ public static class Scenes
         foreach (Type type in managers)
         {
             Child(root, type);
+        }
+        if (ScenePlayers.TryGetValue(sceneManager, out Type player))
+        {
+            root.GetComponentInChildren<PlayersManager>().playerPrefabs = new[] { (BasePlayer)Placeholders.Prefab(player, player.FullName) };
         }
     }
 

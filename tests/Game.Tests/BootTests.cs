@@ -56,4 +56,33 @@ public class BootTests
         Assert.Single(Managers.Players.GetPlayers());
         Assert.NotNull(Object.FindObjectOfType<MenuCursor>());
     }
+
+    [Fact]
+    public void ChoosingTheSecondCalsatiaPutsTheKeyboardPlayerInTheSpaceshipToDeploy()
+    {
+        GameStart.ToMainMenu();
+        foreach (string press in new[] { "Accept", "Accept" })
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(60);
+        }
+        EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
+        EngineLoop.RunFrames(240);
+
+        // Close the intro tutorial, move to the second column and choose it.
+        foreach (string press in new[] { "Accept", "Right", "Accept" })
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(60);
+        }
+
+        Assert.Equal(SpaceshipSceneManager.Mode.Deploy, ((SpaceshipSceneManager)Managers.Scene).GetMode());
+        var player = Assert.IsType<SpaceshipPlayer>(Assert.Single(Managers.Players.GetPlayers()));
+        Assert.Equal(CalsatiaType.Medusa, player.GetState().calsatiaType);
+        Assert.Null(Object.FindObjectOfType<CalsatiaSelectMenu>());
+    }
 }

@@ -23,13 +23,7 @@ public class BootTests
         string dataPath = GameStart.ToMainMenu();
         File.Delete(Path.Combine(dataPath, "saveGame.sav"));
 
-        foreach (string press in new[] { "Cancel", "Accept", "Up", "Accept" })
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(30);
-        }
+        GameStart.Press(30, "Cancel", "Accept", "Up", "Accept");
 
         Assert.True(EngineLoop.QuitRequested);
         Assert.True(File.Exists(Path.Combine(dataPath, "saveGame.sav")));
@@ -41,13 +35,7 @@ public class BootTests
         GameStart.ToMainMenu();
 
         // Start game, then the tier-1 shortcut.
-        foreach (string press in new[] { "Accept", "Accept" })
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(60);
-        }
+        GameStart.Press(60, "Accept", "Accept");
         EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
         EngineLoop.RunFrames(60);
 
@@ -61,24 +49,12 @@ public class BootTests
     public void ChoosingTheSecondCalsatiaPutsTheKeyboardPlayerInTheSpaceshipToDeploy()
     {
         GameStart.ToMainMenu();
-        foreach (string press in new[] { "Accept", "Accept" })
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(60);
-        }
+        GameStart.Press(60, "Accept", "Accept");
         EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
         EngineLoop.RunFrames(240);
 
         // Close the intro tutorial, move to the second column and choose it.
-        foreach (string press in new[] { "Accept", "Right", "Accept" })
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(60);
-        }
+        GameStart.Press(60, "Accept", "Right", "Accept");
 
         Assert.Equal(SpaceshipSceneManager.Mode.Deploy, ((SpaceshipSceneManager)Managers.Scene).GetMode());
         var player = Assert.IsType<SpaceshipPlayer>(Assert.Single(Managers.Players.GetPlayers()));

@@ -64,9 +64,7 @@ public class GameLoopTests
         EngineLoop.RunFrames(10);
         Assert.Null(Object.FindObjectOfType<MainMenu>());
 
-        Keys.Press("Accept", true);
-        EngineLoop.RunFrames(Keys.HoldFrames);
-        Keys.Press("Accept", false);
+        GameStart.Press(0, "Accept");
 
         Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<MainMenu>() != null, 5));
     }

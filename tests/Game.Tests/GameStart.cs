@@ -25,4 +25,16 @@ public static class GameStart
         EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainMenu>() is MainMenu menu && menu.CanMove(), 3000);
         return dataPath;
     }
+
+    /// <summary>Presses each on the stand-in keyboard in turn, held as the start holds a press, then runs the frames given.</summary>
+    public static void Press(int framesAfter, params string[] presses)
+    {
+        foreach (string press in presses)
+        {
+            Keys.Press(press, true);
+            EngineLoop.RunFrames(Keys.HoldFrames);
+            Keys.Press(press, false);
+            EngineLoop.RunFrames(framesAfter);
+        }
+    }
 }

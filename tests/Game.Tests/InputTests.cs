@@ -57,13 +57,7 @@ public class InputTests
 
         // Main menu: down to Options, opened with the pad's Accept, so that Configure Controls
         // (the first option) opens the remapping menu for this pad.
-        foreach (string press in new[] { "Down", "Down", "Down" })
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(30);
-        }
+        GameStart.Press(30, "Down", "Down", "Down");
         Press(pad, Joystick.FaceButtonDown);
         Press(pad, Joystick.FaceButtonDown);
         Assert.True(Object.FindObjectOfType<InputMappingMenu>().isActiveAndEnabled);
@@ -82,10 +76,7 @@ public class InputTests
         EngineLoop.RunFrames(30);
 
         // Back in the options menu, the old Jump button is only Accept.
-        Keys.Press("Cancel", true);
-        EngineLoop.RunFrames(Keys.HoldFrames);
-        Keys.Press("Cancel", false);
-        EngineLoop.RunFrames(30);
+        GameStart.Press(30, "Cancel");
         Assert.True(Object.FindObjectOfType<OptionsMenu>().isActiveAndEnabled);
         pad.SetButton(Joystick.FaceButtonDown, true);
         EngineLoop.RunFrame();

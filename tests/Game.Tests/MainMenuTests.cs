@@ -29,13 +29,7 @@ public class MainMenuTests
 
     private void Press(params string[] presses)
     {
-        foreach (string press in presses)
-        {
-            Keys.Press(press, true);
-            EngineLoop.RunFrames(Keys.HoldFrames);
-            Keys.Press(press, false);
-            EngineLoop.RunFrames(30);
-        }
+        GameStart.Press(30, presses);
     }
 
     private void AssertNoExceptions()

@@ -19,17 +19,12 @@ static class Placeholders
     private static readonly Dictionary<string, Component> Prefabs = new Dictionary<string, Component>();
 
     // Components that a prefab holds beside the one that its field's type names, where the game's
-    // code gets them from the same object.
+    // code gets them other than by the script's own GetComponent<T>() (which the scan below reads):
+    // from another object (the camera's), from children (the menu's mask), or a canvas with no code.
     private static readonly Dictionary<Type, Type[]> Companions = new Dictionary<Type, Type[]>
     {
-        { typeof(MusicAudioSource), new[] { typeof(AudioSource) } },
-        { typeof(PoolAudioSource), new[] { typeof(AudioSource) } },
-        { typeof(CanvasManager), new[] { typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler) } },
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
-        { typeof(Emitter), new[] { typeof(ParticleSystem), typeof(ParticleSystemRenderer) } },
         { typeof(Camera), new[] { typeof(PostProcessing), typeof(UnityEngine.U2D.PixelPerfectCamera) } },
-        { typeof(WorldCanvas), new[] { typeof(Canvas) } },
-        { typeof(MainMenuCalsatiaArt), new[] { typeof(Animator) } },
         { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
     };
 

@@ -55,6 +55,11 @@ public static class Program
         {
             Console.WriteLine("  " + text);
         }
+        Console.WriteLine("== Run:");
+        foreach (string line in Status.Lines())
+        {
+            Console.WriteLine("  " + line);
+        }
         return 0;
     }
 

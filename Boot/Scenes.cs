@@ -99,8 +99,26 @@ public static class Scenes
         }
         if (ScenePlayers.TryGetValue(sceneManager, out Type player))
         {
-            root.GetComponentInChildren<PlayersManager>().playerPrefabs = new[] { (BasePlayer)Placeholders.Prefab(player, player.FullName) };
+            BasePlayer prefab = (BasePlayer)Placeholders.Prefab(player, player.FullName);
+            root.GetComponentInChildren<PlayersManager>().playerPrefabs = new[] { prefab };
+            if (prefab is SpaceshipPlayer && prefab.GetComponent<Animator>().runtimeAnimatorController == null)
+            {
+                prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
+            }
         }
+    }
+
+    /// <summary>
+    /// The spaceship player's animator: an idle entry state and the blank "Calsatia Deploy" clip that
+    /// SpaceshipPlayer.DeployFromShip triggers, whose one event, at its end, calls SetReadyToLeave
+    /// (the method's only caller is that animation).
+    /// </summary>
+    private static RuntimeAnimatorController DeployController()
+    {
+        var idle = new AnimationClip { name = "Idle", isLooping = true };
+        var deploy = new AnimationClip { name = "Calsatia Deploy" };
+        deploy.AddEvent(new AnimationEvent { time = deploy.length, functionName = nameof(SpaceshipPlayer.SetReadyToLeave) });
+        return new RuntimeAnimatorController { animationClips = new[] { idle, deploy } };
     }
 
     private static Component Child(GameObject root, Type type)

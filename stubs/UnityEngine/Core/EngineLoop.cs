@@ -22,7 +22,7 @@
 //
 // Each frame: time advances 1/60 s (scaled by Time.timeScale), input edges, due scene loads, Start, fixed steps of
 // Time.fixedDeltaTime (FixedUpdate, physics hook, WaitForFixedUpdate coroutines), Update, coroutines (null,
-// WaitForSeconds, AsyncOperation), LateUpdate, WaitForEndOfFrame coroutines, deferred destroys.
+// WaitForSeconds, AsyncOperation), animators' clip events, LateUpdate, WaitForEndOfFrame coroutines, deferred destroys.
 using System;
 using System.Collections.Generic;
 
@@ -89,6 +89,7 @@ namespace UnityEngine
 
             ForEachStarted("Update");
             Coroutines.Pass(false, false);
+            Animator.UpdateAll();
             Raise(AfterUpdate);
             RunStarts();
             ForEachStarted("LateUpdate");

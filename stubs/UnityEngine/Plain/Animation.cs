@@ -4,7 +4,10 @@
 // Plain: nothing is animated. An Animator keeps its parameters and the state last played. With no controller asset
 // here, a controller's states are its clips (by name; the first clip is the entry state). The current state's
 // normalizedTime grows with (scaled or unscaled) time times speed, over the state's clip length (1 s when the state
-// has no clip), so that waits on it end. No animation events.
+// has no clip), so that waits on it end. A trigger that names a state (a clip) of the controller plays it. Each frame,
+// after Update, the events of the current state's clip whose time the state passed are sent, once a pass, to the
+// behaviours of the animator's object: the method named by the event, taking its parameter (by the parameter's
+// type: float, int, string, an Object or the AnimationEvent itself) or none.
 using System;
 using System.Collections.Generic;
 
@@ -16,8 +19,28 @@ namespace UnityEngine
     {
     }
 
+    public class AnimationEvent
+    {
+        public float time { get; set; }
+        public string functionName { get; set; }
+        public int intParameter { get; set; }
+        public float floatParameter { get; set; }
+        public string stringParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
+    }
+
     public class AnimationClip : Motion
     {
+        private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
+
+        public AnimationEvent[] events
+        {
+            get { return _events.ToArray(); }
+            set { _events.Clear(); if (value != null) _events.AddRange(value); }
+        }
+
+        public void AddEvent(AnimationEvent evt) { _events.Add(evt); }
+
         /// <summary>Length in seconds. Settable here, since there are no clip assets to read it from.</summary>
         public float length { get; set; } = 1f;
         public bool isLooping { get; set; }
@@ -126,6 +149,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        private static readonly List<Animator> s_Animators = new List<Animator>();
         private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
@@ -135,6 +159,52 @@ namespace UnityEngine
         private float _stateTime;
         private double _lastScaled;
         private double _lastUnscaled;
+        private float _eventTime;
+
+        public Animator() { s_Animators.Add(this); }
+
+        /// <summary>The frame's animation pass (after Update): every playing animator sends the clip events it passed.</summary>
+        internal static void UpdateAll()
+        {
+            s_Animators.RemoveAll(a => a.m_Destroyed);
+            foreach (Animator animator in s_Animators.ToArray())
+            {
+                if (animator.isActiveAndEnabled) animator.SendEvents();
+            }
+        }
+
+        private void SendEvents()
+        {
+            Advance();
+            EnsureState();
+            AnimationClip clip = Clip(_stateHash);
+            if (!_hasState || clip == null || _stateTime <= _eventTime) return;
+            float from = _eventTime, to = _stateTime, length = ClipLength(_stateHash);
+            _eventTime = _stateTime;
+            int firstPass = clip.isLooping ? Mathf.FloorToInt(Mathf.Max(from, 0f) / length) : 0;
+            int lastPass = clip.isLooping ? Mathf.FloorToInt(to / length) : 0;
+            for (int pass = firstPass; pass <= lastPass; pass++)
+            {
+                foreach (AnimationEvent evt in clip.events)
+                {
+                    float at = pass * length + evt.time;
+                    if (at > from && at <= to) Send(evt);
+                }
+            }
+        }
+
+        private void Send(AnimationEvent evt)
+        {
+            foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
+            {
+                System.Reflection.MethodInfo method = Messages.Find(behaviour.GetType(), evt.functionName);
+                if (method == null) continue;
+                Type type = method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : null;
+                object arg = type == null ? null : type == typeof(float) ? evt.floatParameter : type == typeof(int) ? evt.intParameter
+                    : type == typeof(string) ? evt.stringParameter : type == typeof(AnimationEvent) ? (object)evt : evt.objectReferenceParameter;
+                Messages.Send(behaviour, evt.functionName, arg, type != null);
+            }
+        }
 
         public float speed { get; set; } = 1f;
         public AnimatorUpdateMode updateMode { get; set; }
@@ -175,8 +245,12 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { _bools[StringToHash(name)] = value; }
         public bool GetBool(string name) { bool v; return _bools.TryGetValue(StringToHash(name), out v) && v; }
 
-        // A trigger is a bool that stays set (there is no state machine here to consume it).
-        public void SetTrigger(string name) { _bools[StringToHash(name)] = true; }
+        // A trigger is a bool that stays set; one that names a state of the controller plays that state.
+        public void SetTrigger(string name)
+        {
+            _bools[StringToHash(name)] = true;
+            if (Clip(StringToHash(name)) != null) Play(name, 0, 0f);
+        }
 
         /// <summary>Clears every parameter back to its default.</summary>
         public void WriteDefaultValues()
@@ -200,6 +274,8 @@ namespace UnityEngine
             if (!sameState || !float.IsNegativeInfinity(normalizedTime))
             {
                 _stateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * length;
+                // Events at the state's start time are sent too.
+                _eventTime = _stateTime - 1e-6f;
             }
             _stateHash = stateNameHash;
             _hasState = true;

@@ -26,6 +26,8 @@ static class Placeholders
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
         { typeof(Camera), new[] { typeof(PostProcessing), typeof(UnityEngine.U2D.PixelPerfectCamera) } },
         { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
+        // Stages (StageScenes)
+        { typeof(Explosion), new[] { typeof(BoxCollider2D) } }, // Explosion.Initialize: the blast's area
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
@@ -39,6 +41,8 @@ static class Placeholders
         { "EnemyCodexMenu.entries", 1 }, // EnemyCodexMenu.Initialize starts the rows from the first entry
         { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
         { "CalsatiaInfo.formsInfo", 2 }, // ModuleManager.InitializeCalsatiaModules: a humanoid and a beast form
+        // Stages (StageScenes)
+        { "Heart.heartSprites", 5 }, // Heart.SetHealth: a sprite a quarter, 0 to 4
     };
 
     // Fields that hold a prefab though not named so, or whose prefab the game's code gets more

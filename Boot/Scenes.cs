@@ -106,6 +106,7 @@ public static class Scenes
                 prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
             }
         }
+        StageScenes.Build(sceneManager, root, scene);
     }
 
     /// <summary>
@@ -141,6 +142,7 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
+        StageScenes.Setup(component);
         if (component is StageInfoManager stageInfos)
         {
             // Each stage names the scene that GameFlowManager.ToNextScene(StageInfo) loads for it.

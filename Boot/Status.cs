@@ -22,6 +22,15 @@ public static class Status
         {
             lines.Add("Player " + player.playerSlot + ": " + player.calsatiaType + ", health " + player.health);
         }
+        ActionSceneManager stage = Object.FindObjectOfType<ActionSceneManager>();
+        if (stage != null)
+        {
+            lines.Add("Stage: " + state.currentStageType + ", " + stage.GetPlayState());
+            foreach (ActionPlayer player in Object.FindObjectsOfType<ActionPlayer>())
+            {
+                lines.Add("  player " + player.GetState().playerSlot + " at " + player.GetPosition());
+            }
+        }
         return lines;
     }
 }

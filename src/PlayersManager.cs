@@ -222,7 +222,7 @@ public class PlayersManager : BaseManager {
 		_inputManager.GetInput(input).ClearQueue();
 
 		BasePlayer prefab = GetPlayerPrefab(origin, player);
-		BasePlayer instance = prefab.InstantiateActive<BasePlayer>();
+		BasePlayer instance = prefab.InstantiateActive<BasePlayer>(null, false);
 
 		// An existing player in the slot is removed first, since Add throws on a duplicate key.
 		if (_playerMap.ContainsKey(slot)) {

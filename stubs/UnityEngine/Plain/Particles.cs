@@ -13,6 +13,18 @@ namespace UnityEngine
 
     public class ParticleSystemRenderer : Renderer
     {
+        // Like the engine, a new particle renderer draws with the default particle material and its texture.
+        private static Material s_Default;
+
+        public ParticleSystemRenderer()
+        {
+            if (s_Default == null)
+            {
+                s_Default = new Material(new Shader("Particles/Standard Unlit")) { name = "Default-ParticleSystem" };
+                s_Default.SetTexture("_MainTex", new Texture2D(1, 1) { name = "Default-Particle" });
+            }
+            sharedMaterial = s_Default;
+        }
         public Vector3 pivot { get; set; }
     }
 

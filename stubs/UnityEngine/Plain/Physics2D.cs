@@ -2,8 +2,8 @@
 // Collision2D, ColliderDistance2D, PhysicsMaterial2D and the 2D enums).
 // Real as far as the game's jobs need it: queries (raycasts, box casts, overlaps, touching, distance) are answered
 // from the world bounds (axis-aligned boxes) of the enabled colliders on active objects, with layer masks and the
-// layer collision matrix. Each fixed step, bodies move by their velocity (no gravity, no collision response, no
-// joints, no friction), then trigger messages (OnTriggerEnter2D/Stay2D/Exit2D) are sent for overlapping pairs where
+// layer collision matrix. Each fixed step, bodies move by their velocity, a dynamic body's solid colliders stopping
+// at the solid colliders they meet (no gravity, no bounce, no joints, no friction), then trigger messages (OnTriggerEnter2D/Stay2D/Exit2D) are sent for overlapping pairs where
 // one collider is a trigger and one of them has a Rigidbody2D, and collision messages (OnCollisionEnter2D/Stay2D/
 // Exit2D) for overlapping solid pairs where one has a dynamic body.
 using System;
@@ -549,10 +549,55 @@ namespace UnityEngine
         {
             foreach (Rigidbody2D body in s_Bodies.ToArray())
             {
-                if (body.velocity != Vector2.zero) body.position += body.velocity * deltaTime;
+                if (body.velocity != Vector2.zero) body.position += body.isKinematic ? body.velocity * deltaTime : Block(body, body.velocity * deltaTime);
                 if (body.angularVelocity != 0f) body.rotation += body.angularVelocity * deltaTime;
             }
             SendContacts();
+        }
+
+        /// <summary>
+        /// A dynamic body's move, vertical then horizontal, stopped where its solid colliders would enter another
+        /// solid collider that their layers collide with (their velocity along that axis ends); colliders that
+        /// already overlap don't hold each other.
+        /// </summary>
+        private static Vector2 Block(Rigidbody2D body, Vector2 move)
+        {
+            const float Skin = 0.001f;
+            List<Collider2D> own = new List<Collider2D>();
+            foreach (Collider2D collider in body.Colliders()) if (!collider.isTrigger) own.Add(collider);
+            if (own.Count == 0) return move;
+            Vector2 done = Vector2.zero;
+            for (int axis = 1; axis >= 0; axis--)
+            {
+                float d = move[axis];
+                if (d == 0f) continue;
+                foreach (Collider2D mine in own)
+                {
+                    Vector2 min, max;
+                    mine.WorldBox(out min, out max);
+                    min += done;
+                    max += done;
+                    int other = 1 - axis;
+                    foreach (Collider2D collider in LiveColliders())
+                    {
+                        if (collider.isTrigger || collider.attachedRigidbody == body || GetIgnoreLayerCollision(mine.gameObject.layer, collider.gameObject.layer)) continue;
+                        Vector2 oMin, oMax;
+                        collider.WorldBox(out oMin, out oMax);
+                        if (oMin[other] >= max[other] - Skin || oMax[other] <= min[other] + Skin) continue;
+                        float gap = d > 0f ? oMin[axis] - max[axis] : min[axis] - oMax[axis];
+                        if (gap < -Skin || gap >= Mathf.Abs(d)) continue;
+                        d = Mathf.Sign(d) * Mathf.Max(gap, 0f);
+                    }
+                }
+                if (d != move[axis])
+                {
+                    Vector2 velocity = body.velocity;
+                    velocity[axis] = 0f;
+                    body.velocity = velocity;
+                }
+                done[axis] = d;
+            }
+            return done;
         }
 
         private static void SendContacts()

@@ -312,7 +312,11 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
+        // Like the engine, a new sprite renderer draws with the default sprite material.
+        private static Material s_Default;
         private Vector2? _size;
+
+        public SpriteRenderer() { sharedMaterial = s_Default ??= new Material(new Shader("Sprites/Default")) { name = "Sprites-Default" }; }
 
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;

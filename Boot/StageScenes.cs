@@ -1,0 +1,136 @@
+// The start's stage scenes: what a stage's scene file holds (the Scene values, the ground, the
+// spawners that the stage's SpawnManager runs by SpawnOrderEnum, the players' prefab), in its
+// plainest working form, and the stage handed on as the map hands it on (GameFlowManager.ToNextMapStage).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class StageScenes
+{
+    // The width of a stage: two screens (the camera shows 48 units across).
+    private const float LevelWidth = 96f;
+    // The invisible walls around the view keep the players in; a delivery capsule, dropped from above them, passes them.
+    private const int WallLayer = 8;
+    private const int CapsuleLayer = 9;
+
+    /// <summary>Enters a stage of the given type on the party's tile, as the map does when the party stands on it.</summary>
+    public static void Enter(StageTypeEnum type)
+    {
+        MapState map = UnityEngine.Object.FindObjectOfType<MapState>();
+        if (map.tiles == null || map.tiles.Length == 0)
+        {
+            // No map generated yet: the party's one tile.
+            map.tiles = new MapTileInfo[1, 1];
+            map.tiles[0, 0] = new MapTileInfo(Vector2i.zero, TerrainEnum.None, MapVisibilityEnum.Visible);
+            map.playerPosition = Vector2i.zero;
+            map.isMapGenerated = true;
+        }
+        Managers.GameFlow.ToNextMapStage(map.CreateMapStage(type, map.playerPosition));
+    }
+
+    /// <summary>The scene data of a stage scene (an ActionSceneManager's), beside its managers.</summary>
+    public static void Build(Type sceneManager, GameObject root, Scene scene)
+    {
+        if (!typeof(ActionSceneManager).IsAssignableFrom(sceneManager))
+        {
+            return;
+        }
+        scene.levelWidth = LevelWidth;
+        // The camera and the players start at the stage's centre.
+        scene.cameraAnchor = new Vector2(0.5f, 0.5f);
+        PlayersManager players = root.GetComponentInChildren<PlayersManager>();
+        players.playerPrefabs = new BasePlayer[] { PlayerPrefab() };
+        // A stage's players arrive in a delivery capsule (ActionPlayer.SpawnViaCapsule), which falls on its groundable.
+        GameObject capsule = EngineLoop.CreatePrefab("Action Delivery Capsule");
+        capsule.AddComponent<RectTransform>();
+        Groundable(capsule, typeof(Groundable)).layer = CapsuleLayer;
+        Physics2D.IgnoreLayerCollision(WallLayer, CapsuleLayer);
+        players.capsulePrefab = Placeholders.Add<ActionDeliveryCapsule>(capsule);
+
+        // The ground: its top at y = 0, the base ground level (SceneComponentsManager.GetGroundLevel).
+        var ground = new GameObject("Ground", typeof(RectTransform));
+        ground.transform.position = new Vector3(0f, -1.5f, 0f);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(LevelWidth, 3f);
+        // A body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).
+        ground.AddComponent<Rigidbody2D>().isKinematic = true;
+        Placeholders.Add<Ground>(ground);
+    }
+
+    /// <summary>The scene data that a manager of a stage can't run without.</summary>
+    public static void Setup(Component component)
+    {
+        if (component is CameraManager camera)
+        {
+            camera.invisibleWallPrefab.gameObject.layer = WallLayer;
+        }
+        if (component is PixelPerfectCameraManager pixelPerfect)
+        {
+            pixelPerfect.leftWall.gameObject.layer = pixelPerfect.rightWall.gameObject.layer = pixelPerfect.ceiling.gameObject.layer = WallLayer;
+        }
+        if (component is EffectsManager effects)
+        {
+            Bursts(effects.jumpEffectPrefab, effects.landingExplosionVsStructuresPrefab);
+        }
+        if (component is PlayerInfoManager players)
+        {
+            // A player's hearts (PlayerState.GetMaxHearts): 5, as PlayerState.Initialize's example has it.
+            foreach (PlayerInfo info in players.calsatiaInfos.Concat<PlayerInfo>(players.pilotInfos))
+            {
+                info.baseHearts = 5;
+            }
+        }
+        if (component is FluidManager fluids && fluids.fluidsInfo.Length == 0)
+        {
+            // FluidManager.CheckIntroSinking reads the info of the stage's fluid, None by default.
+            var none = ScriptableObject.CreateInstance<FluidInfo>();
+            Placeholders.Fill(none, 0, new HashSet<Type> { typeof(FluidInfo) });
+            fluids.fluidsInfo = new[] { none };
+        }
+    }
+
+    /// <summary>
+    /// The players' prefab: an ActionPlayer whose entity (a calsatia's) is its own default form
+    /// (ActorEntity.InitializeForms), one that walks and jumps, with a body and a groundable box.
+    /// </summary>
+    private static ActionPlayer PlayerPrefab()
+    {
+        GameObject player = EngineLoop.CreatePrefab("Action Player");
+        player.AddComponent<RectTransform>();
+        player.AddComponent<Rigidbody2D>();
+        // The form's bounds (BaseActor.InitializeBounds), a trigger so that it doesn't stand on things itself.
+        var bounds = player.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(1f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        Groundable(player, typeof(JumperGroundable));
+        // Each before the ones whose code gets it, which would add another.
+        ActionPlayer actionPlayer = Placeholders.Add<ActionPlayer>(player);
+        Placeholders.Add<CalsatiaPlayerEntity>(player);
+        Placeholders.Add<PlayerForm>(player);
+        Placeholders.Add<PlayerWalk>(player);
+        Placeholders.Add<PlayerJump>(player);
+        return actionPlayer;
+    }
+
+    /// <summary>Particle explosions burst their particles: one burst each (ParticleSystemWrapper.Burst resizes the first).</summary>
+    private static void Bursts(params Component[] prefabs)
+    {
+        foreach (ParticleSystem system in prefabs.SelectMany(p => p.GetComponentsInChildren<ParticleSystem>(true)))
+        {
+            system.emission.SetBursts(new[] { new ParticleSystem.Burst() });
+        }
+    }
+
+    /// <summary>A groundable child: the solid box that stands on the ground, 1 × 2 units above the object's feet.</summary>
+    private static GameObject Groundable(GameObject owner, Type type)
+    {
+        var groundable = new GameObject("Groundable", typeof(RectTransform));
+        groundable.transform.SetParent(owner.transform, false);
+        var box = groundable.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(1f, 2f);
+        box.offset = new Vector2(0f, 1f);
+        Placeholders.Add(groundable, type);
+        return groundable;
+    }
+}

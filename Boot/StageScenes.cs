@@ -22,7 +22,7 @@ public static class StageScenes
         {
             // No map generated yet: the party's one tile.
             map.tiles = new MapTileInfo[1, 1];
-            map.tiles[0, 0] = new MapTileInfo(Vector2i.zero, TerrainEnum.None, MapVisibilityEnum.Visible);
+            map.tiles[0, 0] = new MapTileInfo(Vector2i.zero, TerrainEnum.Desert, MapVisibilityEnum.Visible);
             map.playerPosition = Vector2i.zero;
             map.isMapGenerated = true;
         }
@@ -48,13 +48,16 @@ public static class StageScenes
         Physics2D.IgnoreLayerCollision(WallLayer, CapsuleLayer);
         players.capsulePrefab = Placeholders.Add<ActionDeliveryCapsule>(capsule);
 
-        // The ground: its top at y = 0, the base ground level (SceneComponentsManager.GetGroundLevel).
-        var ground = new GameObject("Ground", typeof(RectTransform));
-        ground.transform.position = new Vector3(0f, -1.5f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(LevelWidth, 3f);
-        // A body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).
-        ground.AddComponent<Rigidbody2D>().isKinematic = true;
-        Placeholders.Add<Ground>(ground);
+        // The stage's enemies: a squad spawner whose waves its trigger releases (EnemySquadWaveTrigger), placing them at its anchor.
+        var spawner = new GameObject("Enemy Spawner", typeof(RectTransform));
+        spawner.transform.SetParent(root.transform, false);
+        var anchor = new GameObject("Anchor", typeof(RectTransform));
+        anchor.transform.SetParent(spawner.transform, false);
+        anchor.transform.localPosition = new Vector3(15f, 0f, 0f);
+        Placeholders.Add<Anchor>(anchor);
+        Placeholders.Add<AnchoredDistributor>(spawner);
+        Placeholders.Add<EnemySquadSpawner>(spawner);
+        Placeholders.Add<EnemySquadWaveTrigger>(spawner);
     }
 
     /// <summary>The scene data that a manager of a stage can't run without.</summary>
@@ -67,6 +70,25 @@ public static class StageScenes
         if (component is PixelPerfectCameraManager pixelPerfect)
         {
             pixelPerfect.leftWall.gameObject.layer = pixelPerfect.rightWall.gameObject.layer = pixelPerfect.ceiling.gameObject.layer = WallLayer;
+        }
+        if (component is SceneComponentsManager components)
+        {
+            components.stageForegrounds = new[] { Foreground() };
+        }
+        if (component is EnemySpawnManager enemies)
+        {
+            // One ground enemy, worth 1, and a wave's budget and count of one.
+            enemies.enemies = new[] { EnemyPrefab() };
+            enemies.enemyBudget = 1;
+            enemies.enemyCount = 1;
+        }
+        if (component is HazardManager hazards)
+        {
+            // A world draws one hazard (World, HazardManager.CreateWorldHazards), fog, which a stage has at its incidence (at most 1).
+            hazards.hazards = new BaseHazard[] { (FogHazard)Placeholders.Prefab(typeof(FogHazard), "FogHazard") };
+            hazards.worldHazards = 1;
+            hazards.hazardStageIncidence = 1f;
+            hazards.maxStageHazards = 1;
         }
         if (component is EffectsManager effects)
         {
@@ -111,6 +133,47 @@ public static class StageScenes
         Placeholders.Add<PlayerWalk>(player);
         Placeholders.Add<PlayerJump>(player);
         return actionPlayer;
+    }
+
+    /// <summary>
+    /// The stages' foreground, for the land tiles (SceneComponentsManager.HasGround): a ground as wide as the
+    /// stage, its top at y = 0, the base ground level (SceneComponentsManager.GetGroundLevel).
+    /// </summary>
+    private static SceneForeground Foreground()
+    {
+        GameObject ground = EngineLoop.CreatePrefab("Ground");
+        ground.AddComponent<RectTransform>();
+        var box = ground.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(LevelWidth, 3f);
+        box.offset = new Vector2(0f, -1.5f);
+        // A body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).
+        ground.AddComponent<Rigidbody2D>().isKinematic = true;
+        GameObject foreground = EngineLoop.CreatePrefab("Foreground");
+        foreground.AddComponent<RectTransform>();
+        SceneForeground prefab = Placeholders.Add<SceneForeground>(foreground);
+        prefab.terrainTypes = new[] { TerrainEnum.Desert, TerrainEnum.Beach };
+        prefab.groundPrefab = Placeholders.Add<Ground>(ground);
+        // Land: no water (SceneForeground.Initialize), no hills.
+        prefab.waterPrefab = null;
+        prefab.hillSpawnerPrefab = null;
+        return prefab;
+    }
+
+    /// <summary>An enemy: its entity its own default form, one that moves on the ground, with a body and a groundable box.</summary>
+    private static EnemyEntity EnemyPrefab()
+    {
+        GameObject enemy = EngineLoop.CreatePrefab("Enemy");
+        enemy.AddComponent<RectTransform>();
+        enemy.AddComponent<Rigidbody2D>();
+        var bounds = enemy.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(2f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        Groundable(enemy, typeof(Groundable));
+        EnemyEntity entity = Placeholders.Add<EnemyEntity>(enemy);
+        entity.entityEnum = EntityEnum.Tank;
+        Placeholders.Add<MovingAIForm>(enemy);
+        return entity;
     }
 
     /// <summary>Particle explosions burst their particles: one burst each (ParticleSystemWrapper.Burst resizes the first).</summary>

@@ -25,7 +25,9 @@ public static class Status
         ActionSceneManager stage = Object.FindObjectOfType<ActionSceneManager>();
         if (stage != null)
         {
-            lines.Add("Stage: " + state.currentStageType + ", " + stage.GetPlayState());
+            lines.Add("Stage: " + state.currentStageType + ", " + stage.GetPlayState() + "; enemies " + Object.FindObjectsOfType<EnemyEntity>().Length
+                + "; objectives " + Managers.Objective.GetObjectives().Count
+                + "; hazards " + string.Join(", ", Managers.Hazard.GetHazards().Select(h => h.GetHazardType())));
             foreach (ActionPlayer player in Object.FindObjectsOfType<ActionPlayer>())
             {
                 lines.Add("  player " + player.GetState().playerSlot + " at " + player.GetPosition());

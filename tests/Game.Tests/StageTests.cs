@@ -7,7 +7,7 @@ public class StageTests
 {
     /// <summary>
     /// A new run deployed, then the given stage entered as the map hands it on, its intro over, its
-    /// players delivered and the first-time controls tutorial closed.
+    /// players delivered and the first-time tutorials (hazard, controls) closed.
     /// </summary>
     internal static ActionPlayer ToStage(StageTypeEnum type)
     {
@@ -20,8 +20,15 @@ public class StageTests
         EngineLoop.RunFrames(30);
         StageScenes.Enter(type);
         EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == type.ToString(), 600);
-        EngineLoop.RunFrames(400);
-        GameStart.Press(30, "Accept");
+        for (int i = 0; i < 100 && !(Time.timeScale == 1f && Managers.Players.GetPlayers().FirstOrDefault() is ActionPlayer player
+            && player.GetEntity().GetActiveForm().IsGrounded()); i++)
+        {
+            if (Time.timeScale == 0f)
+            {
+                GameStart.Press(30, "Accept");
+            }
+            EngineLoop.RunFrames(10);
+        }
         return (ActionPlayer)Managers.Players.GetPlayers().Single();
     }
 
@@ -52,5 +59,25 @@ public class StageTests
         Assert.True(player.GetPosition().y > 1f);
         EngineLoop.RunFrames(120);
         Assert.True(player.GetEntity().GetActiveForm().IsGrounded());
+    }
+
+    [Fact]
+    public void ASquadWaveStaysWithinItsBudgetAndEachWaveIsAnObjective()
+    {
+        ToStage(StageTypeEnum.TankSquad);
+
+        EnemyEntity[] wave = Object.FindObjectsOfType<EnemyEntity>();
+        Assert.NotEmpty(wave);
+        Assert.True(wave.Sum(e => e.value) <= Managers.EnemySpawn.GetEnemyBudget(Managers.GameFlow.GetDifficulty(), false));
+        Assert.Equal((int)Managers.EnemySpawn.enemyWaves, Managers.Objective.GetObjectives().Count);
+    }
+
+    [Fact]
+    public void TheStagesHazardsAreChosenFromTheWorldsAndMarkedEncounteredInTheSave()
+    {
+        ToStage(StageTypeEnum.TankSquad);
+
+        Assert.Equal(HazardEnum.Fog, Managers.Hazard.GetHazards().Single().GetHazardType());
+        Assert.True(Managers.Save.WasHazardEncountered(HazardEnum.Fog));
     }
 }

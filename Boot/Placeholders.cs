@@ -39,6 +39,8 @@ static class Placeholders
         { "EnemyCodexMenu.entries", 1 }, // EnemyCodexMenu.Initialize starts the rows from the first entry
         { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
         { "CalsatiaInfo.formsInfo", 2 }, // ModuleManager.InitializeCalsatiaModules: a humanoid and a beast form
+        { "Heart.heartSprites", 5 }, // Heart.SetHealth: a sprite a quarter, 0 to 4
+        { "PlanetaryShield.electricityPrefabs", 1 }, // PlanetaryShield.GetElectricityPrefab picks one by coverage
     };
 
     // Fields that hold a prefab though not named so, or whose prefab the game's code gets more
@@ -63,6 +65,8 @@ static class Placeholders
         { "PlayerInfoManager.pilotInfos", "type" }, // CalsatiaSelectPlayer.OnCalsatiaHighlighted
         { "StageInfoManager.stages", "type" }, // StageSceneManager.Initialize
         { "TutorialManager.tutorials", "tutorial" }, // TutorialManager.GetTutorialPage: page 0 each
+        { "MapRenderer.terrainTiles", "terrainType" }, // MapRenderer.CreateMapTile
+        { "MapRenderer.pathTiles", "pathType" }, // MapRenderer.CreateTilePathVisuals
     };
 
     // Keyed arrays that hold only the values the game's code looks up in them: the values that pass.
@@ -76,6 +80,9 @@ static class Placeholders
         { "TutorialManager.tutorials", v => !new HashSet<TutorialType> { TutorialType.ControlsFromPause, TutorialType.Controls,
             TutorialType.GenericGamepadControls, TutorialType.MapStageSpawned, TutorialType.ExitMapSpawn }.Contains((TutorialType)v) },
     };
+
+    // Keyed arrays whose enum has no value that stands for none: an entry for 0 too.
+    private static readonly HashSet<string> KeyedFromZero = new HashSet<string> { "MapRenderer.pathTiles" };
 
     /// <summary>One of the game's own tests of an enum value (its extension classes are internal).</summary>
     private static Func<object, bool> GameRule(string type, string method)
@@ -101,6 +108,8 @@ static class Placeholders
         { "SinglePlayerMenu.columns", 1 },
         // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.
         { "CalsatiaInfo.redPaletteIndex", 4 },
+        // A player's hearts (PlayerState.GetMaxHearts): the five that PlayerState.Initialize's comment counts with.
+        { "PlayerInfo.baseHearts", 5 },
     };
 
     // Names of blank assets that the game's code reads: an audio clip's name holds the track's
@@ -128,7 +137,7 @@ static class Placeholders
 
     /// <summary>
     /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), and the
-    /// game's components that it gets with SafeBehaviour's required GetComponent&lt;T&gt;() (which
+    /// game's components that it gets with SafeBehaviour's required GetComponent(InChildren)&lt;T&gt;() (which
     /// logs them as missing), or that it uses from SafeBehaviour's optional lookups, read from the
     /// calls and fields in its methods' bodies: the prefab in the scene would have carried them.
     /// </summary>
@@ -180,10 +189,12 @@ static class Placeholders
                     {
                         continue;
                     }
-                    if (called is MethodInfo info && info.IsGenericMethod && info.Name == "GetComponent")
+                    // SafeBehaviour's required GetComponentInChildren<T>() too: the prefab carries it (on itself, here).
+                    bool inChildren = called is MethodInfo children && children.Name == "GetComponentInChildren" && children.DeclaringType == typeof(SafeBehaviour);
+                    if (called is MethodInfo info && info.IsGenericMethod && (info.Name == "GetComponent" || inChildren))
                     {
                         Type component = info.GetGenericArguments()[0];
-                        bool required = component.Assembly == typeof(Component).Assembly
+                        bool required = (component.Assembly == typeof(Component).Assembly && !inChildren)
                             || (component.Assembly == typeof(SafeBehaviour).Assembly && info.DeclaringType == typeof(SafeBehaviour) && info.GetParameters().Length == 0);
                         if (required && typeof(Component).IsAssignableFrom(component)
                             && !component.IsAbstract && component != typeof(Transform) && component != typeof(RectTransform) && !found.Contains(component))
@@ -198,11 +209,15 @@ static class Placeholders
         return found;
     }
 
+    // The game's components being added with their companions, so that two that need each other are added once.
+    private static readonly HashSet<(GameObject, Type)> Adding = new HashSet<(GameObject, Type)>();
+
     private static Component AddWithCompanions(GameObject go, Type type)
     {
+        Adding.Add((go, type));
         foreach (Type companion in GetCodeCompanions(type))
         {
-            if (go.GetComponents<Component>().All(c => c.GetType() != companion))
+            if (go.GetComponents<Component>().All(c => c.GetType() != companion) && !Adding.Contains((go, companion)))
             {
                 if (companion.Assembly == typeof(Component).Assembly)
                 {
@@ -224,7 +239,13 @@ static class Placeholders
                 }
             }
         }
+        Adding.Remove((go, type));
         Component added = go.AddComponent(type);
+        foreach (SpriteRenderer renderer in go.GetComponents<SpriteRenderer>().Where(r => r.sharedMaterial == null))
+        {
+            // The editor gives every new sprite renderer the default sprite material.
+            renderer.sharedMaterial = (Material)Asset(typeof(Material), () => New(typeof(Material)));
+        }
         if (added is UnityEngine.UI.Text text)
         {
             // The editor gives every new text the built-in font (TextPaginator measures with it).
@@ -314,7 +335,7 @@ static class Placeholders
     private static Array KeyedArray(Type elementType, string name, string keyField, Component owner, int depth, HashSet<Type> path)
     {
         FieldInfo key = elementType.GetField(keyField);
-        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0)
+        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0 || KeyedFromZero.Contains(name))
             .Where(v => !KeyedValues.TryGetValue(name, out Func<object, bool> include) || include(v)).ToArray();
         Array array = Array.CreateInstance(elementType, values.Length);
         for (int i = 0; i < values.Length; i++)

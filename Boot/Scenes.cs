@@ -42,6 +42,7 @@ public static class Scenes
     private static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
     {
         { typeof(SpaceshipSceneManager), typeof(SpaceshipPlayer) },
+        { typeof(MapSceneManager), typeof(MapPlayer) },
     };
 
     public static void Register()
@@ -49,7 +50,8 @@ public static class Scenes
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
         SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager), CommonManagers));
         Register(GameFlowManager.SceneName_Spaceship, typeof(SpaceshipSceneManager), typeof(SpaceshipPlayersManager));
-        Register(GameFlowManager.SceneName_MapGenerator, typeof(MapGeneratorSceneManager));
+        // The map generator only generates and hands on to the map, in its first frame: it holds no players.
+        Register(GameFlowManager.SceneName_MapGenerator, typeof(MapGeneratorSceneManager), typeof(NoPlayersManager));
         Register(GameFlowManager.SceneName_Map, typeof(MapSceneManager), typeof(MapPlayersManager));
         Register(GameFlowManager.SceneName_Credits, typeof(CreditsSceneManager));
         foreach (StageTypeEnum stage in Enum.GetValues(typeof(StageTypeEnum)))
@@ -66,10 +68,15 @@ public static class Scenes
         }
     }
 
+    // Stands for "no players manager" among a scene's own managers.
+    private abstract class NoPlayersManager : PlayersManager
+    {
+    }
+
     /// <summary>A game scene: its scene manager, its own managers in place of the ones they derive from, and the others.</summary>
     private static void Register(string name, Type sceneManager, params Type[] ownManagers)
     {
-        Type[] managers = GameManagers.Where(t => !ownManagers.Any(own => own.IsSubclassOf(t))).Concat(ownManagers).ToArray();
+        Type[] managers = GameManagers.Where(t => !ownManagers.Any(own => own.IsSubclassOf(t))).Concat(ownManagers.Where(t => !t.IsAbstract)).ToArray();
         SceneManager.RegisterScene(name, () => BuildManagedScene(name, sceneManager, managers));
     }
 
@@ -85,8 +92,8 @@ public static class Scenes
         Scene scene = Placeholders.Add<Scene>(new GameObject("Scene", typeof(RectTransform)));
         scene.sceneName = name;
         // The stage backgrounds are picked for the current stage and world (SceneComponentScorer): only
-        // the game's scenes have them.
-        scene.enableBackgroundManager = typeof(GameSceneManager).IsAssignableFrom(sceneManager);
+        // the stages have them.
+        scene.enableBackgroundManager = typeof(StageSceneManager).IsAssignableFrom(sceneManager);
         var root = new GameObject("Managers", typeof(RectTransform));
         foreach (Type type in PersistentManagers)
         {
@@ -96,6 +103,11 @@ public static class Scenes
         foreach (Type type in managers)
         {
             Child(root, type);
+        }
+        if (typeof(GameSceneManager).IsAssignableFrom(sceneManager))
+        {
+            // The game's camera follows the players (MapPlayersManager.Spawn jumps to them).
+            Placeholders.Add<CameraTracking_Players>(root.GetComponentInChildren<CameraManager>().gameObject);
         }
         if (ScenePlayers.TryGetValue(sceneManager, out Type player))
         {
@@ -141,14 +153,8 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
-        if (component is StageInfoManager stageInfos)
-        {
-            // Each stage names the scene that GameFlowManager.ToNextScene(StageInfo) loads for it.
-            foreach (StageInfo stage in stageInfos.stages)
-            {
-                stage.scene.sceneName = StageSceneName(stage.type);
-            }
-        }
+        // The map's level-design values, and each stage's (with the scene that GameFlowManager.ToNextScene(StageInfo) loads for it).
+        MapScenes.Setup(component);
         if (component is PixelPerfectCameraManager pixelPerfect)
         {
             // The camera's reference resolution is the native one that CameraManager.CalculateMultipliers fits.
@@ -160,7 +166,7 @@ public static class Scenes
     }
 
     /// <summary>The scene of a stage: the spaceship's and the credits' own, else one named after the stage.</summary>
-    private static string StageSceneName(StageTypeEnum stage)
+    public static string StageSceneName(StageTypeEnum stage)
     {
         switch (stage)
         {

@@ -22,6 +22,45 @@ public static class Status
         {
             lines.Add("Player " + player.playerSlot + ": " + player.calsatiaType + ", health " + player.health);
         }
+        MapState map = Object.FindObjectOfType<MapState>();
+        if (Object.FindObjectOfType<MapSceneManager>() != null && map != null && map.isMapGenerated)
+        {
+            lines.Add("Map: turn " + map.elapsedTurns + ", party at " + map.playerPosition + ", "
+                + map.tiles.Cast<MapTileInfo>().Count(t => t.visibility == MapVisibilityEnum.Visible) + " tiles in sight");
+            for (int i = 0; i < map.stages.Count; i++)
+            {
+                lines.Add("Stage " + StageMark(i) + ": " + map.stages[i].type + " at " + map.stages[i].position + ", " + map.stages[i].state);
+            }
+            // North at the top: '.' land, ',' beach, '~' water, '^' lava, '#' road, a stage's mark, '@' the party.
+            for (int y = map.mapHeight - 1; y >= 0; y--)
+            {
+                var row = new StringBuilder("  ");
+                for (int x = 0; x < map.mapWidth; x++)
+                {
+                    MapTileInfo tile = map.tiles[x, y];
+                    int stage = map.stages.FindIndex(s => s.position == tile.position && s.IsActiveState());
+                    row.Append(tile.position == map.playerPosition ? '@' : stage >= 0 ? StageMark(stage)
+                        : tile.HasPath(MapPathEnum.Road) && tile.terrain != TerrainEnum.Water ? '#' : Terrain(tile.terrain));
+                }
+                lines.Add(row.ToString());
+            }
+        }
         return lines;
+    }
+
+    private static char StageMark(int index)
+    {
+        return (char)(index < 10 ? '0' + index : 'A' + index - 10);
+    }
+
+    private static char Terrain(TerrainEnum terrain)
+    {
+        switch (terrain)
+        {
+            case TerrainEnum.Beach: return ',';
+            case TerrainEnum.Water: return '~';
+            case TerrainEnum.Lava: return '^';
+            default: return '.';
+        }
     }
 }

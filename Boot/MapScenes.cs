@@ -1,0 +1,121 @@
+// The start's level-design values for the map: what the "Map Generator" scene file and the stage and
+// world prefabs would hold, in their plainest working form. The code's comments give the map's height
+// (11) and the party's column (9); free tiles start at column 13, so the width leaves room past it.
+// The rest is the smallest that gives a map with stages: one path generator a path type, the stages'
+// spawn rules and categories, and a few stages a map.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static class MapScenes
+{
+    private static readonly MapNavEnum[] Ground = { MapNavEnum.Default, MapNavEnum.EasyTerrain, MapNavEnum.HardTerrain, MapNavEnum.Road };
+
+    public static void Setup(Component component)
+    {
+        switch (component)
+        {
+            case MapGeneratorSceneManager generator:
+                generator.mapWidth = 20;
+                generator.mapHeight = 11;
+                generator.tilesPerSeed = 20;
+                generator.pathGenerators = Enum.GetValues(typeof(MapPathEnum)).Cast<MapPathEnum>().Select(PathGenerator).ToArray();
+                generator.stageGenerators = new[] { new MapStageGenerator { stage = StageTypeEnum.City, mapAmount = 1 } };
+                generator.stageCategoryGenerators = new[]
+                {
+                    new MapStageCategoryGenerator { category = StageCategoryEnum.Map, mapAmount = 3 },
+                    new MapStageCategoryGenerator { category = StageCategoryEnum.FreeModule, mapAmount = 1 },
+                };
+                generator.reinforcements = new[]
+                {
+                    new MapGeneratorSceneManager.MapReinforcements { world = 3, unit = StageTypeEnum.KnightRobotPrototypeBoss },
+                    new MapGeneratorSceneManager.MapReinforcements { world = 6, unit = StageTypeEnum.KnightRobotBoss },
+                };
+                break;
+            case WorldManager worlds:
+                foreach (WorldTypeInfo world in worlds.worldTypes)
+                {
+                    bool lava = world.worldType == WorldType.Lava;
+                    world.terrainTypes = new[] { TerrainEnum.Desert, TerrainEnum.Desert, lava ? TerrainEnum.Lava : TerrainEnum.Water };
+                    world.pathTypes = new[] { MapPathEnum.Road, lava ? MapPathEnum.LavaRiver : MapPathEnum.River };
+                }
+                break;
+            case MapPlayersManager players:
+                // The map's players arrive in a map capsule (MapPlayer.SpawnViaCapsule).
+                players.capsulePrefab = (PoolObject)Placeholders.Prefab(typeof(MapDeliveryCapsule), "MapPlayersManager.capsulePrefab");
+                break;
+            case StageInfoManager stageInfos:
+                stageInfos.stages = Enum.GetValues(typeof(StageTypeEnum)).Cast<StageTypeEnum>()
+                    .Where(type => type != StageTypeEnum.Undefined).Select(Stage).ToArray();
+                break;
+        }
+    }
+
+    private static MapPathGenerator PathGenerator(MapPathEnum type)
+    {
+        // Rivers don't lay their tiles on the water or lava they cross.
+        TerrainEnum[] ignore = type == MapPathEnum.River ? new[] { TerrainEnum.Water }
+            : type == MapPathEnum.LavaRiver ? new[] { TerrainEnum.Lava } : new TerrainEnum[0];
+        return new MapPathGenerator { pathType = type, pathCount = 1, turnChance = 0.2f, ignoreTerrains = ignore };
+    }
+
+    /// <summary>A stage's prefab: its info class, category and spawn rule, and how it moves on the map.</summary>
+    private static StageInfo Stage(StageTypeEnum type)
+    {
+        StageInfo stage;
+        switch (type)
+        {
+            case StageTypeEnum.TruckConvoy:
+                stage = Moving<MovingStageInfo>(type, StageInfo.SpawnMode.Road, new[] { MapNavEnum.Road }, patrol: true);
+                break;
+            case StageTypeEnum.TankSquad:
+            case StageTypeEnum.Supertank:
+                stage = type == StageTypeEnum.TankSquad ? Moving<SquadStageInfo>(type, StageInfo.SpawnMode.AnyGround, Ground, chase: true)
+                    : Moving<MovingStageInfo>(type, StageInfo.SpawnMode.AnyGround, Ground, chase: true);
+                break;
+            case StageTypeEnum.BomberSquad:
+                stage = Moving<SquadStageInfo>(type, StageInfo.SpawnMode.Any, (MapNavEnum[])Enum.GetValues(typeof(MapNavEnum)), chase: true);
+                break;
+            case StageTypeEnum.Battleship:
+                stage = Moving<MovingStageInfo>(type, StageInfo.SpawnMode.Water, new[] { MapNavEnum.Water }, chase: true);
+                break;
+            case StageTypeEnum.City:
+            case StageTypeEnum.ShieldGenerator:
+            case StageTypeEnum.KnightRobotPrototypeBoss:
+            case StageTypeEnum.KnightRobotBoss:
+                stage = Info<ActionStageInfo>(type, type == StageTypeEnum.City ? StageInfo.SpawnMode.City : StageInfo.SpawnMode.AnyGround);
+                break;
+            default:
+                stage = Info<NonActionStageInfo>(type, StageInfo.SpawnMode.EasyGround);
+                break;
+        }
+        stage.category = type.IsEnemy() ? (type.ToString().EndsWith("Boss") ? StageCategoryEnum.Boss : StageCategoryEnum.Map)
+            : type == StageTypeEnum.ActiveModule || type == StageTypeEnum.PassiveModule ? StageCategoryEnum.FreeModule
+            : type == StageTypeEnum.HeartInstall ? StageCategoryEnum.ExtraHeart
+            : type == StageTypeEnum.ExitSpaceship ? StageCategoryEnum.Spaceship : StageCategoryEnum.None;
+        if (stage is ActionStageInfo action)
+        {
+            action.resistancePoints = 1;
+            action.shieldRetreat = 1;
+        }
+        return stage;
+    }
+
+    private static T Info<T>(StageTypeEnum type, StageInfo.SpawnMode spawnMode) where T : StageInfo
+    {
+        var stage = (T)Placeholders.Prefab(typeof(T), "StageInfo." + type);
+        stage.type = type;
+        stage.spawnMode = spawnMode;
+        stage.scene.sceneName = Scenes.StageSceneName(type);
+        return stage;
+    }
+
+    private static T Moving<T>(StageTypeEnum type, StageInfo.SpawnMode spawnMode, MapNavEnum[] navigation, bool patrol = false, bool chase = false) where T : MovingStageInfo
+    {
+        T stage = Info<T>(type, spawnMode);
+        stage.navigation = navigation.Select(nav => new MapNavCost { type = nav, cost = 1 }).ToArray();
+        stage.patrolCities = patrol;
+        stage.chasePlayer = chase;
+        return stage;
+    }
+}

@@ -43,6 +43,13 @@ public static class MapScenes
             case MapPlayersManager players:
                 // The map's players arrive in a map capsule (MapPlayer.SpawnViaCapsule).
                 players.capsulePrefab = (PoolObject)Placeholders.Prefab(typeof(MapDeliveryCapsule), "MapPlayersManager.capsulePrefab");
+                // Its landing clip, whose event at the end delivers the player (MapDeliveryCapsule.Delivery's only caller).
+                if (players.capsulePrefab.GetComponent<Animator>() == null)
+                {
+                    var landing = new AnimationClip { name = "Landing" };
+                    landing.AddEvent(new AnimationEvent { time = landing.length, functionName = nameof(MapDeliveryCapsule.Delivery) });
+                    players.capsulePrefab.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { landing } };
+                }
                 break;
             case StageInfoManager stageInfos:
                 stageInfos.stages = Enum.GetValues(typeof(StageTypeEnum)).Cast<StageTypeEnum>()

@@ -110,6 +110,10 @@ static class Placeholders
         { "CalsatiaInfo.redPaletteIndex", 4 },
         // A player's hearts (PlayerState.GetMaxHearts): the five that PlayerState.Initialize's comment counts with.
         { "PlayerInfo.baseHearts", 5 },
+        // The party's turns a tile by the connection's kind (MapPlayer.GetMovementCost): every kind is listed
+        // (GetCheapestConnection asks each); water costs more than the underwater module's 1, as hard ground and lava do.
+        { "MapPlayer.navigation", new[] { MapNavEnum.Default, MapNavEnum.EasyTerrain, MapNavEnum.Road, MapNavEnum.HardTerrain, MapNavEnum.Water, MapNavEnum.Lava }
+            .Select(nav => new MapNavCost { type = nav, cost = nav <= MapNavEnum.Road && nav != MapNavEnum.HardTerrain ? 1 : 2 }).ToArray() },
     };
 
     // Names of blank assets that the game's code reads: an audio clip's name holds the track's
@@ -134,6 +138,8 @@ static class Placeholders
     };
 
     private static readonly Dictionary<Type, List<Type>> CodeCompanions = new Dictionary<Type, List<Type>>();
+    // Companions that the code gets in children: a child object carries them.
+    private static readonly HashSet<Type> ChildCompanions = new HashSet<Type>();
 
     /// <summary>
     /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), and the
@@ -200,6 +206,10 @@ static class Placeholders
                             && !component.IsAbstract && component != typeof(Transform) && component != typeof(RectTransform) && !found.Contains(component))
                         {
                             found.Add(component);
+                            if (inChildren)
+                            {
+                                ChildCompanions.Add(component);
+                            }
                         }
                     }
                 }
@@ -222,6 +232,13 @@ static class Placeholders
                 if (companion.Assembly == typeof(Component).Assembly)
                 {
                     go.AddComponent(companion);
+                }
+                else if (ChildCompanions.Contains(companion))
+                {
+                    if (!go.GetComponentsInChildren<Component>(true).Any(c => companion.IsInstanceOfType(c)))
+                    {
+                        Fill(AddWithCompanions(Child(go.GetComponent<Transform>(), companion.Name).gameObject, companion), 0, new HashSet<Type> { companion });
+                    }
                 }
                 else
                 {

@@ -170,6 +170,8 @@ namespace UnityEngine
             foreach (Animator animator in s_Animators.ToArray())
             {
                 if (animator.isActiveAndEnabled) animator.SendEvents();
+                // A disabled animator starts again from its entry state, unless told to keep it.
+                else if (!animator.keepAnimatorControllerStateOnDisable) animator._hasState = false;
             }
         }
 

@@ -51,6 +51,32 @@ public static class MapScenes
                     players.capsulePrefab.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { landing } };
                 }
                 break;
+            case ModuleMenuManager moduleMenus:
+                // A player's module menu: a row a form's active slots (and the redirect after them), then a row its
+                // passive slots, for the two forms, in the order ModuleMenu_Player.GetAreaDefinition reads them.
+                var slots = new ModulesState(FormType.Humanoid);
+                int active = slots.activeModules.Length, passive = slots.passiveModules.Length;
+                var player = ScriptableObject.CreateInstance<MenuDefinition>();
+                player.totalSize = new Vector2i(Math.Max(active + 1, passive), 4);
+                player.areas = Enumerable.Range(0, 4).Select(row => new MenuArea
+                {
+                    name = (row % 2 == 0 ? "Active " : "Passive ") + row / 2,
+                    position = new Vector2i(0, row),
+                    size = new Vector2i(row % 2 == 0 ? active : passive, 1),
+                }).ToArray();
+                moduleMenus.playerMenuPrefabVertical.definition = player;
+                moduleMenus.playerMenuPrefabHorizontal.definition = player;
+                // The storage menu: its slots in rows of four, then the navigation row's suspend and exit (ModuleMenu_Storage).
+                int storage = new OngoingRun().moduleStorage.Length;
+                var storageMenu = ScriptableObject.CreateInstance<MenuDefinition>();
+                storageMenu.totalSize = new Vector2i(4, (storage + 3) / 4 + 1);
+                storageMenu.areas = new[]
+                {
+                    new MenuArea { name = "Storage", position = Vector2i.zero, size = new Vector2i(4, (storage + 3) / 4) },
+                    new MenuArea { name = "Navigation", position = new Vector2i(0, (storage + 3) / 4), size = new Vector2i(2, 1) },
+                };
+                moduleMenus.moduleMenuStoragePrefab.definition = storageMenu;
+                break;
             case StageInfoManager stageInfos:
                 stageInfos.stages = Enum.GetValues(typeof(StageTypeEnum)).Cast<StageTypeEnum>()
                     .Where(type => type != StageTypeEnum.Undefined).Select(Stage).ToArray();

@@ -46,19 +46,23 @@ public class BootTests
     }
 
     [Fact]
-    public void ChoosingTheSecondCalsatiaPutsTheKeyboardPlayerInTheSpaceshipToDeploy()
+    public void ChoosingTheSecondCalsatiaDeploysTheKeyboardPlayerThroughTheMapGeneratorToTheMap()
     {
         GameStart.ToMainMenu();
         GameStart.Press(60, "Accept", "Accept");
         EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
         EngineLoop.RunFrames(240);
+        var scenes = new System.Collections.Generic.List<string>();
+        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> loaded = (scene, mode) => scenes.Add(scene.name);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += loaded;
 
-        // Close the intro tutorial, move to the second column and choose it.
+        // Close the intro tutorial, move to the second column and choose it: the deploy clip's event leaves.
         GameStart.Press(60, "Accept", "Right", "Accept");
+        EngineLoop.RunUntil(() => scenes.Contains("Map"), 1200);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= loaded;
 
-        Assert.Equal(SpaceshipSceneManager.Mode.Deploy, ((SpaceshipSceneManager)Managers.Scene).GetMode());
-        var player = Assert.IsType<SpaceshipPlayer>(Assert.Single(Managers.Players.GetPlayers()));
+        Assert.Equal(new[] { "Map Generator", "Map" }, scenes);
+        var player = Assert.IsType<MapPlayer>(Assert.Single(Managers.Players.GetPlayers()));
         Assert.Equal(CalsatiaType.Medusa, player.GetState().calsatiaType);
-        Assert.Null(Object.FindObjectOfType<CalsatiaSelectMenu>());
     }
 }

@@ -26,6 +26,20 @@ public static class GameStart
         return dataPath;
     }
 
+    /// <summary>A new run from the main menu: Start game, the tier-1 shortcut, the second calsatia chosen, deployed to the map.</summary>
+    public static void ToMap()
+    {
+        ToMainMenu();
+        Press(60, "Accept", "Accept");
+        EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
+        EngineLoop.RunFrames(240);
+        // Close the intro tutorial, move to the second column and choose it.
+        Press(60, "Accept", "Right", "Accept");
+        EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<MapPlayer>() is MapPlayer player && !player.IsBusy(), 1200);
+        // Close the map tutorial.
+        Press(60, "Accept");
+    }
+
     /// <summary>Presses each on the stand-in keyboard in turn, held as the start holds a press, then runs the frames given.</summary>
     public static void Press(int framesAfter, params string[] presses)
     {

@@ -3,7 +3,7 @@
 // loads scene 0 and runs frames until Application.Quit or the frame count given, pressing what the
 // command line asks, then prints the texts that the active UI shows.
 //
-//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]...
+//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]... [--with TypeName]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,10 @@ public static class Program
             {
                 string[] press = args[++i].Split('@');
                 presses.Add((press[0], int.Parse(press[1])));
+            }
+            else if (args[i] == "--with")
+            {
+                SceneTools.With.Add(args[++i]);
             }
             else
             {

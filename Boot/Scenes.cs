@@ -106,6 +106,7 @@ public static class Scenes
                 prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
             }
         }
+        SceneTools.AddToScene(gameScene: managers != CommonManagers);
     }
 
     /// <summary>

@@ -92,9 +92,9 @@ public class HazardIncidenceTest : BaseWorldSimulationTest
         StringBuilder hazards = new StringBuilder();
         foreach (HazardEnum hazard in Enum.GetValues(typeof(HazardEnum)))
         {
-            // Uses the indexer for every enum value, so a hazard that never occurred in any world
-            // or stage would not be found.
-            int hazardCount = record[hazard];
+            // A hazard that never occurred in any world or stage has no entry and counts 0.
+            int hazardCount;
+            record.TryGetValue(hazard, out hazardCount);
             hazards.Append(hazard.ToString() + ": ");
             hazards.AppendLine(hazardCount.ToString() + string.Format(" ({0:0.0}%)", 100f * hazardCount / totalCount));
         }

@@ -78,6 +78,8 @@ namespace UnityEngine
 
         internal static void ResetState()
         {
+            // A new run of the program: no listener of the last one's log is left.
+            logMessageReceived = null;
             systemLanguage = SystemLanguage.English;
             targetFrameRate = -1;
         }

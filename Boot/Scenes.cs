@@ -118,6 +118,7 @@ public static class Scenes
                 prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
             }
         }
+        SceneTools.AddToScene(gameScene: managers != CommonManagers);
     }
 
     /// <summary>

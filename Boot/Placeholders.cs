@@ -100,6 +100,8 @@ static class Placeholders
     private static readonly HashSet<string> SetByCode = new HashSet<string>
     {
         "CalsatiaSelectMenu.cursors", // SpaceshipSceneManager.CreateCalsatiaSelectMenu
+        "ModuleMenu_Storage.cursors", "ModuleMenu_Player.cursors", "ModuleMenu_Shop.cursors", // ModuleMenuManager.CreateMenus
+        "MultiplayerMenuCursors.defaultMenu", "MultiplayerMenuCursors.exitMenu", // ModuleMenuManager.CreateMenus, SpaceshipSceneManager.CreateCalsatiaSelectMenu
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.

@@ -51,6 +51,16 @@ public static class MapScenes
                     players.capsulePrefab.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { landing } };
                 }
                 break;
+            case PlanetaryResistanceManager resistance:
+                // A planet event a kind, at a share of the resistance bar: the module dropped from orbit (active or
+                // passive, whichever the map gifts) at three quarters, the heart at half, and once the bar is empty
+                // the shield's collapse, then the exit ship (or the next reinforcement).
+                resistance.eventDefinitions = new[]
+                {
+                    Event(PlanetEventEnum.ActiveModule, 0.75f), Event(PlanetEventEnum.PassiveModule, 0.75f),
+                    Event(PlanetEventEnum.Heart, 0.5f), Event(PlanetEventEnum.ShieldCollapse, 0f), Event(PlanetEventEnum.Exit, 0f),
+                };
+                break;
             case ModuleMenuManager moduleMenus:
                 // A player's module menu: a row a form's active slots (and the redirect after them), then a row its
                 // passive slots, for the two forms, in the order ModuleMenu_Player.GetAreaDefinition reads them.
@@ -128,10 +138,18 @@ public static class MapScenes
             : type == StageTypeEnum.ExitSpaceship ? StageCategoryEnum.Spaceship : StageCategoryEnum.None;
         if (stage is ActionStageInfo action)
         {
-            action.resistancePoints = 1;
+            // Ten points a stage: the bar's thresholds fall between stages (a point is a traveler to the bar).
+            action.resistancePoints = 10;
             action.shieldRetreat = 1;
         }
         return stage;
+    }
+
+    private static PlanetEventDefinition Event(PlanetEventEnum type, float percentage)
+    {
+        var definition = new PlanetEventDefinition { type = type, resistancePercentage = percentage };
+        Placeholders.Fill(definition, 0, new System.Collections.Generic.HashSet<Type>());
+        return definition;
     }
 
     private static T Info<T>(StageTypeEnum type, StageInfo.SpawnMode spawnMode) where T : StageInfo

@@ -26,6 +26,7 @@ static class Placeholders
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
         { typeof(Camera), new[] { typeof(PostProcessing), typeof(UnityEngine.U2D.PixelPerfectCamera) } },
         { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
+        { typeof(Explosion), new[] { typeof(BoxCollider2D) } }, // Explosion.Initialize: the blast's area
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.

@@ -1,8 +1,10 @@
 public enum StageStateEnum {
     Normal,
-    Easy,
-    ExtraEasy,
     Fleeing,
     Exploding,
-    Destroyed
+    Destroyed,
+    // The states that a stage's end hands back to the map (GameFlowManager.OnSceneEnded): a won stage
+    // explodes on the map's return, a failed one flees (MapSceneManager.MapReturnCoroutine).
+    Easy = Exploding,
+    ExtraEasy = Fleeing
 }

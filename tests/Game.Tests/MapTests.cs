@@ -74,4 +74,34 @@ public class MapTests
 
         Assert.Equal("Main Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void AWonStageExplodesOnTheReturnDepletesTheResistanceAndItsThresholdDropsAModuleOnTheMap()
+    {
+        GameStart.ToMap();
+        MapState map = Managers.MapState;
+        MapStage city = map.stages.First(stage => stage.type == StageTypeEnum.City);
+        for (int i = 0; i < 20 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Map"; i++)
+        {
+            Vector2i at = map.playerPosition;
+            GameStart.Press(90, at.x < city.position.x ? "Right" : at.y < city.position.y ? "Up" : at.y > city.position.y ? "Down" : "Accept");
+        }
+        MapStage won = map.currentStage;
+        int resistance = map.currentResistancePoints, stages = map.stages.Count;
+        EngineLoop.RunUntil(() => Managers.Scene is StageSceneManager, 300);
+
+        // What the victory sequence ends with.
+        Managers.Scene.OnSceneEnded(false);
+        EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 600);
+        // The return's tutorials pause it until closed.
+        for (int i = 0; i < 10 && map.currentStage != null; i++)
+        {
+            GameStart.Press(240, "Accept");
+        }
+
+        Assert.Equal(StageStateEnum.Destroyed, won.state);
+        Assert.Equal(resistance - 10, map.currentResistancePoints);
+        Assert.Equal(stages + 1, map.stages.Count);
+        Assert.True(map.stages.Last().type == StageTypeEnum.ActiveModule || map.stages.Last().type == StageTypeEnum.PassiveModule);
+    }
 }

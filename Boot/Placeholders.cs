@@ -77,9 +77,10 @@ static class Placeholders
         { "ModuleManager.passiveModulePrefabs", GameRule("ModuleEnumExtensionMethods", "IsPassive") },
         // ControlsFromPause's pages are other tutorials' (TutorialManager.GetTutorialPage), and the codex lists
         // every other type that has pages (TutorialManager.ShowTutorialInCodex), so each of those needs a name
-        // (ShowTutorialCommand.GetTutorialName): the ones the default language leaves unnamed have no pages.
+        // (ShowTutorialCommand.GetTutorialName): the ones the default language leaves unnamed have no pages, but for
+        // the two that the map pops up when a stage or the exit ship lands (MapSceneManager.SpawnStageCoroutine).
         { "TutorialManager.tutorials", v => !new HashSet<TutorialType> { TutorialType.ControlsFromPause, TutorialType.Controls,
-            TutorialType.GenericGamepadControls, TutorialType.MapStageSpawned, TutorialType.ExitMapSpawn }.Contains((TutorialType)v) },
+            TutorialType.GenericGamepadControls }.Contains((TutorialType)v) },
     };
 
     // Keyed arrays whose enum has no value that stands for none: an entry for 0 too.

@@ -104,4 +104,31 @@ public class MapTests
         Assert.Equal(stages + 1, map.stages.Count);
         Assert.True(map.stages.Last().type == StageTypeEnum.ActiveModule || map.stages.Last().type == StageTypeEnum.PassiveModule);
     }
+
+    [Fact]
+    public void WhenTheResistanceIsDepletedTheExitShipTakesThePartyToTheNextTiersSpaceship()
+    {
+        GameStart.ToMap();
+        MapState map = Managers.MapState;
+
+        // Each enemy stage in turn, won as its victory sequence ends it, until the exit ship lands; then aboard.
+        for (int i = 0; i < 200 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Spaceship"; i++)
+        {
+            if (Managers.Scene is StageSceneManager)
+            {
+                Managers.Scene.OnSceneEnded(false);
+                EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 600);
+                continue;
+            }
+            MapStage target = map.stages.Where(stage => stage.IsActiveState() && (stage.type.IsEnemy() || stage.type == StageTypeEnum.ExitSpaceship))
+                .OrderByDescending(stage => stage.type == StageTypeEnum.ExitSpaceship).ThenBy(stage => Vector2i.Distance(stage.position, map.playerPosition)).FirstOrDefault();
+            Vector2i at = map.playerPosition;
+            GameStart.Press(120, map.currentStage != null || target == null ? "Accept" : at.x < target.position.x ? "Right" : at.x > target.position.x ? "Left"
+                : at.y < target.position.y ? "Up" : at.y > target.position.y ? "Down" : "Accept");
+        }
+        EngineLoop.RunFrames(120);
+
+        Assert.Equal("Spaceship", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(2, Managers.GameState.WorldTierReached);
+    }
 }

@@ -67,9 +67,10 @@ public static class ComponentExtensions
 
     /// <summary>
     /// Instantiates the prefab under the parent with the copy in the given active state, whatever the
-    /// prefab's own state was.
+    /// prefab's own state was. By default the copy is inactive: the callers that leave the state out set
+    /// the copy up, then show it (BasePlayer.Spawn, SpaceshipSceneManager.CreateCalsatiaSelectMenu).
     /// </summary>
-    public static T InstantiateActive<T>(this T prefab, Transform parent = null, bool active = true) where T : Component
+    public static T InstantiateActive<T>(this T prefab, Transform parent = null, bool active = false) where T : Component
     {
         // The copy is made in the wanted state, so an inactive one gets no Awake or OnEnable yet.
         GameObject original = prefab.gameObject;

@@ -11,11 +11,6 @@ public class MapPlayerModuleHandler : SafeBehaviour {
     private PoolManager _pool;
     private ModuleManager _moduleManager;
 
-    // Initialized by AdjustValue once the player has its slot (MapPlayer.Spawn), not at Awake, when
-    // the new player has no state yet.
-    protected override void Awake() {
-    }
-
     protected override void Initialize() {
         base.Initialize();
 

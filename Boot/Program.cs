@@ -3,7 +3,7 @@
 // loads scene 0 and runs frames until Application.Quit or the frame count given, pressing what the
 // command line asks, then prints the texts that the active UI shows.
 //
-//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]... [--stage StageType@frame]...
+//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]... [--with TypeName]... [--stage StageType@frame]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +33,10 @@ public static class Program
             {
                 string[] stage = args[++i].Split('@');
                 stages.Add((stage[0], int.Parse(stage[1])));
+            }
+            else if (args[i] == "--with")
+            {
+                SceneTools.With.Add(args[++i]);
             }
             else
             {

@@ -22,10 +22,33 @@ public static class Status
         {
             lines.Add("Player " + player.playerSlot + ": " + player.calsatiaType + ", health " + player.health);
         }
-        ActionSceneManager stage = Object.FindObjectOfType<ActionSceneManager>();
-        if (stage != null)
+        MapState map = Object.FindObjectOfType<MapState>();
+        if (Object.FindObjectOfType<MapSceneManager>() != null && map != null && map.isMapGenerated)
         {
-            lines.Add("Stage: " + state.currentStageType + ", " + stage.GetPlayState() + "; enemies " + Object.FindObjectsOfType<EnemyEntity>().Length
+            lines.Add("Map: turn " + map.elapsedTurns + ", party at " + map.playerPosition + ", "
+                + map.tiles.Cast<MapTileInfo>().Count(t => t.visibility == MapVisibilityEnum.Visible) + " tiles in sight");
+            for (int i = 0; i < map.stages.Count; i++)
+            {
+                lines.Add("Stage " + StageMark(i) + ": " + map.stages[i].type + " at " + map.stages[i].position + ", " + map.stages[i].state);
+            }
+            // North at the top: '.' land, ',' beach, '~' water, '^' lava, '#' road, a stage's mark, '@' the party.
+            for (int y = map.mapHeight - 1; y >= 0; y--)
+            {
+                var row = new StringBuilder("  ");
+                for (int x = 0; x < map.mapWidth; x++)
+                {
+                    MapTileInfo tile = map.tiles[x, y];
+                    int stage = map.stages.FindIndex(s => s.position == tile.position && s.IsActiveState());
+                    row.Append(tile.position == map.playerPosition ? '@' : stage >= 0 ? StageMark(stage)
+                        : tile.HasPath(MapPathEnum.Road) && tile.terrain != TerrainEnum.Water ? '#' : Terrain(tile.terrain));
+                }
+                lines.Add(row.ToString());
+            }
+        }
+        ActionSceneManager action = Object.FindObjectOfType<ActionSceneManager>();
+        if (action != null)
+        {
+            lines.Add("Stage: " + state.currentStageType + ", " + action.GetPlayState() + "; enemies " + Object.FindObjectsOfType<EnemyEntity>().Length
                 + "; objectives " + Managers.Objective.GetObjectives().Count
                 + "; hazards " + string.Join(", ", Managers.Hazard.GetHazards().Select(h => h.GetHazardType())));
             foreach (ActionPlayer player in Object.FindObjectsOfType<ActionPlayer>())
@@ -34,5 +57,21 @@ public static class Status
             }
         }
         return lines;
+    }
+
+    private static char StageMark(int index)
+    {
+        return (char)(index < 10 ? '0' + index : 'A' + index - 10);
+    }
+
+    private static char Terrain(TerrainEnum terrain)
+    {
+        switch (terrain)
+        {
+            case TerrainEnum.Beach: return ',';
+            case TerrainEnum.Water: return '~';
+            case TerrainEnum.Lava: return '^';
+            default: return '.';
+        }
     }
 }

@@ -3,7 +3,7 @@
 // loads scene 0 and runs frames until Application.Quit or the frame count given, pressing what the
 // command line asks, then prints the texts that the active UI shows.
 //
-//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]... [--with TypeName]... [--stage StageType@frame]...
+//   dotnet run --project Boot -- [data folder] [--frames N] [--press Action@frame]... [--with TypeName]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,6 @@ public static class Program
         string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "data");
         int frames = 3600;
         var presses = new List<(string name, int frame)>();
-        var stages = new List<(string name, int frame)>();
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--frames")
@@ -28,11 +27,6 @@ public static class Program
             {
                 string[] press = args[++i].Split('@');
                 presses.Add((press[0], int.Parse(press[1])));
-            }
-            else if (args[i] == "--stage")
-            {
-                string[] stage = args[++i].Split('@');
-                stages.Add((stage[0], int.Parse(stage[1])));
             }
             else if (args[i] == "--with")
             {
@@ -50,10 +44,6 @@ public static class Program
             foreach (var press in presses.Where(p => p.frame == frame))
             {
                 Keys.Press(press.name, true);
-            }
-            foreach (var stage in stages.Where(p => p.frame == frame))
-            {
-                StageScenes.Enter(Enum.Parse<StageTypeEnum>(stage.name));
             }
             foreach (var press in presses.Where(p => p.frame + Keys.HoldFrames == frame))
             {

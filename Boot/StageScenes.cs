@@ -1,6 +1,6 @@
-// The start's stage scenes: what a stage's scene file holds (the Scene values, the ground, the
-// spawners that the stage's SpawnManager runs by SpawnOrderEnum, the players' prefab), in its
-// plainest working form, and the stage handed on as the map hands it on (GameFlowManager.ToNextMapStage).
+// The start's stage scenes: what a stage's scene file holds (the Scene values, the spawners that the
+// stage's SpawnManager runs by SpawnOrderEnum, the players' and enemies' prefabs, the foreground with
+// its ground), in its plainest working form.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,21 +13,7 @@ public static class StageScenes
     // The invisible walls around the view keep the players in; a delivery capsule, dropped from above them, passes them.
     private const int WallLayer = 8;
     private const int CapsuleLayer = 9;
-
-    /// <summary>Enters a stage of the given type on the party's tile, as the map does when the party stands on it.</summary>
-    public static void Enter(StageTypeEnum type)
-    {
-        MapState map = UnityEngine.Object.FindObjectOfType<MapState>();
-        if (map.tiles == null || map.tiles.Length == 0)
-        {
-            // No map generated yet: the party's one tile.
-            map.tiles = new MapTileInfo[1, 1];
-            map.tiles[0, 0] = new MapTileInfo(Vector2i.zero, TerrainEnum.Desert, MapVisibilityEnum.Visible);
-            map.playerPosition = Vector2i.zero;
-            map.isMapGenerated = true;
-        }
-        Managers.GameFlow.ToNextMapStage(map.CreateMapStage(type, map.playerPosition));
-    }
+    private static EnemyEntity _enemy;
 
     /// <summary>The scene data of a stage scene (an ActionSceneManager's), beside its managers.</summary>
     public static void Build(Type sceneManager, GameObject root, Scene scene)
@@ -48,7 +34,10 @@ public static class StageScenes
         Physics2D.IgnoreLayerCollision(WallLayer, CapsuleLayer);
         players.capsulePrefab = Placeholders.Add<ActionDeliveryCapsule>(capsule);
 
-        // The stage's enemies: a squad spawner whose waves its trigger releases (EnemySquadWaveTrigger), placing them at its anchor.
+        // The stage's enemies, placed at the spawner's anchor, 15 units right of the players: a squad's waves, which its
+        // trigger releases (EnemySquadWaveTrigger), or a boss stage's one boss and the waves that support it as it is
+        // worn down (EnemySupportSpawner).
+        StageTypeEnum stage = (StageTypeEnum)Enum.Parse(typeof(StageTypeEnum), scene.sceneName);
         var spawner = new GameObject("Enemy Spawner", typeof(RectTransform));
         spawner.transform.SetParent(root.transform, false);
         var anchor = new GameObject("Anchor", typeof(RectTransform));
@@ -56,8 +45,16 @@ public static class StageScenes
         anchor.transform.localPosition = new Vector3(15f, 0f, 0f);
         Placeholders.Add<Anchor>(anchor);
         Placeholders.Add<AnchoredDistributor>(spawner);
-        Placeholders.Add<EnemySquadSpawner>(spawner);
-        Placeholders.Add<EnemySquadWaveTrigger>(spawner);
+        if (stage.IsSquad())
+        {
+            Placeholders.Add<EnemySquadSpawner>(spawner);
+            Placeholders.Add<EnemySquadWaveTrigger>(spawner);
+        }
+        else if (stage == StageTypeEnum.Supertank || stage == StageTypeEnum.Battleship)
+        {
+            Placeholders.Add<BossSpawner>(spawner).bossPrefab = EnemyPrefab();
+            Placeholders.Add<EnemySupportSpawner>(spawner);
+        }
     }
 
     /// <summary>The scene data that a manager of a stage can't run without.</summary>
@@ -77,9 +74,9 @@ public static class StageScenes
         }
         if (component is EnemySpawnManager enemies)
         {
-            // One ground enemy, worth 1, and a wave's budget and count of one.
+            // One ground enemy, worth 10, and a wave's budget of one of them.
             enemies.enemies = new[] { EnemyPrefab() };
-            enemies.enemyBudget = 1;
+            enemies.enemyBudget = 10;
             enemies.enemyCount = 1;
         }
         if (component is HazardManager hazards)
@@ -89,6 +86,14 @@ public static class StageScenes
             hazards.worldHazards = 1;
             hazards.hazardStageIncidence = 1f;
             hazards.maxStageHazards = 1;
+        }
+        if (component is PickupManager pickups)
+        {
+            // A killed enemy's scrap in large (5) and small (1) coins, and a core each 5 scrap; each pickup has its effect.
+            pickups.scrapPickupPrefabs = new[] { Pickup<ScrapPickup>("Large Scrap"), Pickup<ScrapPickup>("Scrap") };
+            pickups.scrapPickupPrefabs[0].isLarge = true;
+            pickups.pickupRatios = new[] { new PickupManager.PickupRatio { pickupPrefab = Pickup<CorePickup>("Core"), scrapPerPickup = 5 } };
+            pickups.onPickedUp = Enum.GetValues(typeof(PickupType)).Cast<PickupType>().Select(type => new PickupManager.OnPickedUpInfo { pickup = type }).ToArray();
         }
         if (component is EffectsManager effects)
         {
@@ -132,6 +137,7 @@ public static class StageScenes
         Placeholders.Add<PlayerForm>(player);
         Placeholders.Add<PlayerWalk>(player);
         Placeholders.Add<PlayerJump>(player);
+        Placeholders.Add<PlayerFormModuleHandler>(player);
         return actionPlayer;
     }
 
@@ -162,6 +168,10 @@ public static class StageScenes
     /// <summary>An enemy: its entity its own default form, one that moves on the ground, with a body and a groundable box.</summary>
     private static EnemyEntity EnemyPrefab()
     {
+        if (_enemy != null)
+        {
+            return _enemy;
+        }
         GameObject enemy = EngineLoop.CreatePrefab("Enemy");
         enemy.AddComponent<RectTransform>();
         enemy.AddComponent<Rigidbody2D>();
@@ -172,8 +182,23 @@ public static class StageScenes
         Groundable(enemy, typeof(Groundable));
         EnemyEntity entity = Placeholders.Add<EnemyEntity>(enemy);
         entity.entityEnum = EntityEnum.Tank;
+        // Worth 5 scrap (CurrencyConstants.ValueToScrap).
+        entity.value = 10;
         Placeholders.Add<MovingAIForm>(enemy);
-        return entity;
+        return _enemy = entity;
+    }
+
+    /// <summary>A pickup: a trigger that the players' forms touch, on a body that falls and rests on a solid box.</summary>
+    private static T Pickup<T>(string name) where T : Pickup
+    {
+        GameObject pickup = EngineLoop.CreatePrefab(name);
+        pickup.AddComponent<RectTransform>();
+        pickup.AddComponent<Rigidbody2D>();
+        pickup.AddComponent<BoxCollider2D>().isTrigger = true;
+        var solid = new GameObject("Solid", typeof(RectTransform));
+        solid.transform.SetParent(pickup.transform, false);
+        solid.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        return Placeholders.Add<T>(pickup);
     }
 
     /// <summary>Particle explosions burst their particles: one burst each (ParticleSystemWrapper.Burst resizes the first).</summary>

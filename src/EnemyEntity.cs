@@ -167,7 +167,7 @@ public class EnemyEntity : AIEntity, IObjective {
     }
     
     public override void Remove(RemoveReasonEnum reason) {
-        if (reason == RemoveReasonEnum.Death) {
+        if (reason == RemoveReasonEnum.Destroyed) {
             // Pickups are awarded before base removal, while the enemy's state is still intact.
             _pickupManager.TargetDestroyed(this, GetBonusValue());
         }

@@ -6,20 +6,18 @@ using Xunit;
 public class StageTests
 {
     /// <summary>
-    /// A new run deployed, then the given stage entered as the map hands it on, its intro over, its
-    /// players delivered and the first-time tutorials (hazard, controls) closed.
+    /// A new run on the map, the party moved east onto the supertank that chases it, which enters its
+    /// stage; its intro over, the players delivered and the first-time tutorials (hazard, controls) closed.
     /// </summary>
-    internal static ActionPlayer ToStage(StageTypeEnum type)
+    internal static ActionPlayer ToStage()
     {
-        GameStart.ToMainMenu();
-        GameStart.Press(60, "Accept", "Accept");
-        EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
-        EngineLoop.RunFrames(240);
-        GameStart.Press(60, "Accept", "Right", "Accept");
-        EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Map", 1200);
-        EngineLoop.RunFrames(30);
-        StageScenes.Enter(type);
-        EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == type.ToString(), 600);
+        GameStart.ToMap();
+        MapStage supertank = Managers.MapState.stages.First(stage => stage.type == StageTypeEnum.Supertank);
+        for (int i = 0; i < 20 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Map"; i++)
+        {
+            GameStart.Press(90, Managers.MapState.playerPosition.x < supertank.position.x ? "Right" : "Left");
+        }
+        EngineLoop.RunUntil(() => Managers.Scene is ActionSceneManager, 300);
         for (int i = 0; i < 100 && !(Time.timeScale == 1f && Managers.Players.GetPlayers().FirstOrDefault() is ActionPlayer player
             && player.GetEntity().GetActiveForm().IsGrounded()); i++)
         {
@@ -35,9 +33,9 @@ public class StageTests
     [Fact]
     public void AStageStartsToPlayingWithTheRunsPlayerDeliveredOnTheGround()
     {
-        ActionPlayer player = ToStage(StageTypeEnum.TankSquad);
+        ActionPlayer player = ToStage();
 
-        Assert.Equal("TankSquad", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Supertank", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(PlayStateEnum.Playing, Managers.Scene.GetPlayState());
         Assert.True(player.GetEntity().GetActiveForm().IsGrounded());
         Assert.Equal(0f, player.GetPosition().y, 2);
@@ -46,7 +44,7 @@ public class StageTests
     [Fact]
     public void APressMovesThePlayerAndJumpLiftsIt()
     {
-        ActionPlayer player = ToStage(StageTypeEnum.TankSquad);
+        ActionPlayer player = ToStage();
         Vector2 start = player.GetPosition();
 
         GameStart.Press(10, "Right");
@@ -62,22 +60,62 @@ public class StageTests
     }
 
     [Fact]
-    public void ASquadWaveStaysWithinItsBudgetAndEachWaveIsAnObjective()
+    public void WearingTheBossDownSpawnsASupportWaveWithinItsBudget()
     {
-        ToStage(StageTypeEnum.TankSquad);
+        ActionPlayer player = ToStage();
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
 
-        EnemyEntity[] wave = Object.FindObjectsOfType<EnemyEntity>();
+        // A fifth of its health takes it below the first world's first support threshold (0.9).
+        DamageUtils.Hurt(player.GetEntity(), boss, new ActualDamage(boss.GetMaxHealth() / 5, AttackRangeType.Melee), Vector2.right);
+        EngineLoop.RunFrames(60);
+
+        EnemyEntity[] wave = Object.FindObjectsOfType<EnemyEntity>().Where(e => e != boss).ToArray();
         Assert.NotEmpty(wave);
         Assert.True(wave.Sum(e => e.value) <= Managers.EnemySpawn.GetEnemyBudget(Managers.GameFlow.GetDifficulty(), false));
-        Assert.Equal((int)Managers.EnemySpawn.enemyWaves, Managers.Objective.GetObjectives().Count);
     }
 
     [Fact]
     public void TheStagesHazardsAreChosenFromTheWorldsAndMarkedEncounteredInTheSave()
     {
-        ToStage(StageTypeEnum.TankSquad);
+        ToStage();
 
         Assert.Equal(HazardEnum.Fog, Managers.Hazard.GetHazards().Single().GetHazardType());
         Assert.True(Managers.Save.WasHazardEncountered(HazardEnum.Fog));
+    }
+
+    [Fact]
+    public void AKilledEnemyIsRecordedAndDropsScrapAndCores()
+    {
+        ActionPlayer player = ToStage();
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+
+        DamageUtils.Hurt(player.GetEntity(), boss, new ActualDamage(boss.GetMaxHealth(), AttackRangeType.Melee), Vector2.right);
+        EngineLoop.RunFrames(15);
+
+        Assert.Equal(1, Managers.Save.GetEnemyStats(EntityEnum.Tank, false).killed);
+        Assert.Contains(Object.FindObjectsOfType<Pickup>(), pickup => pickup is ScrapPickup);
+        Assert.Contains(Object.FindObjectsOfType<Pickup>(), pickup => pickup is CorePickup);
+    }
+
+    [Fact]
+    public void VictoryCollectsThePickupsWritesTheSaveAndReturnsToTheMapWithTheStageDestroyed()
+    {
+        ActionPlayer player = ToStage();
+        MapStage stage = Managers.MapState.currentStage;
+        string save = System.IO.Path.Combine(Application.persistentDataPath, "saveGame.sav");
+        System.IO.File.Delete(save);
+
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+        DamageUtils.Hurt(player.GetEntity(), boss, new ActualDamage(boss.GetMaxHealth(), AttackRangeType.Melee), Vector2.right);
+        EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 1200);
+        Assert.True(System.IO.File.Exists(save));
+        Assert.True(Managers.GameState.Scrap > 0);
+        // The return's tutorials pause it until closed.
+        for (int i = 0; i < 10 && Managers.MapState.currentStage != null; i++)
+        {
+            GameStart.Press(240, "Accept");
+        }
+
+        Assert.Equal(StageStateEnum.Destroyed, stage.state);
     }
 }

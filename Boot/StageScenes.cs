@@ -26,7 +26,8 @@ public static class StageScenes
         // The camera and the players start at the stage's centre.
         scene.cameraAnchor = new Vector2(0.5f, 0.5f);
         PlayersManager players = root.GetComponentInChildren<PlayersManager>();
-        players.playerPrefabs = new BasePlayer[] { PlayerPrefab() };
+        // A calsatia, and the pilot that its death ejects (PlayersManager.EjectPilot).
+        players.playerPrefabs = new BasePlayer[] { PlayerPrefab(typeof(CalsatiaPlayerEntity)), PlayerPrefab(typeof(PilotPlayerEntity)) };
         // A stage's players arrive in a delivery capsule (ActionPlayer.SpawnViaCapsule), which falls on its groundable.
         GameObject capsule = EngineLoop.CreatePrefab("Action Delivery Capsule");
         capsule.AddComponent<RectTransform>();
@@ -62,11 +63,13 @@ public static class StageScenes
     {
         if (component is CameraManager camera)
         {
-            camera.invisibleWallPrefab.gameObject.layer = WallLayer;
+            Wall(camera.invisibleWallPrefab);
         }
         if (component is PixelPerfectCameraManager pixelPerfect)
         {
-            pixelPerfect.leftWall.gameObject.layer = pixelPerfect.rightWall.gameObject.layer = pixelPerfect.ceiling.gameObject.layer = WallLayer;
+            Wall(pixelPerfect.leftWall);
+            Wall(pixelPerfect.rightWall);
+            Wall(pixelPerfect.ceiling);
         }
         if (component is SceneComponentsManager components)
         {
@@ -117,27 +120,30 @@ public static class StageScenes
     }
 
     /// <summary>
-    /// The players' prefab: an ActionPlayer whose entity (a calsatia's) is its own default form
-    /// (ActorEntity.InitializeForms), one that walks and jumps, with a body and a groundable box.
+    /// A player's prefab: an ActionPlayer whose entity (a calsatia's or a pilot's) has one form, made from its prefab
+    /// under it (ActorEntity.InitializeForms): one that walks and jumps, with a body and a groundable box.
     /// </summary>
-    private static ActionPlayer PlayerPrefab()
+    private static ActionPlayer PlayerPrefab(Type entity)
     {
-        GameObject player = EngineLoop.CreatePrefab("Action Player");
-        player.AddComponent<RectTransform>();
-        player.AddComponent<Rigidbody2D>();
+        GameObject form = EngineLoop.CreatePrefab(entity.Name + " Form");
+        form.AddComponent<RectTransform>();
+        form.AddComponent<Rigidbody2D>();
         // The form's bounds (BaseActor.InitializeBounds), a trigger so that it doesn't stand on things itself.
-        var bounds = player.AddComponent<BoxCollider2D>();
+        var bounds = form.AddComponent<BoxCollider2D>();
         bounds.size = new Vector2(1f, 2f);
         bounds.offset = new Vector2(0f, 1f);
         bounds.isTrigger = true;
-        Groundable(player, typeof(JumperGroundable));
+        Groundable(form, typeof(JumperGroundable));
+        PlayerForm playerForm = Placeholders.Add<PlayerForm>(form);
+        Placeholders.Add<PlayerWalk>(form);
+        Placeholders.Add<PlayerJump>(form);
+        Placeholders.Add<PlayerFormModuleHandler>(form);
+
+        GameObject player = EngineLoop.CreatePrefab(entity.Name);
+        player.AddComponent<RectTransform>();
         // Each before the ones whose code gets it, which would add another.
         ActionPlayer actionPlayer = Placeholders.Add<ActionPlayer>(player);
-        Placeholders.Add<CalsatiaPlayerEntity>(player);
-        Placeholders.Add<PlayerForm>(player);
-        Placeholders.Add<PlayerWalk>(player);
-        Placeholders.Add<PlayerJump>(player);
-        Placeholders.Add<PlayerFormModuleHandler>(player);
+        ((PlayerEntity)Placeholders.Add(player, entity)).formPrefabs = new[] { playerForm };
         return actionPlayer;
     }
 
@@ -186,6 +192,16 @@ public static class StageScenes
         entity.value = 10;
         Placeholders.Add<MovingAIForm>(enemy);
         return _enemy = entity;
+    }
+
+    /// <summary>An invisible wall: on its layer, with a body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).</summary>
+    private static void Wall(BoxCollider2D wall)
+    {
+        wall.gameObject.layer = WallLayer;
+        if (wall.GetComponent<Rigidbody2D>() == null)
+        {
+            wall.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+        }
     }
 
     /// <summary>A pickup: a trigger that the players' forms touch, on a body that falls and rests on a solid box.</summary>

@@ -128,7 +128,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// </summary>
     private void InitializeForms() {
         // Default form on the actor
-        Form defaultForm = GetComponent<Form>();
+        Form defaultForm = GetComponent<Form>(false);
         if (defaultForm != null) {
             AddForm(defaultForm);
         }
@@ -225,7 +225,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
 
     protected void AddFormFromPrefab(Form formPrefab) {
         // Created as a child of this actor and kept inactive until a shapeshift activates it.
-        Form form = _pool.PopFromPool(formPrefab, transform, false);
+        Form form = _pool.PopFromPool(formPrefab, transform, false, false);
         AddForm(form);
         form.SetGameObjectActive(false);
         form.EnsureReset();
@@ -401,7 +401,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     public virtual List<Form> GetFormPrefabs(bool includeSelf) {
         var prefabList = new List<Form>();
         if (includeSelf) {
-            Form defaultForm = GetComponent<Form>();
+            Form defaultForm = GetComponent<Form>(false);
             if (defaultForm != null) {
                 prefabList.Add(defaultForm);
             }

@@ -118,4 +118,32 @@ public class StageTests
 
         Assert.Equal(StageStateEnum.Destroyed, stage.state);
     }
+
+    [Fact]
+    public void WhenThePlayersDieTheContinueCountdownEndsInGameOverWithTheRunInTheHistoryAndTheMainMenu()
+    {
+        ToStage();
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+        int runs = Managers.Save.RunHistory.Count;
+
+        // The calsatia's death ejects its pilot (its tutorial pauses until closed); the pilot's is the last.
+        for (int i = 0; i < 20 && Managers.Players.GetPlayers().Count > 0; i++)
+        {
+            if (Time.timeScale == 0f)
+            {
+                GameStart.Press(30, "Accept");
+            }
+            var player = (ActionPlayer)Managers.Players.GetPlayers()[0];
+            DamageUtils.Hurt(boss, player.GetEntity(), new ActualDamage(100, AttackRangeType.Melee), Vector2.left);
+            EngineLoop.RunFrames(90);
+        }
+        EngineLoop.RunUntil(() => Managers.Scene.GetPlayState() != PlayStateEnum.Playing, 300);
+        Assert.Equal(PlayStateEnum.Continue, Managers.Scene.GetPlayState());
+        EngineLoop.RunUntil(() => Managers.Scene.GetPlayState() == PlayStateEnum.GameOver, 1200);
+        Assert.Equal(runs + 1, Managers.Save.RunHistory.Count);
+        Assert.Equal(RunState.RunStateEnum.Failed, Managers.Save.RunHistory.Last().currentState);
+        EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main Menu", 1200);
+
+        Assert.Equal("Main Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
 }

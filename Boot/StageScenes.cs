@@ -71,6 +71,17 @@ public static class StageScenes
             Wall(pixelPerfect.rightWall);
             Wall(pixelPerfect.ceiling);
         }
+        if (component is LayerManager layers)
+        {
+            // Each faction's projectiles on a layer of their own (LayerManager.GetProjectileLayer), 10 and on.
+            layers.projectileLayerMasks = Enum.GetValues(typeof(FactionEnum)).Cast<FactionEnum>()
+                .Select(faction => new LayerManager.ProjectileLayerMask { faction = faction, layerMask = 1 << (10 + (int)faction) }).ToArray();
+        }
+        if (component is ObjectiveManager objectives && objectives.offscreenRadarPrefab.indicatorPrefab.arrow.GetComponent<Animator>() == null)
+        {
+            // An indicator's arrow is animated (OffscreenIndicator.ResetAnimation).
+            objectives.offscreenRadarPrefab.indicatorPrefab.arrow.gameObject.AddComponent<Animator>();
+        }
         if (component is SceneComponentsManager components)
         {
             components.stageForegrounds = new[] { Foreground() };
@@ -138,6 +149,30 @@ public static class StageScenes
         Placeholders.Add<PlayerWalk>(form);
         Placeholders.Add<PlayerJump>(form);
         Placeholders.Add<PlayerFormModuleHandler>(form);
+        // Its ranged attack, the one that works without its clip: a Ranged press shoots its gun straight ahead at once
+        // (Attack.shootImmediately), a bullet of 10 damage, without ammo.
+        Placeholders.Add<AnimationEventRelay>(form);
+        Placeholders.Add<ActorAnimationController>(form);
+        var gun = new GameObject("Gun", typeof(RectTransform));
+        gun.transform.SetParent(form.transform, false);
+        gun.transform.localPosition = new Vector3(0.5f, 1f, 0f);
+        // Added bare: the form's components that its code gets are the form's own.
+        PlayerGun playerGun = gun.AddComponent<PlayerGun>();
+        Placeholders.Fill(playerGun, 0, new HashSet<Type> { typeof(PlayerGun) });
+        playerGun.useAmmo = false;
+        playerGun.projectilePrefab = BulletPrefab();
+        PlayerAttack attack = Placeholders.Add<PlayerAttack>(form);
+        attack.buttons = new[] { InputActionEnum.Ranged };
+        attack.type = AttackTypeEnum.GroundAndAir;
+        attack.shootImmediately = true;
+        // Ahead: angles are clockwise from up (DirectionUtils.AngleToUnaryVector), mirrored when facing left.
+        attack.shootAngle = 90;
+        // Its own gun, and it is its own ground equivalent (Attack.GetGroundAnimation).
+        UnityEngine.Object.DestroyImmediate(attack.gun.gameObject);
+        UnityEngine.Object.DestroyImmediate(attack.groundEquivalent.gameObject);
+        attack.gun = playerGun;
+        attack.groundEquivalent = null;
+        Placeholders.Add<PlayerActionsController>(form).actions = new BaseAction[] { attack };
 
         GameObject player = EngineLoop.CreatePrefab(entity.Name);
         player.AddComponent<RectTransform>();
@@ -192,6 +227,18 @@ public static class StageScenes
         entity.value = 10;
         Placeholders.Add<MovingAIForm>(enemy);
         return _enemy = entity;
+    }
+
+    /// <summary>A bullet: a trigger on a body that flies at its speed without falling.</summary>
+    private static Bullet BulletPrefab()
+    {
+        GameObject bullet = EngineLoop.CreatePrefab("Bullet");
+        bullet.AddComponent<RectTransform>();
+        bullet.AddComponent<Rigidbody2D>().gravityScale = 0f;
+        bullet.AddComponent<BoxCollider2D>().isTrigger = true;
+        Bullet prefab = Placeholders.Add<Bullet>(bullet);
+        prefab.baseDamage = new Damage(10, 10, 10, AttackRangeType.Projectile);
+        return prefab;
     }
 
     /// <summary>An invisible wall: on its layer, with a body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).</summary>

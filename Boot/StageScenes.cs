@@ -71,6 +71,12 @@ public static class StageScenes
             Wall(pixelPerfect.rightWall);
             Wall(pixelPerfect.ceiling);
         }
+        if (component is EnemyManager enemyTokens)
+        {
+            // One attack token of each kind (EnemyManager.GetAttackToken): one enemy of a kind attacks at a time.
+            enemyTokens.attackTokenInformation = Enum.GetValues(typeof(AttackTokenType)).Cast<AttackTokenType>().Where(type => type != AttackTokenType.None)
+                .Select(type => new EnemyManager.AttackTokenInfo { type = type, amount = 1, cooldown = 0f }).ToArray();
+        }
         if (component is LayerManager layers)
         {
             // Each faction's projectiles on a layer of their own (LayerManager.GetProjectileLayer), 10 and on.
@@ -160,7 +166,7 @@ public static class StageScenes
         PlayerGun playerGun = gun.AddComponent<PlayerGun>();
         Placeholders.Fill(playerGun, 0, new HashSet<Type> { typeof(PlayerGun) });
         playerGun.useAmmo = false;
-        playerGun.projectilePrefab = BulletPrefab();
+        playerGun.projectilePrefab = BulletPrefab("Bullet", 10);
         PlayerAttack attack = Placeholders.Add<PlayerAttack>(form);
         attack.buttons = new[] { InputActionEnum.Ranged };
         attack.type = AttackTypeEnum.GroundAndAir;
@@ -225,25 +231,43 @@ public static class StageScenes
         entity.entityEnum = EntityEnum.Tank;
         // Worth 5 scrap (CurrencyConstants.ValueToScrap).
         entity.value = 10;
-        Placeholders.Add<MovingAIForm>(enemy);
+        Placeholders.Add<AIForm>(enemy);
+        // It keeps 5 units from a player it follows (FollowTargetSelector), facing it (AIMovement).
+        Placeholders.Add<AITargeting>(enemy);
+        Placeholders.Add<FollowTargetSelector>(enemy);
+        Placeholders.Add<AIMovement>(enemy);
+        // Its gun shoots on its own (AIGun.autoShoot), each 2 s after a 1 s charge, ahead at the player it faces: a
+        // bullet of 20 damage.
+        var gun = new GameObject("Gun", typeof(RectTransform));
+        gun.transform.SetParent(enemy.transform, false);
+        gun.transform.localPosition = new Vector3(1.5f, 1f, 0f);
+        AIGun aiGun = gun.AddComponent<AIGun>();
+        Placeholders.Fill(aiGun, 0, new HashSet<Type> { typeof(AIGun) });
+        aiGun.chargeEffectPrefab = null;
+        aiGun.projectilePrefab = BulletPrefab("Enemy Bullet", 20);
         return _enemy = entity;
     }
 
     /// <summary>A bullet: a trigger on a body that flies at its speed without falling.</summary>
-    private static Bullet BulletPrefab()
+    private static Bullet BulletPrefab(string name, int damage)
     {
-        GameObject bullet = EngineLoop.CreatePrefab("Bullet");
+        GameObject bullet = EngineLoop.CreatePrefab(name);
         bullet.AddComponent<RectTransform>();
         bullet.AddComponent<Rigidbody2D>().gravityScale = 0f;
         bullet.AddComponent<BoxCollider2D>().isTrigger = true;
         Bullet prefab = Placeholders.Add<Bullet>(bullet);
-        prefab.baseDamage = new Damage(10, 10, 10, AttackRangeType.Projectile);
+        prefab.baseDamage = new Damage(damage, damage, damage, AttackRangeType.Projectile);
         return prefab;
     }
 
-    /// <summary>An invisible wall: on its layer, with a body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).</summary>
+    /// <summary>
+    /// An invisible wall: a block as tall (and the ceiling as wide) as the stage's view and more, placed beside the view by
+    /// its extents (CameraManager.UpdateOrthoSize); on its layer, with a body that doesn't move, which what stands on it
+    /// is carried by (CarryMovement.Attach).
+    /// </summary>
     private static void Wall(BoxCollider2D wall)
     {
+        wall.size = new Vector2(100f, 100f);
         wall.gameObject.layer = WallLayer;
         if (wall.GetComponent<Rigidbody2D>() == null)
         {

@@ -13,6 +13,8 @@ public static class StageScenes
     // The invisible walls around the view keep the players in; a delivery capsule, dropped from above them, passes them.
     private const int WallLayer = 8;
     private const int CapsuleLayer = 9;
+    // The actors' and items' solid boxes stand on the ground and the walls, not on each other.
+    private const int GroundableLayer = 12;
     private static EnemyEntity _enemy;
 
     /// <summary>The scene data of a stage scene (an ActionSceneManager's), beside its managers.</summary>
@@ -33,7 +35,12 @@ public static class StageScenes
         capsule.AddComponent<RectTransform>();
         Groundable(capsule, typeof(Groundable)).layer = CapsuleLayer;
         Physics2D.IgnoreLayerCollision(WallLayer, CapsuleLayer);
+        Physics2D.IgnoreLayerCollision(GroundableLayer, GroundableLayer);
+        Physics2D.IgnoreLayerCollision(GroundableLayer, CapsuleLayer);
         players.capsulePrefab = Placeholders.Add<ActionDeliveryCapsule>(capsule);
+        // The replacement calsatia that a capsule brings an ejected pilot (ActionDeliveryCapsule.SpawnReissue): a trigger that
+        // the pilot's form touches to ride it, on a body that falls and rests on a solid box.
+        players.reissuePrefab = Pickup<MechaReissue>("Mecha Reissue");
 
         // The stage's enemies, placed at the spawner's anchor, 15 units right of the players: a squad's waves, which its
         // trigger releases (EnemySquadWaveTrigger), or a boss stage's one boss and the waves that support it as it is
@@ -275,8 +282,8 @@ public static class StageScenes
         }
     }
 
-    /// <summary>A pickup: a trigger that the players' forms touch, on a body that falls and rests on a solid box.</summary>
-    private static T Pickup<T>(string name) where T : Pickup
+    /// <summary>A pickup: a trigger that the players' forms touch, on a body that falls and rests on a solid box above its feet.</summary>
+    private static T Pickup<T>(string name) where T : PhysicalObject
     {
         GameObject pickup = EngineLoop.CreatePrefab(name);
         pickup.AddComponent<RectTransform>();
@@ -284,7 +291,10 @@ public static class StageScenes
         pickup.AddComponent<BoxCollider2D>().isTrigger = true;
         var solid = new GameObject("Solid", typeof(RectTransform));
         solid.transform.SetParent(pickup.transform, false);
-        solid.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        var box = solid.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(0.5f, 0.5f);
+        box.offset = new Vector2(0f, 0.25f);
+        solid.layer = GroundableLayer;
         return Placeholders.Add<T>(pickup);
     }
 
@@ -305,6 +315,7 @@ public static class StageScenes
         var box = groundable.AddComponent<BoxCollider2D>();
         box.size = new Vector2(1f, 2f);
         box.offset = new Vector2(0f, 1f);
+        groundable.layer = GroundableLayer;
         Placeholders.Add(groundable, type);
         return groundable;
     }

@@ -205,8 +205,8 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 	}
 
 	public bool HasEnemyTarget() {
-		// Calls IsActive on _target, so a null target here throws.
-		return !_isTargetFriendly && _target.IsActive();
+		// A detached target position (SetTargetPosition) leaves no target.
+		return !_isTargetFriendly && ObjectUtils.IsActive(_target);
 	}
 
 	public bool FaceAwayFromTarget() {
@@ -214,7 +214,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 	}
 
 	public Vector2 GetDistanceToTarget() {
-		if (_target.IsActive()) {
+		if (ObjectUtils.IsActive(_target)) {
 			return _target.GetOldCenter(GetReactionDelay()) - _actor.GetCenter();
 		} else {
 			return GetDistanceToTargetPosition();

@@ -56,6 +56,11 @@ public static class Status
                 lines.Add("  player " + player.GetState().playerSlot + " at " + player.GetPosition());
             }
         }
+        SaveManager save = Object.FindObjectOfType<SaveManager>();
+        if (save != null && save.RunHistory.Count > 0)
+        {
+            lines.Add("Runs in the history: " + string.Join(", ", save.RunHistory.Select(run => run.currentState)));
+        }
         return lines;
     }
 

@@ -60,6 +60,18 @@ public class StageTests
     }
 
     [Fact]
+    public void ARangedPressShootsABulletThatHurtsTheBossAhead()
+    {
+        ToStage();
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+        int health = boss.GetHealth();
+
+        GameStart.Press(60, "Ranged");
+
+        Assert.True(boss.GetHealth() < health);
+    }
+
+    [Fact]
     public void WearingTheBossDownSpawnsASupportWaveWithinItsBudget()
     {
         ActionPlayer player = ToStage();

@@ -29,7 +29,7 @@ static class Placeholders
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    internal static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
         { "PatchNotesDisplay.patchNotesFiles", 1 },
@@ -90,13 +90,13 @@ static class Placeholders
     private static readonly Dictionary<string, Component> SceneObjects = new Dictionary<string, Component>();
 
     // Fields of a prefab that the game's code sets itself when it makes an instance: left empty.
-    private static readonly HashSet<string> SetByCode = new HashSet<string>
+    internal static readonly HashSet<string> SetByCode = new HashSet<string>
     {
         "CalsatiaSelectMenu.cursors", // SpaceshipSceneManager.CreateCalsatiaSelectMenu
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.
-    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    internal static readonly Dictionary<string, object> Values = new Dictionary<string, object>
     {
         { "SinglePlayerMenu.columns", 1 },
         // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.

@@ -39,13 +39,14 @@ public static class Scenes
     // The player prefab of a scene, by its scene manager: the spaceship's players are SpaceshipPlayers
     // (SpaceshipSceneManager.DeployCoroutine deploys them; SpaceshipPlayer.Initialize casts the scene manager),
     // one for every calsatia (it keeps BasePlayer.GetPrefabCalsatiaType, Unknown, PlayersManager.GetPlayerPrefab's fallback).
-    private static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
+    internal static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
     {
         { typeof(SpaceshipSceneManager), typeof(SpaceshipPlayer) },
     };
 
     public static void Register()
     {
+        AfterStageScenes.Register();
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
         SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager), CommonManagers));
         Register(GameFlowManager.SceneName_Spaceship, typeof(SpaceshipSceneManager), typeof(SpaceshipPlayersManager));
@@ -141,6 +142,7 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
+        AfterStageScenes.Setup(component);
         if (component is StageInfoManager stageInfos)
         {
             // Each stage names the scene that GameFlowManager.ToNextScene(StageInfo) loads for it.

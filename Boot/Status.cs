@@ -22,6 +22,7 @@ public static class Status
         {
             lines.Add("Player " + player.playerSlot + ": " + player.calsatiaType + ", health " + player.health);
         }
+        lines.AddRange(AfterStageScenes.StatusLines(state));
         return lines;
     }
 }

@@ -29,6 +29,7 @@ public class HeartInstallSceneManager : StageSceneManager
 
         switch (origin)
         {
+            case SpawnCauseEnum.Player_PreExisting:
             case SpawnCauseEnum.Player_DebugPreinitialized:
             case SpawnCauseEnum.Player_CalsatiaSelected:
             case SpawnCauseEnum.Player_Respawn:

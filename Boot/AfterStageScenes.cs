@@ -1,0 +1,135 @@
+// The start's scene data for what follows a stage: the credits, the spaceship's next-world menus and
+// the install stages. Kept apart from Scenes.cs and Placeholders.cs, which call Register and Setup.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class AfterStageScenes
+{
+    // Serialized values that the scenes and prefabs set and these jobs can't run without.
+    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    {
+        // The credits rise a unit a second, faster while a button is held (GameCredits.RollCreditsCoroutine).
+        { "GameCredits.normalScrollSpeed", 1f }, { "GameCredits.fastScrollSpeed", 4f },
+        // A player's health is its hearts (PlayerState.GetMaxHearts): five, the number PlayerState.Initialize's comment counts.
+        { "PlayerInfo.baseHearts", 5 },
+    };
+
+    // Arrays that the game's code reads a number of elements from: they get that many placeholders.
+    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        { "Heart.heartSprites", 5 }, // Heart.SetHealth: one a quarter of a heart, full to empty
+    };
+
+    // Fields of a prefab that the game's code sets itself when it makes an instance: left empty.
+    private static readonly string[] SetByCode =
+    {
+        "ModuleMenu_Storage.cursors", "ModuleMenu_Shop.cursors", "ModuleMenu_Player.cursors", // ModuleMenuManager.CreateMenus
+        // SpaceshipSceneManager.CreateCalsatiaSelectMenu, ModuleMenuManager.CreateMenus; a menu's own cursors get theirs below.
+        "MultiplayerMenuCursors.defaultMenu", "MultiplayerMenuCursors.exitMenu",
+    };
+
+    public static void Register()
+    {
+        foreach (var value in Values)
+        {
+            Placeholders.Values[value.Key] = value.Value;
+        }
+        foreach (var length in Lengths)
+        {
+            Placeholders.Lengths[length.Key] = length.Value;
+        }
+        Placeholders.SetByCode.UnionWith(SetByCode);
+        // The install stages' players stand at a service station: the one player type that shows
+        // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
+        Scenes.ScenePlayers[typeof(ModuleInstallSceneManager)] = typeof(ServiceStationPlayer);
+        Scenes.ScenePlayers[typeof(HeartInstallSceneManager)] = typeof(ServiceStationPlayer);
+    }
+
+    /// <summary>The scene data of a manager that these jobs read from its prefabs.</summary>
+    public static void Setup(Component component)
+    {
+        if (component is ModuleMenuManager menus)
+        {
+            // The module menus' grids, every cell an option (a cursor entering a menu measures each
+            // option of the edge it enters by). Storage: its slots, then Suspend and Exit.
+            menus.moduleMenuStoragePrefab.definition = Definition(2, 5, Area(0, 0, 2, 4), Area(0, 4, 2, 1));
+            // Shop: Repair and three to buy (ModuleMenu_Shop.Initialize), then Sell.
+            menus.moduleMenuShopPrefab.definition = Definition(5, 1, Area(0, 0, 4, 1), Area(4, 0, 1, 1));
+            // A player: each form's active slots and the redirect after them, then its passive slots
+            // (ModuleMenu_Player.InitializeModules).
+            MenuDefinition player = Definition(3, 4, Area(0, 0, 2, 1), Area(0, 1, 3, 1), Area(0, 2, 2, 1), Area(0, 3, 3, 1));
+            menus.playerMenuPrefabVertical.definition = player;
+            menus.playerMenuPrefabHorizontal.definition = player;
+            // The module menus' cursors hold modules (ModuleMenuManager.GetModuleCursor).
+            if (!(menus.cursorsPrefab.cursorPrefab is ModuleCursor))
+            {
+                menus.cursorsPrefab = (MultiplayerMenuCursors)Placeholders.Prefab(typeof(MultiplayerMenuCursors), "ModuleMenuManager.cursorsPrefab");
+                menus.cursorsPrefab.cursorPrefab = (MenuCursor)Placeholders.Prefab(typeof(ModuleCursor), typeof(ModuleCursor).FullName);
+            }
+            // The confirmation that a purchase asks for moves a cursor of its own over the menu that
+            // asked, which stays open: only its cursor is held (MultiPlayerConfirmMenu.TransitionFrom, OnConfirmation).
+            MultiPlayerConfirmMenu confirm = menus.cursorsPrefab.confirmMenuPrefab;
+            if (confirm.cursors == null)
+            {
+                OwnCursors(confirm, typeof(MenuCursor));
+                confirm.disablePreviousMenu = false;
+            }
+        }
+        if (component is ModuleInstallSceneManager install)
+        {
+            // The free module choice's cursors start on it and are its own kind (FreeModuleUI.InitializePlayer).
+            OwnCursors(install.freeModuleUIPrefab.selectMenu, typeof(FreeModuleSelectCursor));
+        }
+    }
+
+    /// <summary>A menu prefab's own cursors (a child), that start on the menu and ask no confirmation.</summary>
+    private static void OwnCursors(MultiPlayerMenu menu, System.Type cursor)
+    {
+        if (menu.cursors == null)
+        {
+            var go = new GameObject("cursors", typeof(RectTransform));
+            go.transform.SetParent(menu.transform, false);
+            menu.cursors = Placeholders.Add<MultiplayerMenuCursors>(go);
+        }
+        menu.cursors.cursorPrefab = (MenuCursor)Placeholders.Prefab(cursor, cursor.FullName);
+        menu.cursors.confirmMenuPrefab = null;
+        menu.cursors.defaultMenu = menu;
+    }
+
+    /// <summary>The printout's lines for these jobs: each player's hearts and module slots, the storage and the shop.</summary>
+    public static IEnumerable<string> StatusLines(GameState state)
+    {
+        foreach (PlayerState player in state.PlayerStates)
+        {
+            if (player.calsatiaType != CalsatiaType.Unknown)
+            {
+                yield return "Player " + player.playerSlot + " hearts " + player.GetMaxHearts() + "; modules: "
+                    + Slots(player.GetCalsatiaFormModules(0).activeModules) + " | " + Slots(player.GetCalsatiaFormModules(0).passiveModules) + "; "
+                    + Slots(player.GetCalsatiaFormModules(1).activeModules) + " | " + Slots(player.GetCalsatiaFormModules(1).passiveModules);
+            }
+        }
+        yield return "Storage: " + Slots(state.ModuleStorage);
+        if (state.ShopBuyModules != null)
+        {
+            yield return "Shop: " + Slots(state.ShopBuyModules);
+        }
+    }
+
+    private static string Slots(ModuleSlot[] slots)
+    {
+        return string.Join(", ", System.Array.ConvertAll(slots, slot => slot.IsEmpty() ? "-" : slot.GetModule().ToString()));
+    }
+
+    private static MenuDefinition Definition(int columns, int rows, params MenuArea[] areas)
+    {
+        var definition = ScriptableObject.CreateInstance<MenuDefinition>();
+        definition.totalSize = new Vector2i(columns, rows);
+        definition.areas = areas;
+        return definition;
+    }
+
+    private static MenuArea Area(int x, int y, int columns, int rows)
+    {
+        return new MenuArea { name = "", position = new Vector2i(x, y), size = new Vector2i(columns, rows), rowAdjustments = new MenuAreaAdjustment[0] };
+    }
+}

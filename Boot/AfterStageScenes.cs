@@ -43,6 +43,8 @@ public static class AfterStageScenes
         // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
         Scenes.ScenePlayers[typeof(ModuleInstallSceneManager)] = typeof(ServiceStationPlayer);
         Scenes.ScenePlayers[typeof(HeartInstallSceneManager)] = typeof(ServiceStationPlayer);
+        // The credits after a run's end spawn the party too (every scene manager has players): standing still.
+        Scenes.ScenePlayers[typeof(CreditsSceneManager)] = typeof(ServiceStationPlayer);
     }
 
     /// <summary>The scene data of a manager that these jobs read from its prefabs.</summary>

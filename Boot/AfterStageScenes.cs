@@ -10,22 +10,6 @@ public static class AfterStageScenes
     {
         // The credits rise a unit a second, faster while a button is held (GameCredits.RollCreditsCoroutine).
         { "GameCredits.normalScrollSpeed", 1f }, { "GameCredits.fastScrollSpeed", 4f },
-        // A player's health is its hearts (PlayerState.GetMaxHearts): five, the number PlayerState.Initialize's comment counts.
-        { "PlayerInfo.baseHearts", 5 },
-    };
-
-    // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
-    {
-        { "Heart.heartSprites", 5 }, // Heart.SetHealth: one a quarter of a heart, full to empty
-    };
-
-    // Fields of a prefab that the game's code sets itself when it makes an instance: left empty.
-    private static readonly string[] SetByCode =
-    {
-        "ModuleMenu_Storage.cursors", "ModuleMenu_Shop.cursors", "ModuleMenu_Player.cursors", // ModuleMenuManager.CreateMenus
-        // SpaceshipSceneManager.CreateCalsatiaSelectMenu, ModuleMenuManager.CreateMenus; a menu's own cursors get theirs below.
-        "MultiplayerMenuCursors.defaultMenu", "MultiplayerMenuCursors.exitMenu",
     };
 
     public static void Register()
@@ -34,11 +18,6 @@ public static class AfterStageScenes
         {
             Placeholders.Values[value.Key] = value.Value;
         }
-        foreach (var length in Lengths)
-        {
-            Placeholders.Lengths[length.Key] = length.Value;
-        }
-        Placeholders.SetByCode.UnionWith(SetByCode);
         // The install stages' players stand at a service station: the one player type that shows
         // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
         Scenes.ScenePlayers[typeof(ModuleInstallSceneManager)] = typeof(ServiceStationPlayer);
@@ -52,16 +31,9 @@ public static class AfterStageScenes
     {
         if (component is ModuleMenuManager menus)
         {
-            // The module menus' grids, every cell an option (a cursor entering a menu measures each
-            // option of the edge it enters by). Storage: its slots, then Suspend and Exit.
-            menus.moduleMenuStoragePrefab.definition = Definition(2, 5, Area(0, 0, 2, 4), Area(0, 4, 2, 1));
-            // Shop: Repair and three to buy (ModuleMenu_Shop.Initialize), then Sell.
+            // The spaceship's shop (the other module menus' grids are the map's, Boot/MapScenes.cs), every cell
+            // an option, as the storage's it links to: Repair and three to buy (ModuleMenu_Shop.Initialize), then Sell.
             menus.moduleMenuShopPrefab.definition = Definition(5, 1, Area(0, 0, 4, 1), Area(4, 0, 1, 1));
-            // A player: each form's active slots and the redirect after them, then its passive slots
-            // (ModuleMenu_Player.InitializeModules).
-            MenuDefinition player = Definition(3, 4, Area(0, 0, 2, 1), Area(0, 1, 3, 1), Area(0, 2, 2, 1), Area(0, 3, 3, 1));
-            menus.playerMenuPrefabVertical.definition = player;
-            menus.playerMenuPrefabHorizontal.definition = player;
             // The module menus' cursors hold modules (ModuleMenuManager.GetModuleCursor).
             if (!(menus.cursorsPrefab.cursorPrefab is ModuleCursor))
             {

@@ -29,7 +29,7 @@ static class Placeholders
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    internal static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
         { "PatchNotesDisplay.patchNotesFiles", 1 },
@@ -39,6 +39,8 @@ static class Placeholders
         { "EnemyCodexMenu.entries", 1 }, // EnemyCodexMenu.Initialize starts the rows from the first entry
         { "TutorialPage.texts", 8 }, // TutorialPage.InitializeTexts writes up to texts[7]
         { "CalsatiaInfo.formsInfo", 2 }, // ModuleManager.InitializeCalsatiaModules: a humanoid and a beast form
+        { "Heart.heartSprites", 5 }, // Heart.SetHealth: a sprite a quarter, 0 to 4
+        { "PlanetaryShield.electricityPrefabs", 1 }, // PlanetaryShield.GetElectricityPrefab picks one by coverage
     };
 
     // Fields that hold a prefab though not named so, or whose prefab the game's code gets more
@@ -63,6 +65,8 @@ static class Placeholders
         { "PlayerInfoManager.pilotInfos", "type" }, // CalsatiaSelectPlayer.OnCalsatiaHighlighted
         { "StageInfoManager.stages", "type" }, // StageSceneManager.Initialize
         { "TutorialManager.tutorials", "tutorial" }, // TutorialManager.GetTutorialPage: page 0 each
+        { "MapRenderer.terrainTiles", "terrainType" }, // MapRenderer.CreateMapTile
+        { "MapRenderer.pathTiles", "pathType" }, // MapRenderer.CreateTilePathVisuals
     };
 
     // Keyed arrays that hold only the values the game's code looks up in them: the values that pass.
@@ -77,6 +81,9 @@ static class Placeholders
             TutorialType.GenericGamepadControls, TutorialType.MapStageSpawned, TutorialType.ExitMapSpawn }.Contains((TutorialType)v) },
     };
 
+    // Keyed arrays whose enum has no value that stands for none: an entry for 0 too.
+    private static readonly HashSet<string> KeyedFromZero = new HashSet<string> { "MapRenderer.pathTiles" };
+
     /// <summary>One of the game's own tests of an enum value (its extension classes are internal).</summary>
     private static Func<object, bool> GameRule(string type, string method)
     {
@@ -90,9 +97,11 @@ static class Placeholders
     private static readonly Dictionary<string, Component> SceneObjects = new Dictionary<string, Component>();
 
     // Fields of a prefab that the game's code sets itself when it makes an instance: left empty.
-    internal static readonly HashSet<string> SetByCode = new HashSet<string>
+    private static readonly HashSet<string> SetByCode = new HashSet<string>
     {
         "CalsatiaSelectMenu.cursors", // SpaceshipSceneManager.CreateCalsatiaSelectMenu
+        "ModuleMenu_Storage.cursors", "ModuleMenu_Player.cursors", "ModuleMenu_Shop.cursors", // ModuleMenuManager.CreateMenus
+        "MultiplayerMenuCursors.defaultMenu", "MultiplayerMenuCursors.exitMenu", // ModuleMenuManager.CreateMenus, SpaceshipSceneManager.CreateCalsatiaSelectMenu
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.
@@ -101,6 +110,12 @@ static class Placeholders
         { "SinglePlayerMenu.columns", 1 },
         // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.
         { "CalsatiaInfo.redPaletteIndex", 4 },
+        // A player's hearts (PlayerState.GetMaxHearts): the five that PlayerState.Initialize's comment counts with.
+        { "PlayerInfo.baseHearts", 5 },
+        // The party's turns a tile by the connection's kind (MapPlayer.GetMovementCost): every kind is listed
+        // (GetCheapestConnection asks each); water costs more than the underwater module's 1, as hard ground and lava do.
+        { "MapPlayer.navigation", new[] { MapNavEnum.Default, MapNavEnum.EasyTerrain, MapNavEnum.Road, MapNavEnum.HardTerrain, MapNavEnum.Water, MapNavEnum.Lava }
+            .Select(nav => new MapNavCost { type = nav, cost = nav <= MapNavEnum.Road && nav != MapNavEnum.HardTerrain ? 1 : 2 }).ToArray() },
     };
 
     // Names of blank assets that the game's code reads: an audio clip's name holds the track's
@@ -125,10 +140,12 @@ static class Placeholders
     };
 
     private static readonly Dictionary<Type, List<Type>> CodeCompanions = new Dictionary<Type, List<Type>>();
+    // Companions that the code gets in children: a child object carries them.
+    private static readonly HashSet<Type> ChildCompanions = new HashSet<Type>();
 
     /// <summary>
     /// The engine components that a script's own code gets with GetComponent&lt;T&gt;(), and the
-    /// game's components that it gets with SafeBehaviour's required GetComponent&lt;T&gt;() (which
+    /// game's components that it gets with SafeBehaviour's required GetComponent(InChildren)&lt;T&gt;() (which
     /// logs them as missing), or that it uses from SafeBehaviour's optional lookups, read from the
     /// calls and fields in its methods' bodies: the prefab in the scene would have carried them.
     /// </summary>
@@ -180,15 +197,21 @@ static class Placeholders
                     {
                         continue;
                     }
-                    if (called is MethodInfo info && info.IsGenericMethod && info.Name == "GetComponent")
+                    // SafeBehaviour's required GetComponentInChildren<T>() too: the prefab carries it (on itself, here).
+                    bool inChildren = called is MethodInfo children && children.Name == "GetComponentInChildren" && children.DeclaringType == typeof(SafeBehaviour);
+                    if (called is MethodInfo info && info.IsGenericMethod && (info.Name == "GetComponent" || inChildren))
                     {
                         Type component = info.GetGenericArguments()[0];
-                        bool required = component.Assembly == typeof(Component).Assembly
+                        bool required = (component.Assembly == typeof(Component).Assembly && !inChildren)
                             || (component.Assembly == typeof(SafeBehaviour).Assembly && info.DeclaringType == typeof(SafeBehaviour) && info.GetParameters().Length == 0);
                         if (required && typeof(Component).IsAssignableFrom(component)
                             && !component.IsAbstract && component != typeof(Transform) && component != typeof(RectTransform) && !found.Contains(component))
                         {
                             found.Add(component);
+                            if (inChildren)
+                            {
+                                ChildCompanions.Add(component);
+                            }
                         }
                     }
                 }
@@ -198,15 +221,26 @@ static class Placeholders
         return found;
     }
 
+    // The game's components being added with their companions, so that two that need each other are added once.
+    private static readonly HashSet<(GameObject, Type)> Adding = new HashSet<(GameObject, Type)>();
+
     private static Component AddWithCompanions(GameObject go, Type type)
     {
+        Adding.Add((go, type));
         foreach (Type companion in GetCodeCompanions(type))
         {
-            if (go.GetComponents<Component>().All(c => c.GetType() != companion))
+            if (go.GetComponents<Component>().All(c => c.GetType() != companion) && !Adding.Contains((go, companion)))
             {
                 if (companion.Assembly == typeof(Component).Assembly)
                 {
                     go.AddComponent(companion);
+                }
+                else if (ChildCompanions.Contains(companion))
+                {
+                    if (!go.GetComponentsInChildren<Component>(true).Any(c => companion.IsInstanceOfType(c)))
+                    {
+                        Fill(AddWithCompanions(Child(go.GetComponent<Transform>(), companion.Name).gameObject, companion), 0, new HashSet<Type> { companion });
+                    }
                 }
                 else
                 {
@@ -224,7 +258,13 @@ static class Placeholders
                 }
             }
         }
+        Adding.Remove((go, type));
         Component added = go.AddComponent(type);
+        foreach (SpriteRenderer renderer in go.GetComponents<SpriteRenderer>().Where(r => r.sharedMaterial == null))
+        {
+            // The editor gives every new sprite renderer the default sprite material.
+            renderer.sharedMaterial = (Material)Asset(typeof(Material), () => New(typeof(Material)));
+        }
         if (added is UnityEngine.UI.Text text)
         {
             // The editor gives every new text the built-in font (TextPaginator measures with it).
@@ -314,7 +354,7 @@ static class Placeholders
     private static Array KeyedArray(Type elementType, string name, string keyField, Component owner, int depth, HashSet<Type> path)
     {
         FieldInfo key = elementType.GetField(keyField);
-        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0)
+        object[] values = Enum.GetValues(key.FieldType).Cast<object>().Distinct().Where(v => Convert.ToInt64(v) != 0 || KeyedFromZero.Contains(name))
             .Where(v => !KeyedValues.TryGetValue(name, out Func<object, bool> include) || include(v)).ToArray();
         Array array = Array.CreateInstance(elementType, values.Length);
         for (int i = 0; i < values.Length; i++)

@@ -13,24 +13,19 @@ public class AfterStageTests
 {
     private readonly List<string> _exceptions = new List<string>();
 
-    // The map's own faults are the map's: only the scenes after it are watched.
     private void OnLog(string condition, string stackTrace, LogType type)
     {
-        if (type == LogType.Exception && SceneManager.GetActiveScene().name != GameFlowManager.SceneName_Map)
+        if (type == LogType.Exception)
         {
             _exceptions.Add(condition + "\n" + stackTrace);
         }
     }
 
-    /// <summary>Starts a run from the main menu (the tier-1 shortcut, the second calsatia) up to its map.</summary>
+    /// <summary>Starts a run from the main menu to its map, then records the exceptions that the game logs.</summary>
     private void StartRun()
     {
-        GameStart.ToMainMenu();
-        GameStart.Press(60, "Accept", "Accept");
-        EngineLoop.RunUntil(() => Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
-        EngineLoop.RunFrames(240);
-        GameStart.Press(60, "Accept", "Right", "Accept");
-        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == GameFlowManager.SceneName_Map, 2000));
+        GameStart.ToMap();
+        Assert.Equal(GameFlowManager.SceneName_Map, SceneManager.GetActiveScene().name);
         Application.logMessageReceived += OnLog;
     }
 
@@ -77,7 +72,7 @@ public class AfterStageTests
 
         // From the player's menu to the storage, up to the shop, the first module bought; on past Sell
         // to the player's menu, where it goes into the first slot.
-        Press("Left", "Left", "Up", "Right", "Accept", "Accept");
+        Press("Left", "Up", "Right", "Accept", "Accept");
         int price = Managers.Module.GetBuyPrice(stock[0]);
         Assert.Equal(300 - price, Managers.GameState.Scrap);
         Press("Right", "Right", "Right", "Right", "Accept");
@@ -88,8 +83,8 @@ public class AfterStageTests
         Assert.Equal(300 - price - Managers.Module.GetBuyPrice(stock[1]) + Managers.Module.GetSellPrice(stock[1]), Managers.GameState.Scrap);
         Assert.True(Managers.ModuleMenu.GetModuleCursor(0).GetModuleSlot().IsEmpty());
 
-        // Proceed (the storage's last) opens the planet select; a planet of tier 2 chosen.
-        Press("Right", "Left", "Down", "Down", "Down", "Down", "Accept");
+        // Proceed (the storage's navigation, second) opens the planet select; a planet of tier 2 chosen.
+        Press("Right", "Left", "Down", "Accept");
         Assert.Equal(SpaceshipSceneManager.Mode.PlanetSelect, scene.GetMode());
         var planets = Object.FindObjectOfType<NextPlanetMenu>();
         // The highlighted planet's description: the world's hazards.
@@ -112,7 +107,7 @@ public class AfterStageTests
         ModuleEnum[] stock = Managers.GameState.ShopBuyModules.Select(slot => slot.GetModule()).ToArray();
 
         // Suspend: the storage's navigation, first.
-        Press("Left", "Left", "Down", "Down", "Down", "Down", "Accept");
+        Press("Left", "Accept");
         Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<MainMenu>() is MainMenu menu && menu.CanMove(), 3000));
         Assert.NotSame(run, Managers.GameState.CurrentRun);
         Assert.Contains(MenuStrings.ContinueSuspend, DisplayTexts.Texts());
@@ -143,9 +138,9 @@ public class AfterStageTests
         ModuleSlot slot = Managers.GameState.PlayerStates[0].GetCalsatiaFormModules(0).activeModules[0];
         Assert.True(EngineLoop.RunUntil(() => slot.GetModule() == module, 300));
 
-        // Proceed, the storage's last.
+        // Proceed, the storage's navigation, second.
         EngineLoop.RunFrames(30);
-        Press("Left", "Down", "Down", "Down", "Down", "Accept");
+        Press("Left", "Down", "Accept");
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == GameFlowManager.SceneName_Map, 300));
         Assert.Equal(module, slot.GetModule());
         AssertNoExceptions();

@@ -12,11 +12,21 @@ public static class AfterStageScenes
         { "GameCredits.normalScrollSpeed", 1f }, { "GameCredits.fastScrollSpeed", 4f },
     };
 
+    // Arrays that the game's code reads a number of elements from: they get that many placeholders.
+    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        { "FreeModuleSelectCursor.passiveModuleCursorSprites", 1 }, // SpriteUtils.GetPlayerSlotSprite falls back to the first
+    };
+
     public static void Register()
     {
         foreach (var value in Values)
         {
             Placeholders.Values[value.Key] = value.Value;
+        }
+        foreach (var length in Lengths)
+        {
+            Placeholders.Lengths[length.Key] = length.Value;
         }
         // The install stages' players stand at a service station: the one player type that shows
         // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).

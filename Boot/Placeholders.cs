@@ -29,7 +29,7 @@ static class Placeholders
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    internal static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
         { "PatchNotesDisplay.patchNotesFiles", 1 },

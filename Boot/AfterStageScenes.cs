@@ -92,7 +92,10 @@ public static class AfterStageScenes
                     + Slots(player.GetCalsatiaFormModules(1).activeModules) + " | " + Slots(player.GetCalsatiaFormModules(1).passiveModules);
             }
         }
-        yield return "Storage: " + Slots(state.ModuleStorage);
+        if (state.PlayerStates.Count > 0)
+        {
+            yield return "Storage: " + Slots(state.ModuleStorage);
+        }
         if (state.ShopBuyModules != null)
         {
             yield return "Shop: " + Slots(state.ShopBuyModules);

@@ -59,7 +59,7 @@ public class AfterStageTests
     }
 
     [Fact]
-    public void TheNextWorldsSpaceshipSellsBuysAndLeavesByThePlanetChosen()
+    public void TheNextWorldsSpaceshipRepairsBuysSellsAndLeavesByThePlanetChosen()
     {
         StartRun();
         ConquerWorld();
@@ -69,18 +69,26 @@ public class AfterStageTests
         ModuleEnum[] stock = Managers.GameState.ShopBuyModules.Select(slot => slot.GetModule()).ToArray();
         // The scrap that the stages would have brought.
         Managers.GameState.Scrap = 300;
+        // And a heart lost.
+        PlayerState player = Managers.GameState.PlayerStates[0];
+        player.SetHealth(player.GetMaxHealth() - 40);
 
-        // From the player's menu to the storage, up to the shop, the first module bought; on past Sell
-        // to the player's menu, where it goes into the first slot.
-        Press("Left", "Up", "Right", "Accept", "Accept");
+        // From the player's menu to the storage, up to the shop: Repair gives the heart back for its cost.
+        Press("Left", "Up", "Accept");
+        Assert.Equal(player.GetMaxHealth(), player.health);
+        int scrap = 300 - Managers.GameFlow.GetRepairCost();
+        Assert.Equal(scrap, Managers.GameState.Scrap);
+
+        // The first module bought; on past Sell to the player's menu, where it goes into the first slot.
+        Press("Right", "Accept", "Accept");
         int price = Managers.Module.GetBuyPrice(stock[0]);
-        Assert.Equal(300 - price, Managers.GameState.Scrap);
+        Assert.Equal(scrap - price, Managers.GameState.Scrap);
         Press("Right", "Right", "Right", "Right", "Accept");
-        Assert.Equal(stock[0], Managers.GameState.PlayerStates[0].GetCalsatiaFormModules(0).activeModules[0].GetModule());
+        Assert.Equal(stock[0], player.GetCalsatiaFormModules(0).activeModules[0].GetModule());
 
         // The second module bought and sold at half its price.
         Press("Left", "Up", "Right", "Right", "Accept", "Accept", "Right", "Right", "Accept", "Accept");
-        Assert.Equal(300 - price - Managers.Module.GetBuyPrice(stock[1]) + Managers.Module.GetSellPrice(stock[1]), Managers.GameState.Scrap);
+        Assert.Equal(scrap - price - Managers.Module.GetBuyPrice(stock[1]) + Managers.Module.GetSellPrice(stock[1]), Managers.GameState.Scrap);
         Assert.True(Managers.ModuleMenu.GetModuleCursor(0).GetModuleSlot().IsEmpty());
 
         // Proceed (the storage's navigation, second) opens the planet select; a planet of tier 2 chosen.

@@ -26,6 +26,7 @@ static class Placeholders
         { typeof(LayerCanvas), new[] { typeof(Canvas) } },
         { typeof(Camera), new[] { typeof(PostProcessing), typeof(UnityEngine.U2D.PixelPerfectCamera) } },
         { typeof(ScrollingMenu), new[] { typeof(UnityEngine.UI.Mask) } },
+        { typeof(Explosion), new[] { typeof(BoxCollider2D) } }, // Explosion.Initialize: the blast's area
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
@@ -76,9 +77,10 @@ static class Placeholders
         { "ModuleManager.passiveModulePrefabs", GameRule("ModuleEnumExtensionMethods", "IsPassive") },
         // ControlsFromPause's pages are other tutorials' (TutorialManager.GetTutorialPage), and the codex lists
         // every other type that has pages (TutorialManager.ShowTutorialInCodex), so each of those needs a name
-        // (ShowTutorialCommand.GetTutorialName): the ones the default language leaves unnamed have no pages.
+        // (ShowTutorialCommand.GetTutorialName): the ones the default language leaves unnamed have no pages, but for
+        // the two that the map pops up when a stage or the exit ship lands (MapSceneManager.SpawnStageCoroutine).
         { "TutorialManager.tutorials", v => !new HashSet<TutorialType> { TutorialType.ControlsFromPause, TutorialType.Controls,
-            TutorialType.GenericGamepadControls, TutorialType.MapStageSpawned, TutorialType.ExitMapSpawn }.Contains((TutorialType)v) },
+            TutorialType.GenericGamepadControls }.Contains((TutorialType)v) },
     };
 
     // Keyed arrays whose enum has no value that stands for none: an entry for 0 too.

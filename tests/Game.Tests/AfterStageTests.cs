@@ -136,7 +136,8 @@ public class AfterStageTests
     public void AModuleInstallStageInstallsTheChosenModuleThenProceedsToTheMap()
     {
         StartRun();
-        Managers.GameFlow.ToNextMapStage(new MapStage(StageTypeEnum.ActiveModule, Managers.MapState.playerPosition));
+        // A stage on the party's tile, entered as the map enters it.
+        Managers.GameFlow.ToNextMapStage(Managers.MapState.CreateMapStage(StageTypeEnum.ActiveModule, Managers.MapState.playerPosition));
         EngineLoop.RunUntil(() => Object.FindObjectOfType<FreeModuleSelectMenu>() is FreeModuleSelectMenu menu && menu.isActiveAndEnabled, 600);
         CloseTutorials();
         var choice = (FreeModuleSelectCommand)Object.FindObjectOfType<FreeModuleSelectMenu>().GetOption(0).GetCommand();
@@ -161,7 +162,7 @@ public class AfterStageTests
         PlayerState player = Managers.GameState.PlayerStates[0];
         int hearts = player.GetMaxHearts();
 
-        Managers.GameFlow.ToNextMapStage(new MapStage(StageTypeEnum.HeartInstall, Managers.MapState.playerPosition));
+        Managers.GameFlow.ToNextMapStage(Managers.MapState.CreateMapStage(StageTypeEnum.HeartInstall, Managers.MapState.playerPosition));
         EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == StageTypeEnum.HeartInstall.ToString(), 300);
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == GameFlowManager.SceneName_Map, 900));
 

@@ -32,7 +32,8 @@ public static class AfterStageScenes
         // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
         Scenes.ScenePlayers[typeof(ModuleInstallSceneManager)] = typeof(ServiceStationPlayer);
         Scenes.ScenePlayers[typeof(HeartInstallSceneManager)] = typeof(ServiceStationPlayer);
-        // The credits after a run's end spawn the party too (every scene manager has players): standing still.
+        // The credits after a run's end create the run's players too (PlayersManager.Spawn; every scene has
+        // a players manager, BaseSceneManager.Initialize): standing still.
         Scenes.ScenePlayers[typeof(CreditsSceneManager)] = typeof(ServiceStationPlayer);
     }
 
@@ -43,7 +44,14 @@ public static class AfterStageScenes
         {
             // The spaceship's shop (the other module menus' grids are the map's, Boot/MapScenes.cs), every cell
             // an option, as the storage's it links to: Repair and three to buy (ModuleMenu_Shop.Initialize), then Sell.
-            menus.moduleMenuShopPrefab.definition = Definition(5, 1, Area(0, 0, 4, 1), Area(4, 0, 1, 1));
+            var shop = ScriptableObject.CreateInstance<MenuDefinition>();
+            shop.totalSize = new Vector2i(5, 1);
+            shop.areas = new[]
+            {
+                new MenuArea { name = "Buy", position = Vector2i.zero, size = new Vector2i(4, 1) },
+                new MenuArea { name = "Sell", position = new Vector2i(4, 0), size = Vector2i.one },
+            };
+            menus.moduleMenuShopPrefab.definition = shop;
             // The module menus' cursors hold modules (ModuleMenuManager.GetModuleCursor).
             if (!(menus.cursorsPrefab.cursorPrefab is ModuleCursor))
             {
@@ -105,18 +113,5 @@ public static class AfterStageScenes
     private static string Slots(ModuleSlot[] slots)
     {
         return string.Join(", ", System.Array.ConvertAll(slots, slot => slot.IsEmpty() ? "-" : slot.GetModule().ToString()));
-    }
-
-    private static MenuDefinition Definition(int columns, int rows, params MenuArea[] areas)
-    {
-        var definition = ScriptableObject.CreateInstance<MenuDefinition>();
-        definition.totalSize = new Vector2i(columns, rows);
-        definition.areas = areas;
-        return definition;
-    }
-
-    private static MenuArea Area(int x, int y, int columns, int rows)
-    {
-        return new MenuArea { name = "", position = new Vector2i(x, y), size = new Vector2i(columns, rows), rowAdjustments = new MenuAreaAdjustment[0] };
     }
 }

@@ -155,9 +155,9 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
-        AfterStageScenes.Setup(component);
         // The map's level-design values, and each stage's (with the scene that GameFlowManager.ToNextScene(StageInfo) loads for it).
         MapScenes.Setup(component);
+        AfterStageScenes.Setup(component);
         if (component is PixelPerfectCameraManager pixelPerfect)
         {
             // The camera's reference resolution is the native one that CameraManager.CalculateMultipliers fits.

@@ -22,6 +22,7 @@ public static class Status
         {
             lines.Add("Player " + player.playerSlot + ": " + player.calsatiaType + ", health " + player.health);
         }
+        lines.AddRange(AfterStageScenes.StatusLines(state));
         MapState map = Object.FindObjectOfType<MapState>();
         if (Object.FindObjectOfType<MapSceneManager>() != null && map != null && map.isMapGenerated)
         {
@@ -45,7 +46,6 @@ public static class Status
                 lines.Add(row.ToString());
             }
         }
-        lines.AddRange(AfterStageScenes.StatusLines(state));
         return lines;
     }
 

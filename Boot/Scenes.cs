@@ -119,6 +119,7 @@ public static class Scenes
                 prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
             }
         }
+        StageScenes.Build(sceneManager, root, scene);
         SceneTools.AddToScene(gameScene: managers != CommonManagers);
     }
 
@@ -155,6 +156,7 @@ public static class Scenes
     /// <summary>The scene data that a manager's code can't run without.</summary>
     private static Component Setup(Component component)
     {
+        StageScenes.Setup(component);
         // The map's level-design values, and each stage's (with the scene that GameFlowManager.ToNextScene(StageInfo) loads for it).
         MapScenes.Setup(component);
         AfterStageScenes.Setup(component);

@@ -46,6 +46,17 @@ public static class Status
                 lines.Add(row.ToString());
             }
         }
+        ActionSceneManager action = Object.FindObjectOfType<ActionSceneManager>();
+        if (action != null)
+        {
+            lines.Add("Stage: " + state.currentStageType + ", " + action.GetPlayState() + "; enemies " + Object.FindObjectsOfType<EnemyEntity>().Length
+                + "; objectives " + Managers.Objective.GetObjectives().Count
+                + "; hazards " + string.Join(", ", Managers.Hazard.GetHazards().Select(h => h.GetHazardType())));
+            foreach (ActionPlayer player in Object.FindObjectsOfType<ActionPlayer>())
+            {
+                lines.Add("  player " + player.GetState().playerSlot + " at " + player.GetPosition());
+            }
+        }
         return lines;
     }
 

@@ -1,0 +1,224 @@
+// The start's stage scenes: what a stage's scene file holds (the Scene values, the spawners that the
+// stage's SpawnManager runs by SpawnOrderEnum, the players' and enemies' prefabs, the foreground with
+// its ground), in its plainest working form.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class StageScenes
+{
+    // The width of a stage: two screens (the camera shows 48 units across).
+    private const float LevelWidth = 96f;
+    // The invisible walls around the view keep the players in; a delivery capsule, dropped from above them, passes them.
+    private const int WallLayer = 8;
+    private const int CapsuleLayer = 9;
+    private static EnemyEntity _enemy;
+
+    /// <summary>The scene data of a stage scene (an ActionSceneManager's), beside its managers.</summary>
+    public static void Build(Type sceneManager, GameObject root, Scene scene)
+    {
+        if (!typeof(ActionSceneManager).IsAssignableFrom(sceneManager))
+        {
+            return;
+        }
+        scene.levelWidth = LevelWidth;
+        // The camera and the players start at the stage's centre.
+        scene.cameraAnchor = new Vector2(0.5f, 0.5f);
+        PlayersManager players = root.GetComponentInChildren<PlayersManager>();
+        players.playerPrefabs = new BasePlayer[] { PlayerPrefab() };
+        // A stage's players arrive in a delivery capsule (ActionPlayer.SpawnViaCapsule), which falls on its groundable.
+        GameObject capsule = EngineLoop.CreatePrefab("Action Delivery Capsule");
+        capsule.AddComponent<RectTransform>();
+        Groundable(capsule, typeof(Groundable)).layer = CapsuleLayer;
+        Physics2D.IgnoreLayerCollision(WallLayer, CapsuleLayer);
+        players.capsulePrefab = Placeholders.Add<ActionDeliveryCapsule>(capsule);
+
+        // The stage's enemies, placed at the spawner's anchor, 15 units right of the players: a squad's waves, which its
+        // trigger releases (EnemySquadWaveTrigger), or a boss stage's one boss and the waves that support it as it is
+        // worn down (EnemySupportSpawner).
+        StageTypeEnum stage = (StageTypeEnum)Enum.Parse(typeof(StageTypeEnum), scene.sceneName);
+        var spawner = new GameObject("Enemy Spawner", typeof(RectTransform));
+        spawner.transform.SetParent(root.transform, false);
+        var anchor = new GameObject("Anchor", typeof(RectTransform));
+        anchor.transform.SetParent(spawner.transform, false);
+        anchor.transform.localPosition = new Vector3(15f, 0f, 0f);
+        Placeholders.Add<Anchor>(anchor);
+        Placeholders.Add<AnchoredDistributor>(spawner);
+        if (stage.IsSquad())
+        {
+            Placeholders.Add<EnemySquadSpawner>(spawner);
+            Placeholders.Add<EnemySquadWaveTrigger>(spawner);
+        }
+        else if (stage == StageTypeEnum.Supertank || stage == StageTypeEnum.Battleship)
+        {
+            Placeholders.Add<BossSpawner>(spawner).bossPrefab = EnemyPrefab();
+            Placeholders.Add<EnemySupportSpawner>(spawner);
+        }
+    }
+
+    /// <summary>The scene data that a manager of a stage can't run without.</summary>
+    public static void Setup(Component component)
+    {
+        if (component is CameraManager camera)
+        {
+            camera.invisibleWallPrefab.gameObject.layer = WallLayer;
+        }
+        if (component is PixelPerfectCameraManager pixelPerfect)
+        {
+            pixelPerfect.leftWall.gameObject.layer = pixelPerfect.rightWall.gameObject.layer = pixelPerfect.ceiling.gameObject.layer = WallLayer;
+        }
+        if (component is SceneComponentsManager components)
+        {
+            components.stageForegrounds = new[] { Foreground() };
+        }
+        if (component is EnemySpawnManager enemies)
+        {
+            // One ground enemy, worth 10, and a wave's budget of one of them.
+            enemies.enemies = new[] { EnemyPrefab() };
+            enemies.enemyBudget = 10;
+            enemies.enemyCount = 1;
+        }
+        if (component is HazardManager hazards)
+        {
+            // A world draws one hazard (World, HazardManager.CreateWorldHazards), fog, which a stage has at its incidence (at most 1).
+            hazards.hazards = new BaseHazard[] { (FogHazard)Placeholders.Prefab(typeof(FogHazard), "FogHazard") };
+            hazards.worldHazards = 1;
+            hazards.hazardStageIncidence = 1f;
+            hazards.maxStageHazards = 1;
+        }
+        if (component is PickupManager pickups)
+        {
+            // A killed enemy's scrap in large (5) and small (1) coins, and a core each 5 scrap; each pickup has its effect.
+            pickups.scrapPickupPrefabs = new[] { Pickup<ScrapPickup>("Large Scrap"), Pickup<ScrapPickup>("Scrap") };
+            pickups.scrapPickupPrefabs[0].isLarge = true;
+            pickups.pickupRatios = new[] { new PickupManager.PickupRatio { pickupPrefab = Pickup<CorePickup>("Core"), scrapPerPickup = 5 } };
+            pickups.onPickedUp = Enum.GetValues(typeof(PickupType)).Cast<PickupType>().Select(type => new PickupManager.OnPickedUpInfo { pickup = type }).ToArray();
+        }
+        if (component is EffectsManager effects)
+        {
+            Bursts(effects.jumpEffectPrefab, effects.landingExplosionVsStructuresPrefab);
+        }
+        if (component is PlayerInfoManager players)
+        {
+            // A player's hearts (PlayerState.GetMaxHearts): 5, as PlayerState.Initialize's example has it.
+            foreach (PlayerInfo info in players.calsatiaInfos.Concat<PlayerInfo>(players.pilotInfos))
+            {
+                info.baseHearts = 5;
+            }
+        }
+        if (component is FluidManager fluids && fluids.fluidsInfo.Length == 0)
+        {
+            // FluidManager.CheckIntroSinking reads the info of the stage's fluid, None by default.
+            var none = ScriptableObject.CreateInstance<FluidInfo>();
+            Placeholders.Fill(none, 0, new HashSet<Type> { typeof(FluidInfo) });
+            fluids.fluidsInfo = new[] { none };
+        }
+    }
+
+    /// <summary>
+    /// The players' prefab: an ActionPlayer whose entity (a calsatia's) is its own default form
+    /// (ActorEntity.InitializeForms), one that walks and jumps, with a body and a groundable box.
+    /// </summary>
+    private static ActionPlayer PlayerPrefab()
+    {
+        GameObject player = EngineLoop.CreatePrefab("Action Player");
+        player.AddComponent<RectTransform>();
+        player.AddComponent<Rigidbody2D>();
+        // The form's bounds (BaseActor.InitializeBounds), a trigger so that it doesn't stand on things itself.
+        var bounds = player.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(1f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        Groundable(player, typeof(JumperGroundable));
+        // Each before the ones whose code gets it, which would add another.
+        ActionPlayer actionPlayer = Placeholders.Add<ActionPlayer>(player);
+        Placeholders.Add<CalsatiaPlayerEntity>(player);
+        Placeholders.Add<PlayerForm>(player);
+        Placeholders.Add<PlayerWalk>(player);
+        Placeholders.Add<PlayerJump>(player);
+        Placeholders.Add<PlayerFormModuleHandler>(player);
+        return actionPlayer;
+    }
+
+    /// <summary>
+    /// The stages' foreground, for the land tiles (SceneComponentsManager.HasGround): a ground as wide as the
+    /// stage, its top at y = 0, the base ground level (SceneComponentsManager.GetGroundLevel).
+    /// </summary>
+    private static SceneForeground Foreground()
+    {
+        GameObject ground = EngineLoop.CreatePrefab("Ground");
+        ground.AddComponent<RectTransform>();
+        var box = ground.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(LevelWidth, 3f);
+        box.offset = new Vector2(0f, -1.5f);
+        // A body that doesn't move, which what stands on it is carried by (CarryMovement.Attach).
+        ground.AddComponent<Rigidbody2D>().isKinematic = true;
+        GameObject foreground = EngineLoop.CreatePrefab("Foreground");
+        foreground.AddComponent<RectTransform>();
+        SceneForeground prefab = Placeholders.Add<SceneForeground>(foreground);
+        prefab.terrainTypes = new[] { TerrainEnum.Desert, TerrainEnum.Beach };
+        prefab.groundPrefab = Placeholders.Add<Ground>(ground);
+        // Land: no water (SceneForeground.Initialize), no hills.
+        prefab.waterPrefab = null;
+        prefab.hillSpawnerPrefab = null;
+        return prefab;
+    }
+
+    /// <summary>An enemy: its entity its own default form, one that moves on the ground, with a body and a groundable box.</summary>
+    private static EnemyEntity EnemyPrefab()
+    {
+        if (_enemy != null)
+        {
+            return _enemy;
+        }
+        GameObject enemy = EngineLoop.CreatePrefab("Enemy");
+        enemy.AddComponent<RectTransform>();
+        enemy.AddComponent<Rigidbody2D>();
+        var bounds = enemy.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(2f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        Groundable(enemy, typeof(Groundable));
+        EnemyEntity entity = Placeholders.Add<EnemyEntity>(enemy);
+        entity.entityEnum = EntityEnum.Tank;
+        // Worth 5 scrap (CurrencyConstants.ValueToScrap).
+        entity.value = 10;
+        Placeholders.Add<MovingAIForm>(enemy);
+        return _enemy = entity;
+    }
+
+    /// <summary>A pickup: a trigger that the players' forms touch, on a body that falls and rests on a solid box.</summary>
+    private static T Pickup<T>(string name) where T : Pickup
+    {
+        GameObject pickup = EngineLoop.CreatePrefab(name);
+        pickup.AddComponent<RectTransform>();
+        pickup.AddComponent<Rigidbody2D>();
+        pickup.AddComponent<BoxCollider2D>().isTrigger = true;
+        var solid = new GameObject("Solid", typeof(RectTransform));
+        solid.transform.SetParent(pickup.transform, false);
+        solid.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        return Placeholders.Add<T>(pickup);
+    }
+
+    /// <summary>Particle explosions burst their particles: one burst each (ParticleSystemWrapper.Burst resizes the first).</summary>
+    private static void Bursts(params Component[] prefabs)
+    {
+        foreach (ParticleSystem system in prefabs.SelectMany(p => p.GetComponentsInChildren<ParticleSystem>(true)))
+        {
+            system.emission.SetBursts(new[] { new ParticleSystem.Burst() });
+        }
+    }
+
+    /// <summary>A groundable child: the solid box that stands on the ground, 1 × 2 units above the object's feet.</summary>
+    private static GameObject Groundable(GameObject owner, Type type)
+    {
+        var groundable = new GameObject("Groundable", typeof(RectTransform));
+        groundable.transform.SetParent(owner.transform, false);
+        var box = groundable.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(1f, 2f);
+        box.offset = new Vector2(0f, 1f);
+        Placeholders.Add(groundable, type);
+        return groundable;
+    }
+}

@@ -167,7 +167,7 @@ public class EnemyEntity : AIEntity, IObjective {
     }
     
     public override void Remove(RemoveReasonEnum reason) {
-        if (reason == RemoveReasonEnum.Destroyed) {
+        if (reason == RemoveReasonEnum.Death) {
             // Pickups are awarded before base removal, while the enemy's state is still intact.
             _pickupManager.TargetDestroyed(this, GetBonusValue());
         }

@@ -1,6 +1,7 @@
 public enum RemoveReasonEnum {
-    Death,
     Destroyed,
+    // A death's removal: EnemyEntity.Remove awards its pickups for it, the removals pass Destroyed.
+    Death = Destroyed,
     TimeOut,
     AliveTooLong,
     HitTarget,

@@ -262,11 +262,6 @@ static class Placeholders
         }
         Adding.Remove((go, type));
         Component added = go.AddComponent(type);
-        foreach (SpriteRenderer renderer in go.GetComponents<SpriteRenderer>().Where(r => r.sharedMaterial == null))
-        {
-            // The editor gives every new sprite renderer the default sprite material.
-            renderer.sharedMaterial = (Material)Asset(typeof(Material), () => New(typeof(Material)));
-        }
         if (added is UnityEngine.UI.Text text)
         {
             // The editor gives every new text the built-in font (TextPaginator measures with it).

@@ -76,14 +76,15 @@ public static class MapScenes
                 }).ToArray();
                 moduleMenus.playerMenuPrefabVertical.definition = player;
                 moduleMenus.playerMenuPrefabHorizontal.definition = player;
-                // The storage menu: its slots in rows of four, then the navigation row's suspend and exit (ModuleMenu_Storage).
+                // The storage menu: its slots in rows of four, then the navigation column's suspend and exit (ModuleMenu_Storage),
+                // every cell an option (a cursor entering it from the player's or the shop's menu measures each option of its edge).
                 int storage = new OngoingRun().moduleStorage.Length;
                 var storageMenu = ScriptableObject.CreateInstance<MenuDefinition>();
-                storageMenu.totalSize = new Vector2i(4, (storage + 3) / 4 + 1);
+                storageMenu.totalSize = new Vector2i(5, storage / 4);
                 storageMenu.areas = new[]
                 {
-                    new MenuArea { name = "Storage", position = Vector2i.zero, size = new Vector2i(4, (storage + 3) / 4) },
-                    new MenuArea { name = "Navigation", position = new Vector2i(0, (storage + 3) / 4), size = new Vector2i(2, 1) },
+                    new MenuArea { name = "Storage", position = Vector2i.zero, size = new Vector2i(4, storage / 4) },
+                    new MenuArea { name = "Navigation", position = new Vector2i(4, 0), size = new Vector2i(1, 2) },
                 };
                 moduleMenus.moduleMenuStoragePrefab.definition = storageMenu;
                 break;

@@ -30,7 +30,7 @@ static class Placeholders
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    internal static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
         { "PatchNotesDisplay.patchNotesFiles", 1 },
@@ -107,7 +107,7 @@ static class Placeholders
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.
-    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    internal static readonly Dictionary<string, object> Values = new Dictionary<string, object>
     {
         { "SinglePlayerMenu.columns", 1 },
         // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.
@@ -262,11 +262,6 @@ static class Placeholders
         }
         Adding.Remove((go, type));
         Component added = go.AddComponent(type);
-        foreach (SpriteRenderer renderer in go.GetComponents<SpriteRenderer>().Where(r => r.sharedMaterial == null))
-        {
-            // The editor gives every new sprite renderer the default sprite material.
-            renderer.sharedMaterial = (Material)Asset(typeof(Material), () => New(typeof(Material)));
-        }
         if (added is UnityEngine.UI.Text text)
         {
             // The editor gives every new text the built-in font (TextPaginator measures with it).

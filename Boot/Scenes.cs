@@ -39,7 +39,7 @@ public static class Scenes
     // The player prefab of a scene, by its scene manager: the spaceship's players are SpaceshipPlayers
     // (SpaceshipSceneManager.DeployCoroutine deploys them; SpaceshipPlayer.Initialize casts the scene manager),
     // one for every calsatia (it keeps BasePlayer.GetPrefabCalsatiaType, Unknown, PlayersManager.GetPlayerPrefab's fallback).
-    private static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
+    internal static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
     {
         { typeof(SpaceshipSceneManager), typeof(SpaceshipPlayer) },
         { typeof(MapSceneManager), typeof(MapPlayer) },
@@ -47,6 +47,7 @@ public static class Scenes
 
     public static void Register()
     {
+        AfterStageScenes.Register();
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
         SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager), CommonManagers));
         Register(GameFlowManager.SceneName_Spaceship, typeof(SpaceshipSceneManager), typeof(SpaceshipPlayersManager));
@@ -158,6 +159,7 @@ public static class Scenes
         StageScenes.Setup(component);
         // The map's level-design values, and each stage's (with the scene that GameFlowManager.ToNextScene(StageInfo) loads for it).
         MapScenes.Setup(component);
+        AfterStageScenes.Setup(component);
         if (component is PixelPerfectCameraManager pixelPerfect)
         {
             // The camera's reference resolution is the native one that CameraManager.CalculateMultipliers fits.

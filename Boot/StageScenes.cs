@@ -126,14 +126,6 @@ public static class StageScenes
         {
             Bursts(effects.jumpEffectPrefab, effects.landingExplosionVsStructuresPrefab);
         }
-        if (component is PlayerInfoManager players)
-        {
-            // A player's hearts (PlayerState.GetMaxHearts): 5, as PlayerState.Initialize's example has it.
-            foreach (PlayerInfo info in players.calsatiaInfos.Concat<PlayerInfo>(players.pilotInfos))
-            {
-                info.baseHearts = 5;
-            }
-        }
         if (component is FluidManager fluids && fluids.fluidsInfo.Length == 0)
         {
             // FluidManager.CheckIntroSinking reads the info of the stage's fluid, None by default.

@@ -256,6 +256,12 @@ public static class StageScenes
         bullet.AddComponent<BoxCollider2D>().isTrigger = true;
         Bullet prefab = Placeholders.Add<Bullet>(bullet);
         prefab.baseDamage = new Damage(damage, damage, damage, AttackRangeType.Projectile);
+        // Drawn with the actors' shader, whose outline marks an enemy's shots (ProjectileManager.GetOutlinedMaterial).
+        var actor = new Material(new Shader("Actor")) { name = "Actor" };
+        actor.SetColor("_OutlineColor", Color.clear);
+        actor.SetFloat("_OutlineWidth", 0f);
+        actor.SetFloat("_OutlineRounding", 0f);
+        bullet.GetComponent<SpriteRenderer>().sharedMaterial = actor;
         return prefab;
     }
 

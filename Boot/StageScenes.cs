@@ -137,7 +137,7 @@ public static class StageScenes
 
     /// <summary>
     /// A player's prefab: an ActionPlayer whose entity (a calsatia's or a pilot's) has one form, made from its prefab
-    /// under it (ActorEntity.InitializeForms): one that walks and jumps, with a body and a groundable box.
+    /// under it (ActorEntity.InitializeForms): one that walks, jumps and shoots, with a body and a groundable box.
     /// </summary>
     private static ActionPlayer PlayerPrefab(Type entity)
     {
@@ -211,7 +211,7 @@ public static class StageScenes
         return prefab;
     }
 
-    /// <summary>An enemy: its entity its own default form, one that moves on the ground, with a body and a groundable box.</summary>
+    /// <summary>An enemy: its entity its own default form, on the ground, with a body and a groundable box.</summary>
     private static EnemyEntity EnemyPrefab()
     {
         if (_enemy != null)

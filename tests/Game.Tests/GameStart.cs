@@ -27,9 +27,9 @@ public static class GameStart
     }
 
     /// <summary>A new run from the main menu: Start game, the tier-1 shortcut, the second calsatia chosen, deployed to the map.</summary>
-    public static void ToMap()
+    public static string ToMap()
     {
-        ToMainMenu();
+        string dataPath = ToMainMenu();
         Press(60, "Accept", "Accept");
         EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<CalsatiaSelectMenu>() != null, 600);
         EngineLoop.RunFrames(240);
@@ -38,6 +38,7 @@ public static class GameStart
         EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<MapPlayer>() is MapPlayer player && !player.IsBusy(), 1200);
         // Close the map tutorial.
         Press(60, "Accept");
+        return dataPath;
     }
 
     /// <summary>Presses each on the stand-in keyboard in turn, held as the start holds a press, then runs the frames given.</summary>

@@ -109,9 +109,32 @@ public class MapTests
     public void WhenTheResistanceIsDepletedTheExitShipTakesThePartyToTheNextTiersSpaceship()
     {
         GameStart.ToMap();
-        MapState map = Managers.MapState;
+        ConquerTheWorld();
 
-        // Each enemy stage in turn, won as its victory sequence ends it, until the exit ship lands; then aboard.
+        Assert.Equal("Spaceship", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(2, Managers.GameState.WorldTierReached);
+    }
+
+    [Fact]
+    public void AReachedWorldsShortcutIsBoughtInUnlocksWithCores()
+    {
+        string dataPath = GameStart.ToMap();
+        ConquerTheWorld();
+
+        // The program started again on that save, with the cores that ten kills would bring.
+        GameStart.ToMainMenu(dataPath);
+        Managers.Save.Cores = 10;
+        // Unlocks; past the three modules and the colour to the tier-2 shortcut; bought (yes by default).
+        GameStart.Press(30, "Down", "Accept", "Down", "Down", "Down", "Down", "Accept", "Accept");
+
+        Assert.Equal(2, Managers.Save.GetLastWorldShortcut());
+        Assert.Equal(0, Managers.Save.Cores);
+    }
+
+    /// <summary>Each enemy stage in turn, won as its victory sequence ends it, until the exit ship lands; then aboard.</summary>
+    private static void ConquerTheWorld()
+    {
+        MapState map = Managers.MapState;
         for (int i = 0; i < 200 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Spaceship"; i++)
         {
             if (Managers.Scene is StageSceneManager)
@@ -127,8 +150,5 @@ public class MapTests
                 : at.y < target.position.y ? "Up" : at.y > target.position.y ? "Down" : "Accept");
         }
         EngineLoop.RunFrames(120);
-
-        Assert.Equal("Spaceship", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal(2, Managers.GameState.WorldTierReached);
     }
 }

@@ -30,6 +30,8 @@ public static class StageScenes
         PlayersManager players = root.GetComponentInChildren<PlayersManager>();
         // A calsatia, and the pilot that its death ejects (PlayersManager.EjectPilot).
         players.playerPrefabs = new BasePlayer[] { PlayerPrefab(typeof(CalsatiaPlayerEntity)), PlayerPrefab(typeof(PilotPlayerEntity)) };
+        // A player who starts in a stage (Start in the continue countdown) chooses a calsatia in the mid-game menu.
+        players.playerSelectPrefab = (BasePlayer)Placeholders.Prefab(typeof(MidGameCalsatiaSelectPlayer), "PlayersManager.playerSelectPrefab.MidGame");
         // A stage's players arrive in a delivery capsule (ActionPlayer.SpawnViaCapsule), which falls on its groundable.
         GameObject capsule = EngineLoop.CreatePrefab("Action Delivery Capsule");
         capsule.AddComponent<RectTransform>();

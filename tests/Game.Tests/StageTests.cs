@@ -158,4 +158,31 @@ public class StageTests
 
         Assert.Equal("Main Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void StartInTheContinueCountdownRejoinsForACreditWithTheCalsatiaChosenInTheMidGameMenu()
+    {
+        ToStage();
+        EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+        for (int i = 0; i < 20 && Managers.Players.GetPlayers().Count > 0; i++)
+        {
+            if (Time.timeScale == 0f)
+            {
+                GameStart.Press(30, "Accept");
+            }
+            DamageUtils.Hurt(boss, ((ActionPlayer)Managers.Players.GetPlayers()[0]).GetEntity(), new ActualDamage(100, AttackRangeType.Melee), Vector2.left);
+            EngineLoop.RunFrames(90);
+        }
+        EngineLoop.RunUntil(() => Managers.Scene.GetPlayState() == PlayStateEnum.Continue, 300);
+        int credits = Managers.GameState.Credits;
+
+        // Start, then Accept on the mid-game menu's calsatia.
+        GameStart.Press(30, "Start");
+        Assert.IsType<MidGameCalsatiaSelectPlayer>(Assert.Single(Managers.Players.GetPlayers()));
+        GameStart.Press(30, "Accept");
+
+        Assert.Equal(credits - 1, Managers.GameState.Credits);
+        var player = Assert.IsType<ActionPlayer>(Assert.Single(Managers.Players.GetPlayers()));
+        Assert.NotEqual(CalsatiaType.Unknown, player.GetState().calsatiaType);
+    }
 }

@@ -26,7 +26,8 @@ public static class Status
         MapState map = Object.FindObjectOfType<MapState>();
         if (Object.FindObjectOfType<MapSceneManager>() != null && map != null && map.isMapGenerated)
         {
-            lines.Add("Map: turn " + map.elapsedTurns + ", party at " + map.playerPosition + ", "
+            lines.Add("Map: turn " + map.elapsedTurns + ", party at " + map.playerPosition + ", resistance " + map.currentResistancePoints
+                + " of " + map.maxResistancePoints + ", "
                 + map.tiles.Cast<MapTileInfo>().Count(t => t.visibility == MapVisibilityEnum.Visible) + " tiles in sight");
             for (int i = 0; i < map.stages.Count; i++)
             {

@@ -65,6 +65,26 @@ public static class StageScenes
             Placeholders.Add<BossSpawner>(spawner).bossPrefab = EnemyPrefab();
             Placeholders.Add<EnemySupportSpawner>(spawner);
         }
+        else if (stage.IsConvoy())
+        {
+            // A convoy of one truck (EnemySpawnManager.convoyEnemies), which has 30 s to escape (TimeLimitManager).
+            ConvoySpawner convoy = Placeholders.Add<ConvoySpawner>(spawner);
+            convoy.enemies = new[] { EntityEnum.ConvoyTruck };
+            convoy.spawnAmount = 1;
+            scene.timeLimit = 30f;
+        }
+        else if (stage == StageTypeEnum.ShieldGenerator)
+        {
+            // The generator, the stage's boss.
+            Placeholders.Add<BossSpawner>(spawner).bossPrefab = ShieldGeneratorPrefab();
+        }
+        else if (stage == StageTypeEnum.City)
+        {
+            // The city's buildings, its objectives: one building (a total health of 1 is reached by the first).
+            var buildings = new GameObject("Building Spawner", typeof(RectTransform));
+            buildings.transform.SetParent(root.transform, false);
+            Placeholders.Add<BuildingSpawner>(buildings).totalHealth = 1;
+        }
     }
 
     /// <summary>The scene data that a manager of a stage can't run without.</summary>
@@ -107,6 +127,11 @@ public static class StageScenes
             enemies.enemies = new[] { EnemyPrefab() };
             enemies.enemyBudget = 10;
             enemies.enemyCount = 1;
+            enemies.convoyEnemies = new[] { TruckPrefab() };
+        }
+        if (component is StructureManager structures)
+        {
+            structures.buildingPrefabs = new[] { BuildingPrefab() };
         }
         if (component is HazardManager hazards)
         {
@@ -220,16 +245,8 @@ public static class StageScenes
         {
             return _enemy;
         }
-        GameObject enemy = EngineLoop.CreatePrefab("Enemy");
-        enemy.AddComponent<RectTransform>();
-        enemy.AddComponent<Rigidbody2D>();
-        var bounds = enemy.AddComponent<BoxCollider2D>();
-        bounds.size = new Vector2(2f, 2f);
-        bounds.offset = new Vector2(0f, 1f);
-        bounds.isTrigger = true;
-        Groundable(enemy, typeof(Groundable));
-        EnemyEntity entity = Placeholders.Add<EnemyEntity>(enemy);
-        entity.entityEnum = EntityEnum.Tank;
+        EnemyEntity entity = Enemy("Enemy", EntityEnum.Tank);
+        GameObject enemy = entity.gameObject;
         // Worth 5 scrap (CurrencyConstants.ValueToScrap).
         entity.value = 10;
         Placeholders.Add<AIForm>(enemy);
@@ -247,6 +264,89 @@ public static class StageScenes
         aiGun.chargeEffectPrefab = null;
         aiGun.projectilePrefab = BulletPrefab("Enemy Bullet", 20);
         return _enemy = entity;
+    }
+
+    /// <summary>
+    /// A convoy's truck, of 50 health (NonPlayerEntity.maxHealth): it drives west (StageEdgeTargetSelector), past the
+    /// players at the centre, and on past the view's edge (a clearance of -5 units), where an escape loses it
+    /// (ObjectiveManager.RemoveEscapedObjectives); its groundable passes the walls, as the capsule's does.
+    /// </summary>
+    private static EnemyEntity TruckPrefab()
+    {
+        EnemyEntity truck = Enemy("Convoy Truck", EntityEnum.ConvoyTruck);
+        truck.GetComponentInChildren<Groundable>().gameObject.layer = CapsuleLayer;
+        Placeholders.Add<AIForm>(truck.gameObject);
+        Placeholders.Add<AITargeting>(truck.gameObject);
+        Placeholders.Add<StageEdgeTargetSelector>(truck.gameObject).movementDirection = Vector2.left;
+        Placeholders.Add<AIMovement>(truck.gameObject).screenBoundsClearance = new Vector2(-5f, 0f);
+        return truck;
+    }
+
+    /// <summary>
+    /// The shield generator: a boss that stands still, of 50 health (NonPlayerEntity.maxHealth), without turrets (its
+    /// name counts them, ShieldGeneratorBossName).
+    /// </summary>
+    private static EnemyEntity ShieldGeneratorPrefab()
+    {
+        EnemyEntity generator = Enemy("Shield Generator", EntityEnum.ShieldGenerator);
+        Placeholders.Add<AIForm>(generator.gameObject);
+        Placeholders.Add<ShieldGeneratorBossName>(generator.gameObject);
+        return generator;
+    }
+
+    /// <summary>
+    /// A building, 6 × 2 units above its base, not climbable (no edges nor top); its health is its weak points'
+    /// (WeakPointPopulator): a row of three of 20 health (WeakPoint's comment), which a shot straight ahead hits, each
+    /// adding half its health (30 in all). It crumbles when destroyed, sinking on a body that doesn't collide.
+    /// </summary>
+    private static Building BuildingPrefab()
+    {
+        GameObject weakPoint = EngineLoop.CreatePrefab("Weak Point");
+        weakPoint.AddComponent<RectTransform>();
+        var box = weakPoint.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(1f, 1f);
+        box.isTrigger = true;
+        WeakPoint weak = Placeholders.Add<WeakPoint>(weakPoint);
+        weak.maxHealth = 20;
+
+        GameObject building = EngineLoop.CreatePrefab("Building");
+        building.AddComponent<RectTransform>();
+        building.AddComponent<SpriteRenderer>().size = new Vector2(6f, 2f);
+        var bounds = building.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(6f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        building.AddComponent<Rigidbody2D>().isKinematic = true;
+        Building prefab = Placeholders.Add<Building>(building);
+        // The enemy's (its faction, Players by default, is the weak points').
+        prefab.faction = FactionEnum.Enemies;
+        prefab.isClimbable = false;
+        prefab.structureMaterial = null;
+        prefab.topPrefab = null;
+        UnityEngine.Object.DestroyImmediate(prefab.windows.gameObject);
+        // Its size is its own, not a bounder's (Building.SetMaxHeight's, for a spawner's maxHeight, -1 here).
+        UnityEngine.Object.DestroyImmediate(building.GetComponent<BaseBounder>());
+        Placeholders.Add<CrumbleDeathSequence>(building).rubblePrefab = null;
+        var populator = new GameObject("Weak Points", typeof(RectTransform));
+        populator.transform.SetParent(building.transform, false);
+        Placeholders.Add<WeakPointPopulator>(populator).weakPointPrefab = weak;
+        return prefab;
+    }
+
+    /// <summary>An enemy's entity, on its body, with its bounds and a groundable box.</summary>
+    private static EnemyEntity Enemy(string name, EntityEnum type)
+    {
+        GameObject enemy = EngineLoop.CreatePrefab(name);
+        enemy.AddComponent<RectTransform>();
+        enemy.AddComponent<Rigidbody2D>();
+        var bounds = enemy.AddComponent<BoxCollider2D>();
+        bounds.size = new Vector2(2f, 2f);
+        bounds.offset = new Vector2(0f, 1f);
+        bounds.isTrigger = true;
+        Groundable(enemy, typeof(Groundable));
+        EnemyEntity entity = Placeholders.Add<EnemyEntity>(enemy);
+        entity.entityEnum = type;
+        return entity;
     }
 
     /// <summary>A bullet: a trigger on a body that flies at its speed without falling.</summary>

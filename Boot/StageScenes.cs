@@ -45,8 +45,9 @@ public static class StageScenes
         players.reissuePrefab = Pickup<MechaReissue>("Mecha Reissue");
 
         // The stage's enemies, placed at the spawner's anchor, 15 units right of the players: a squad's waves, which its
-        // trigger releases (EnemySquadWaveTrigger), or a boss stage's one boss and the waves that support it as it is
-        // worn down (EnemySupportSpawner).
+        // trigger releases (EnemySquadWaveTrigger), a boss stage's one boss and the waves that support it as it is
+        // worn down (EnemySupportSpawner), a convoy's trucks or the shield generator. A city's buildings stand where
+        // their own spawner spreads them (BuildingSpawner: the first on the stage's west half).
         StageTypeEnum stage = (StageTypeEnum)Enum.Parse(typeof(StageTypeEnum), scene.sceneName);
         var spawner = new GameObject("Enemy Spawner", typeof(RectTransform));
         spawner.transform.SetParent(root.transform, false);
@@ -67,7 +68,8 @@ public static class StageScenes
         }
         else if (stage.IsConvoy())
         {
-            // A convoy of one truck (EnemySpawnManager.convoyEnemies), which has 30 s to escape (TimeLimitManager).
+            // A convoy of one truck (EnemySpawnManager.convoyEnemies); the scene's time limit, after which the trucks
+            // off the view escape (TimeLimitManager, ObjectiveManager.ConvoyEscapeCoroutine).
             ConvoySpawner convoy = Placeholders.Add<ConvoySpawner>(spawner);
             convoy.enemies = new[] { EntityEnum.ConvoyTruck };
             convoy.spawnAmount = 1;

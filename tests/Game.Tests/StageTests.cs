@@ -18,8 +18,14 @@ public class StageTests
             GameStart.Press(90, Managers.MapState.playerPosition.x < supertank.position.x ? "Right" : "Left");
         }
         EngineLoop.RunUntil(() => Managers.Scene is ActionSceneManager, 300);
-        for (int i = 0; i < 100 && !(Time.timeScale == 1f && Managers.Players.GetPlayers().FirstOrDefault() is ActionPlayer player
-            && player.GetEntity().GetActiveForm().IsGrounded()); i++)
+        return Delivered();
+    }
+
+    /// <summary>A stage's intro over, the players delivered and its first-time tutorials closed.</summary>
+    private static ActionPlayer Delivered()
+    {
+        for (int i = 0; i < 100 && !(Time.timeScale == 1f && Managers.Scene.GetPlayState() == PlayStateEnum.Playing
+            && Managers.Players.GetPlayers().FirstOrDefault() is ActionPlayer player && player.GetEntity().GetActiveForm().IsGrounded()); i++)
         {
             if (Time.timeScale == 0f)
             {
@@ -28,6 +34,59 @@ public class StageTests
             EngineLoop.RunFrames(10);
         }
         return (ActionPlayer)Managers.Players.GetPlayers().Single();
+    }
+
+    /// <summary>
+    /// A new run on the map, the party moved two tiles south and nine east, past the supertank, onto the city, and
+    /// Accept at its prompt (its first-time tutorial closed first): the city's stage, its players delivered.
+    /// </summary>
+    private static void ToCity()
+    {
+        GameStart.ToMap();
+        GameStart.Press(140, "Down", "Down", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right");
+        for (int i = 0; i < 10 && !(Managers.Scene is ActionSceneManager); i++)
+        {
+            GameStart.Press(120, "Accept");
+        }
+        Delivered();
+    }
+
+    /// <summary>Ranged presses, a second apart (the attack's blank clip lasts one), at the stage's objectives, each faced in turn, until the stage ends.</summary>
+    private static void ShootUntilTheStageEnds()
+    {
+        for (int i = 0; i < 30 && Managers.Scene.GetPlayState() == PlayStateEnum.Playing; i++)
+        {
+            var player = (ActionPlayer)Managers.Players.GetPlayers().Single();
+            bool right = Managers.Objective.GetObjectives().First().GetPosition().x > player.GetPosition().x;
+            if (player.GetEntity().GetActiveForm().IsFacingRight() != right)
+            {
+                GameStart.Press(10, right ? "Right" : "Left");
+            }
+            GameStart.Press(60, "Ranged");
+        }
+    }
+
+    /// <summary>Back on the map, its return's tutorials closed until the stage left is cleared.</summary>
+    private static void BackOnTheMap()
+    {
+        EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 1200);
+        for (int i = 0; i < 10 && Managers.MapState.currentStage != null; i++)
+        {
+            GameStart.Press(240, "Accept");
+        }
+    }
+
+    /// <summary>The city won by shots at its building; the convoy that patrols it meets the party there and enters its stage.</summary>
+    private static void ToConvoy()
+    {
+        ToCity();
+        ShootUntilTheStageEnds();
+        EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 1200);
+        for (int i = 0; i < 10 && !(Managers.Scene is ActionSceneManager); i++)
+        {
+            GameStart.Press(240, "Accept");
+        }
+        Delivered();
     }
 
     [Fact]
@@ -184,5 +243,59 @@ public class StageTests
         Assert.Equal(credits - 1, Managers.GameState.Credits);
         var player = Assert.IsType<ActionPlayer>(Assert.Single(Managers.Players.GetPlayers()));
         Assert.NotEqual(CalsatiaType.Unknown, player.GetState().calsatiaType);
+    }
+
+    [Fact]
+    public void ACityIsWonWhenItsBuildingIsShotDownAndIsDestroyedOnTheMap()
+    {
+        ToCity();
+        MapStage city = Managers.MapState.currentStage;
+        Building building = Object.FindObjectsOfType<Building>().Single();
+        Assert.Equal(StageTypeEnum.City, city.type);
+        Assert.Equal(building, Managers.Objective.GetObjectives().Single());
+
+        ShootUntilTheStageEnds();
+        BackOnTheMap();
+
+        Assert.True(building == null);
+        Assert.Equal(StageStateEnum.Destroyed, city.state);
+    }
+
+    [Fact]
+    public void AConvoyThatEscapesAtTheTimeLimitFailsTheStageAndFleesOnTheMap()
+    {
+        ToConvoy();
+        MapStage convoy = Managers.MapState.currentStage;
+        Assert.Equal(StageTypeEnum.TruckConvoy, convoy.type);
+
+        // Unshot, its truck drives past the players and off the view; at the time limit (30 s) it escapes.
+        EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 60 * 40);
+        Assert.Equal(StageStateEnum.Fleeing, convoy.state);
+        Assert.Equal(new[] { EntityEnum.ConvoyTruck }, convoy.convoyComposition);
+        Vector2i from = convoy.position;
+        EngineLoop.RunUntil(() => convoy.state == StageStateEnum.Normal, 1200);
+
+        Assert.NotEqual(from, convoy.position);
+    }
+
+    [Fact]
+    public void TheShieldGeneratorIsWonByShotsAfterTheConvoyIsIntercepted()
+    {
+        ToConvoy();
+        MapStage convoy = Managers.MapState.currentStage;
+        ShootUntilTheStageEnds();
+        BackOnTheMap();
+        Assert.Equal(StageStateEnum.Destroyed, convoy.state);
+
+        // Two tiles south and one west, onto the generator, and Accept at its prompt.
+        GameStart.Press(140, "Down", "Down", "Left", "Accept");
+        Delivered();
+        MapStage generator = Managers.MapState.currentStage;
+        Assert.Equal(StageTypeEnum.ShieldGenerator, generator.type);
+        Assert.Equal(EntityEnum.ShieldGenerator, Assert.IsType<EnemyEntity>(Managers.Objective.GetObjectives().Single()).entityEnum);
+        ShootUntilTheStageEnds();
+        BackOnTheMap();
+
+        Assert.Equal(StageStateEnum.Destroyed, generator.state);
     }
 }

@@ -320,7 +320,9 @@ public static class StageScenes
         bounds.isTrigger = true;
         building.AddComponent<Rigidbody2D>().isKinematic = true;
         Building prefab = Placeholders.Add<Building>(building);
-        // The enemy's (its faction, Players by default, is the weak points').
+        // The first of the buildings' types (its icon's order), and the enemy's (its faction, Players by default, is the
+        // weak points').
+        prefab.entityEnum = EntityEnum.BrickBuilding;
         prefab.faction = FactionEnum.Enemies;
         prefab.isClimbable = false;
         prefab.structureMaterial = null;

@@ -61,8 +61,11 @@ public static class StageScenes
             Placeholders.Add<EnemySquadSpawner>(spawner);
             Placeholders.Add<EnemySquadWaveTrigger>(spawner);
         }
-        else if (stage == StageTypeEnum.Supertank || stage == StageTypeEnum.Battleship)
+        else if (stage == StageTypeEnum.Supertank || stage == StageTypeEnum.Battleship
+            || stage == StageTypeEnum.KnightRobotPrototypeBoss || stage == StageTypeEnum.KnightRobotBoss)
         {
+            // The last tier's reinforcement is the final boss (VictoryManager.GetVictoryText): its victory ends the run.
+            scene.isFinalBoss = stage == StageTypeEnum.KnightRobotBoss;
             Placeholders.Add<BossSpawner>(spawner).bossPrefab = EnemyPrefab();
             Placeholders.Add<EnemySupportSpawner>(spawner);
         }

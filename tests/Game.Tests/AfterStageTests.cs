@@ -176,10 +176,14 @@ public class AfterStageTests
     {
         StartRun();
 
-        // As ActionSceneManager.OnSceneEnded does for the final boss.
-        Managers.Save.SaveRunHistory(true);
-        Managers.GameFlow.ToCredits(false);
+        // The final boss's stage, entered as the map enters it; its victory condition fulfilled (VictoryManager.EndStage).
+        Managers.GameFlow.ToNextMapStage(Managers.MapState.CreateMapStage(StageTypeEnum.KnightRobotBoss, Managers.MapState.playerPosition));
+        EngineLoop.RunUntil(() => Managers.Scene is ActionSceneManager && Managers.Scene.GetPlayState() == PlayStateEnum.Playing, 1200);
+        Object.FindObjectOfType<VictoryManager>().EndStage();
         Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<FinalStatsDisplay>() != null, 8000));
+        // The game's victory is the calsatia's achievement, saved and pushed to Steam.
+        Assert.True(Managers.Achievements.IsUnlocked(AchievementEnum.Medusa_FinishGame));
+        Assert.True(Steamworks.SteamUserStats.GetAchievement(nameof(AchievementEnum.Medusa_FinishGame), out bool onSteam) && onSteam);
         Assert.Null(Object.FindObjectOfType<GameCredits>());
         Assert.Contains(UIStrings.TotalCollectedScrap, DisplayTexts.Texts());
         Assert.Contains(UIStrings.FinalTime, DisplayTexts.Texts());

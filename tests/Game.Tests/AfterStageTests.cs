@@ -29,12 +29,10 @@ public class AfterStageTests
         Application.logMessageReceived += OnLog;
     }
 
-    /// <summary>The world conquered: what MapSceneManager.OnSceneEnded calls, then the tier-2 spaceship's tutorials closed.</summary>
+    /// <summary>The world conquered, its exit ship boarded, then the tier-2 spaceship's tutorials closed.</summary>
     private void ConquerWorld()
     {
-        Managers.GameState.AdvanceWorld();
-        Managers.Save.ReachedWorld(Managers.GameState.WorldTierReached);
-        Managers.GameFlow.ToSpaceship();
+        GameStart.ConquerWorld();
         EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == GameFlowManager.SceneName_Spaceship && Managers.Tutorial.IsTutorialOpen(), 600);
         CloseTutorials();
     }

@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>Starts the game as the start program does, from a clean engine, as a new run of the program.</summary>
 public static class GameStart
@@ -39,6 +41,27 @@ public static class GameStart
         // Close the map tutorial.
         Press(60, "Accept");
         return dataPath;
+    }
+
+    /// <summary>Each enemy stage in turn, won as its victory sequence ends it, until the exit ship lands; then aboard.</summary>
+    public static void ConquerWorld()
+    {
+        MapState map = Managers.MapState;
+        for (int i = 0; i < 200 && SceneManager.GetActiveScene().name != "Spaceship"; i++)
+        {
+            if (Managers.Scene is StageSceneManager)
+            {
+                Managers.Scene.OnSceneEnded(false);
+                EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 600);
+                continue;
+            }
+            MapStage target = map.stages.Where(stage => stage.IsActiveState() && (stage.type.IsEnemy() || stage.type == StageTypeEnum.ExitSpaceship))
+                .OrderByDescending(stage => stage.type == StageTypeEnum.ExitSpaceship).ThenBy(stage => Vector2i.Distance(stage.position, map.playerPosition)).FirstOrDefault();
+            Vector2i at = map.playerPosition;
+            GameStart.Press(120, map.currentStage != null || target == null ? "Accept" : at.x < target.position.x ? "Right" : at.x > target.position.x ? "Left"
+                : at.y < target.position.y ? "Up" : at.y > target.position.y ? "Down" : "Accept");
+        }
+        EngineLoop.RunFrames(120);
     }
 
     /// <summary>Presses each on the stand-in keyboard in turn, held as the start holds a press, then runs the frames given.</summary>

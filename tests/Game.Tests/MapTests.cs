@@ -109,7 +109,7 @@ public class MapTests
     public void WhenTheResistanceIsDepletedTheExitShipTakesThePartyToTheNextTiersSpaceship()
     {
         GameStart.ToMap();
-        ConquerTheWorld();
+        GameStart.ConquerWorld();
 
         Assert.Equal("Spaceship", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(2, Managers.GameState.WorldTierReached);
@@ -119,7 +119,7 @@ public class MapTests
     public void AReachedWorldsShortcutIsBoughtInUnlocksWithCores()
     {
         string dataPath = GameStart.ToMap();
-        ConquerTheWorld();
+        GameStart.ConquerWorld();
 
         // The program started again on that save, with the cores that ten kills would bring.
         GameStart.ToMainMenu(dataPath);
@@ -129,26 +129,5 @@ public class MapTests
 
         Assert.Equal(2, Managers.Save.GetLastWorldShortcut());
         Assert.Equal(0, Managers.Save.Cores);
-    }
-
-    /// <summary>Each enemy stage in turn, won as its victory sequence ends it, until the exit ship lands; then aboard.</summary>
-    private static void ConquerTheWorld()
-    {
-        MapState map = Managers.MapState;
-        for (int i = 0; i < 200 && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Spaceship"; i++)
-        {
-            if (Managers.Scene is StageSceneManager)
-            {
-                Managers.Scene.OnSceneEnded(false);
-                EngineLoop.RunUntil(() => Managers.Scene is MapSceneManager, 600);
-                continue;
-            }
-            MapStage target = map.stages.Where(stage => stage.IsActiveState() && (stage.type.IsEnemy() || stage.type == StageTypeEnum.ExitSpaceship))
-                .OrderByDescending(stage => stage.type == StageTypeEnum.ExitSpaceship).ThenBy(stage => Vector2i.Distance(stage.position, map.playerPosition)).FirstOrDefault();
-            Vector2i at = map.playerPosition;
-            GameStart.Press(120, map.currentStage != null || target == null ? "Accept" : at.x < target.position.x ? "Right" : at.x > target.position.x ? "Left"
-                : at.y < target.position.y ? "Up" : at.y > target.position.y ? "Down" : "Accept");
-        }
-        EngineLoop.RunFrames(120);
     }
 }

@@ -11,22 +11,14 @@ using Xunit;
 [Collection("Engine")]
 public class AfterStageTests
 {
-    private readonly List<string> _exceptions = new List<string>();
-
-    private void OnLog(string condition, string stackTrace, LogType type)
-    {
-        if (type == LogType.Exception)
-        {
-            _exceptions.Add(condition + "\n" + stackTrace);
-        }
-    }
+    private GameStart.ExceptionLog _exceptions;
 
     /// <summary>Starts a run from the main menu to its map, then records the exceptions that the game logs.</summary>
     private void StartRun()
     {
         GameStart.ToMap();
         Assert.Equal(GameFlowManager.SceneName_Map, SceneManager.GetActiveScene().name);
-        Application.logMessageReceived += OnLog;
+        _exceptions = new GameStart.ExceptionLog();
     }
 
     /// <summary>The world conquered, its exit ship boarded, then the tier-2 spaceship's tutorials closed.</summary>
@@ -52,8 +44,7 @@ public class AfterStageTests
 
     private void AssertNoExceptions()
     {
-        Application.logMessageReceived -= OnLog;
-        Assert.Empty(_exceptions);
+        _exceptions.AssertNone();
     }
 
     [Fact]

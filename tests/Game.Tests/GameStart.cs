@@ -75,4 +75,30 @@ public static class GameStart
             EngineLoop.RunFrames(framesAfter);
         }
     }
+
+    /// <summary>The exceptions that the game logs from its making on.</summary>
+    public sealed class ExceptionLog
+    {
+        private readonly System.Collections.Generic.List<string> _exceptions = new System.Collections.Generic.List<string>();
+
+        public ExceptionLog()
+        {
+            Application.logMessageReceived += OnLog;
+        }
+
+        private void OnLog(string condition, string stackTrace, LogType type)
+        {
+            if (type == LogType.Exception)
+            {
+                _exceptions.Add(condition + "\n" + stackTrace);
+            }
+        }
+
+        /// <summary>Stops listening and asserts that none was logged.</summary>
+        public void AssertNone()
+        {
+            Application.logMessageReceived -= OnLog;
+            Xunit.Assert.Empty(_exceptions);
+        }
+    }
 }

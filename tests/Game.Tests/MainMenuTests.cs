@@ -9,21 +9,13 @@ using Xunit;
 [Collection("Engine")]
 public class MainMenuTests
 {
-    private readonly List<string> _exceptions = new List<string>();
-
-    private void OnLog(string condition, string stackTrace, LogType type)
-    {
-        if (type == LogType.Exception)
-        {
-            _exceptions.Add(condition + "\n" + stackTrace);
-        }
-    }
+    private GameStart.ExceptionLog _exceptions;
 
     /// <summary>Starts at the main menu, recording the exceptions that the game logs from then on.</summary>
     private string ToMainMenu()
     {
         string dataPath = GameStart.ToMainMenu();
-        Application.logMessageReceived += OnLog;
+        _exceptions = new GameStart.ExceptionLog();
         return dataPath;
     }
 
@@ -34,8 +26,7 @@ public class MainMenuTests
 
     private void AssertNoExceptions()
     {
-        Application.logMessageReceived -= OnLog;
-        Assert.Empty(_exceptions);
+        _exceptions.AssertNone();
     }
 
     [Fact]

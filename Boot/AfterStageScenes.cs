@@ -1,42 +1,10 @@
 // The start's scene data for what follows a stage: the credits, the spaceship's next-world menus and
-// the install stages. Kept apart from Scenes.cs and Placeholders.cs, which call Register and Setup.
+// the install stages. Kept apart from Scenes.cs, which calls Setup.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class AfterStageScenes
 {
-    // Serialized values that the scenes and prefabs set and these jobs can't run without.
-    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
-    {
-        // The credits rise a unit a second, faster while a button is held (GameCredits.RollCreditsCoroutine).
-        { "GameCredits.normalScrollSpeed", 1f }, { "GameCredits.fastScrollSpeed", 4f },
-    };
-
-    // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
-    {
-        { "FreeModuleSelectCursor.passiveModuleCursorSprites", 1 }, // SpriteUtils.GetPlayerSlotSprite falls back to the first
-    };
-
-    public static void Register()
-    {
-        foreach (var value in Values)
-        {
-            Placeholders.Values[value.Key] = value.Value;
-        }
-        foreach (var length in Lengths)
-        {
-            Placeholders.Lengths[length.Key] = length.Value;
-        }
-        // The install stages' players stand at a service station: the one player type that shows
-        // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
-        Scenes.ScenePlayers[typeof(ModuleInstallSceneManager)] = typeof(ServiceStationPlayer);
-        Scenes.ScenePlayers[typeof(HeartInstallSceneManager)] = typeof(ServiceStationPlayer);
-        // The credits after a run's end create the run's players too (PlayersManager.Spawn; every scene has
-        // a players manager, BaseSceneManager.Initialize): standing still.
-        Scenes.ScenePlayers[typeof(CreditsSceneManager)] = typeof(ServiceStationPlayer);
-    }
-
     /// <summary>The scene data of a manager that these jobs read from its prefabs.</summary>
     public static void Setup(Component component)
     {

@@ -46,9 +46,8 @@ public static class MapScenes
                 // Its landing clip, whose event at the end delivers the player (MapDeliveryCapsule.Delivery's only caller).
                 if (players.capsulePrefab.GetComponent<Animator>() == null)
                 {
-                    var landing = new AnimationClip { name = "Landing" };
-                    landing.AddEvent(new AnimationEvent { time = landing.length, functionName = nameof(MapDeliveryCapsule.Delivery) });
-                    players.capsulePrefab.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { landing } };
+                    players.capsulePrefab.gameObject.AddComponent<Animator>().runtimeAnimatorController =
+                        Scenes.EventAtEnd("Landing", nameof(MapDeliveryCapsule.Delivery));
                 }
                 break;
             case PlanetaryResistanceManager resistance:

@@ -30,7 +30,7 @@ static class Placeholders
     };
 
     // Arrays that the game's code reads a number of elements from: they get that many placeholders.
-    internal static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
         { "MainMenuCalsatiaArt.images", 1 }, { "MultiTextMenuOption.texts", 1 },
         { "PatchNotesDisplay.patchNotesFiles", 1 },
@@ -42,6 +42,7 @@ static class Placeholders
         { "CalsatiaInfo.formsInfo", 2 }, // ModuleManager.InitializeCalsatiaModules: a humanoid and a beast form
         { "Heart.heartSprites", 5 }, // Heart.SetHealth: a sprite a quarter, 0 to 4
         { "PlanetaryShield.electricityPrefabs", 1 }, // PlanetaryShield.GetElectricityPrefab picks one by coverage
+        { "FreeModuleSelectCursor.passiveModuleCursorSprites", 1 }, // SpriteUtils.GetPlayerSlotSprite falls back to the first
     };
 
     // Fields that hold a prefab though not named so, or whose prefab the game's code gets more
@@ -107,13 +108,15 @@ static class Placeholders
     };
 
     // Serialized values that the scenes and prefabs set and the game's code can't run without.
-    internal static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    private static readonly Dictionary<string, object> Values = new Dictionary<string, object>
     {
         { "SinglePlayerMenu.columns", 1 },
         // The red palette is one to unlock (UnlocksAchievementsChecker.OnCalsatiaColorUnlocked): the first after the free ones.
         { "CalsatiaInfo.redPaletteIndex", 4 },
         // A player's hearts (PlayerState.GetMaxHearts): the five that PlayerState.Initialize's comment counts with.
         { "PlayerInfo.baseHearts", 5 },
+        // The credits rise a unit a second, faster while a button is held (GameCredits.RollCreditsCoroutine).
+        { "GameCredits.normalScrollSpeed", 1f }, { "GameCredits.fastScrollSpeed", 4f },
         // The party's turns a tile by the connection's kind (MapPlayer.GetMovementCost): every kind is listed
         // (GetCheapestConnection asks each); water costs more than the underwater module's 1, as hard ground and lava do.
         { "MapPlayer.navigation", new[] { MapNavEnum.Default, MapNavEnum.EasyTerrain, MapNavEnum.Road, MapNavEnum.HardTerrain, MapNavEnum.Water, MapNavEnum.Lava }

@@ -39,15 +39,21 @@ public static class Scenes
     // The player prefab of a scene, by its scene manager: the spaceship's players are SpaceshipPlayers
     // (SpaceshipSceneManager.DeployCoroutine deploys them; SpaceshipPlayer.Initialize casts the scene manager),
     // one for every calsatia (it keeps BasePlayer.GetPrefabCalsatiaType, Unknown, PlayersManager.GetPlayerPrefab's fallback).
-    internal static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
+    private static readonly Dictionary<Type, Type> ScenePlayers = new Dictionary<Type, Type>
     {
         { typeof(SpaceshipSceneManager), typeof(SpaceshipPlayer) },
         { typeof(MapSceneManager), typeof(MapPlayer) },
+        // The install stages' players stand at a service station: the one player type that shows
+        // only its health (ServiceStationPlayer.GetUiType), as the heart install needs (HeartInstallUI).
+        { typeof(ModuleInstallSceneManager), typeof(ServiceStationPlayer) },
+        { typeof(HeartInstallSceneManager), typeof(ServiceStationPlayer) },
+        // The credits after a run's end create the run's players too (PlayersManager.Spawn; every scene has
+        // a players manager, BaseSceneManager.Initialize): standing still.
+        { typeof(CreditsSceneManager), typeof(ServiceStationPlayer) },
     };
 
     public static void Register()
     {
-        AfterStageScenes.Register();
         SceneManager.RegisterScene(0, LoadingScreen, BuildLoadingScreen);
         SceneManager.RegisterScene(GameFlowManager.SceneName_MainMenu, () => BuildManagedScene(GameFlowManager.SceneName_MainMenu, typeof(MainMenuManager), CommonManagers));
         Register(GameFlowManager.SceneName_Spaceship, typeof(SpaceshipSceneManager), typeof(SpaceshipPlayersManager));
@@ -116,7 +122,10 @@ public static class Scenes
             root.GetComponentInChildren<PlayersManager>().playerPrefabs = new[] { prefab };
             if (prefab is SpaceshipPlayer && prefab.GetComponent<Animator>().runtimeAnimatorController == null)
             {
-                prefab.GetComponent<Animator>().runtimeAnimatorController = DeployController();
+                // An idle entry state, and the blank "Calsatia Deploy" clip that SpaceshipPlayer.DeployFromShip triggers,
+                // whose event calls SetReadyToLeave (the method's only caller is that animation).
+                prefab.GetComponent<Animator>().runtimeAnimatorController = EventAtEnd("Calsatia Deploy", nameof(SpaceshipPlayer.SetReadyToLeave),
+                    new AnimationClip { name = "Idle", isLooping = true });
             }
         }
         StageScenes.Build(sceneManager, root, scene);
@@ -124,16 +133,14 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The spaceship player's animator: an idle entry state and the blank "Calsatia Deploy" clip that
-    /// SpaceshipPlayer.DeployFromShip triggers, whose one event, at its end, calls SetReadyToLeave
-    /// (the method's only caller is that animation).
+    /// An animator controller whose states are the clips given (the first the entry state), then a blank clip of
+    /// the name given, whose one event, at its end, calls the method named.
     /// </summary>
-    private static RuntimeAnimatorController DeployController()
+    public static RuntimeAnimatorController EventAtEnd(string clipName, string functionName, params AnimationClip[] before)
     {
-        var idle = new AnimationClip { name = "Idle", isLooping = true };
-        var deploy = new AnimationClip { name = "Calsatia Deploy" };
-        deploy.AddEvent(new AnimationEvent { time = deploy.length, functionName = nameof(SpaceshipPlayer.SetReadyToLeave) });
-        return new RuntimeAnimatorController { animationClips = new[] { idle, deploy } };
+        var clip = new AnimationClip { name = clipName };
+        clip.AddEvent(new AnimationEvent { time = clip.length, functionName = functionName });
+        return new RuntimeAnimatorController { animationClips = before.Append(clip).ToArray() };
     }
 
     private static Component Child(GameObject root, Type type)

@@ -15,6 +15,7 @@ public class AccelerateAnimEventHandler : SafeBehaviour
 
 	BaseActor _actor;
 	MovementStateEnum _movementState;
+	Coroutine _movementCoroutine;
 
 	protected override void Initialize()
 	{
@@ -30,10 +31,12 @@ public class AccelerateAnimEventHandler : SafeBehaviour
 		switch(action)
 		{
 			case AnimationEventEnum.StartMovement:
-				StartCoroutine(AccelerateCoroutine());
+				if(_movementCoroutine != null) StopCoroutine(_movementCoroutine);
+				_movementCoroutine = StartCoroutine(AccelerateCoroutine());
 				break;
 			case AnimationEventEnum.StopMovement:
-				StartCoroutine(BrakeCoroutine());
+				if(_movementCoroutine != null) StopCoroutine(_movementCoroutine);
+				_movementCoroutine = StartCoroutine(BrakeCoroutine());
 				break;
 		}
 	}
@@ -82,7 +85,7 @@ public class AccelerateAnimEventHandler : SafeBehaviour
 			yield return wait;
 		}
 
-		// Friction returns when braking ends, even if interrupted by another state.
+		// Friction returns when braking ends, even if interrupted by an animation state change.
 		_actor.SetState(PhysicalStateEnum.Frictionless, false);
 	}
 }

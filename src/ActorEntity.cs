@@ -149,6 +149,9 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
         _spawned = false;
         _currentFaction = GetOriginalFaction();
         _state.Reset();
+        for (int i = 0; i < _debuffs.Count; i++) {
+            _damageAdjusters.Remove(_debuffs[i]);
+        }
         _debuffs.Clear();
     }
 

@@ -157,7 +157,7 @@ public class ActorShadow : PoolObject
 		// see what is left.
 		int hits = Physics2D.BoxCastNonAlloc(new Vector2((minX + maxX)/2f, centerY), new Vector2(maxX - minX, sizeY), 0f, Vector2.down, _raycastHits, MaxShadowDistance, _surfaceLayerMask);
 		_unprocessedIntervals.Add(_intervalPool.Dequeue());
-		_unprocessedIntervals[0].Initialize(minX, maxX);
+		_unprocessedIntervals[_unprocessedIntervals.Count - 1].Initialize(minX, maxX);
 
 		// Stops early once every part of the caster's span has landed on some surface.
 		for (int i = 0; i < hits && _unprocessedIntervals.Count > 0; i++)

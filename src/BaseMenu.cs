@@ -153,8 +153,10 @@ public abstract class BaseMenu : Preloadable
 
 	public bool IsValidOption(Vector2i position, int playerSlot)
 	{
-		// The bounds check comes first, so GetOption is only called for in-grid positions.
+		// The grid bounds and the option count come first, so GetOption is only called for positions
+		// that hold an option (the last row may be partly filled).
 		return position.IsWithinBounds(Vector2i.zero, new Vector2i(_columns, _rows)) &&
+			   CoordsToOrdinal(position, false) < _options.Count &&
 			   GetOption(position) != null && GetOption(position).IsSelectable(playerSlot);
     }
 

@@ -247,7 +247,7 @@ public abstract class BaseProjectile : HitStopObject, IProjectile, IDamageSource
                 break;
 
             default:
-                OnContact(gameObject, onAnyOtherContact);
+                OnContact(other, onAnyOtherContact);
                 break;
         }
     }

@@ -43,6 +43,7 @@ public class BridgeSlab : PhysicalObject, IPlatform, IDamageSource, IComponent
 
     private Coroutine _crumbleCoroutine;
     private bool _crumbling = false;
+    private bool _fallen = false;
 
     private StructureShadow _shadow;
     private float _baseShadowY;
@@ -85,6 +86,7 @@ public class BridgeSlab : PhysicalObject, IPlatform, IDamageSource, IComponent
 
         // Pooled slabs start kinematic and not falling.
         SetCrumbling(false);
+        _fallen = false;
     }
 
     public void AttachToBridge(BridgeSection bridgeSection, float distanceToPillars, bool isRight, bool floatsOnLava)
@@ -141,6 +143,10 @@ public class BridgeSlab : PhysicalObject, IPlatform, IDamageSource, IComponent
 
     public void UpdateStability()
     {
+        if (_fallen)
+        {
+            return;
+        }
         // The crumbled sprite is shown on any stability change, even when the slab then settles.
         _renderer.sprite = crumbleSprite;
         float stability = _bridgeSection.GetStability(_distanceToPillars, _isRight);
@@ -171,6 +177,7 @@ public class BridgeSlab : PhysicalObject, IPlatform, IDamageSource, IComponent
         // destroyed.
         if (stability < MinStability)
         {
+            _fallen = true;
             for (int i = 0; i < _chains.Count; i++)
             {
                 _chains[i].Remove(RemoveReasonEnum.Destroyed);

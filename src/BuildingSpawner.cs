@@ -83,9 +83,8 @@ public class BuildingSpawner : BaseSpawner
 				posX = Random.Range(center, maxEdge);
 			}
 
-			// posX is added to the spawner's own position, so the scene range is relative to where
-			// this spawner sits.
-			spawnedBuildings[i].SetPosition(GetPosition() + Vector2.right * posX.Clamp());
+			// posX is in scene space; only the height comes from the spawner's own position.
+			spawnedBuildings[i].SetPosition(new Vector2(posX.Clamp(), GetPosition().y));
 		}
 		
 		//	Update depths correctly

@@ -35,6 +35,7 @@ public class ContinuousPlayerGun : PlayerGun
 
     private IEntity _entity;
     private bool _keepShooting;
+    private int _stopCount;
 
     #endregion
 
@@ -59,6 +60,7 @@ public class ContinuousPlayerGun : PlayerGun
     public override void StopShooting()
     {
         _keepShooting = false;
+        _stopCount++;
     }
 
     #endregion
@@ -67,6 +69,7 @@ public class ContinuousPlayerGun : PlayerGun
 
     private IEnumerator ShootCoroutine()
     {
+        int stopCount = _stopCount;
         // The spread reduction is read once per start, so a spread change takes effect only on the
         // next StartShooting.
         float effectiveShotsPerSecond = shotsPerSecond;
@@ -76,7 +79,7 @@ public class ContinuousPlayerGun : PlayerGun
         }
         // shotsPerSecond must be above zero, or the interval is infinite or negative.
         WaitForSeconds wait = new WaitForSeconds(1f / effectiveShotsPerSecond);
-        while (_keepShooting)
+        while (_keepShooting && stopCount == _stopCount)
         {
             if (!_entity.GetState().IsInHitStop())
             {

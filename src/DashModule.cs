@@ -137,7 +137,7 @@ public class DashModule : AnimatedActiveModule
 	/// </summary>
 	public override void AnimationStateChanged(AnimState oldState, AnimState newState)
 	{
-		if (newState.IsStopped())
+		if (newState.IsStopped() && _dashState == DashStateEnum.Dash)
 		{
 			EndDash();
 		}
@@ -160,6 +160,10 @@ public class DashModule : AnimatedActiveModule
 	/// </summary>
 	private void OnDisable()
 	{
+		if (_dashState == DashStateEnum.Dash)
+		{
+			EndDash();
+		}
 		EndPostDash();
 	}
 

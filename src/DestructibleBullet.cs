@@ -46,6 +46,7 @@ public class DestructibleBullet : Bullet, IDamageable {
 	public override void OnPop(bool isNew) {
 		base.OnPop(isNew);
 		_isReflected = false;
+		_damageFactor = 1f;
 		// A zero hits value means indestructible; a quarter of int.MaxValue stays large while
 		// leaving room to add ReflectedExtraHits without overflowing.
 		_remainingHits = hits > 0 ? hits : int.MaxValue / 4;
@@ -114,7 +115,7 @@ public class DestructibleBullet : Bullet, IDamageable {
 
 		// Extra hits are granted once; reflecting again does not keep refilling the counter.
 		if (!_isReflected) {
-			_remainingHits = hits + ReflectedExtraHits;
+			_remainingHits = (hits > 0 ? hits : int.MaxValue / 4) + ReflectedExtraHits;
 			_isReflected = true;
 		}
 		

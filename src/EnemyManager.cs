@@ -44,7 +44,7 @@ public class EnemyManager : BaseManager
         public IAttackTokenRequester requester;
         public AttackTokenType tokenType;
         /// <summary>
-        /// Fixes the queue position: set once when the request is created and never refreshed.
+        /// Fixes the queue position: set when the request is created or moved to another token type.
         /// </summary>
         public float firstRequestTime;
         /// <summary>
@@ -140,8 +140,8 @@ public class EnemyManager : BaseManager
 
     private void CreateOrUpdateRequest(AttackTokenType type, IAttackTokenRequester requester)
     {
-        // Matches by requester only, so a requester asking for a different type keeps its first
-        // entry and its original type.
+        // Matches by requester only, so a requester asking for a different type moves its single
+        // entry to the new type and the back of that queue.
         TokenRequest request = GetRequestByRequester(requester);
         if (request == null)
         {
@@ -149,6 +149,11 @@ public class EnemyManager : BaseManager
             return;
         }
 
+        if (request.tokenType != type)
+        {
+            request.tokenType = type;
+            request.firstRequestTime = Time.time;
+        }
         request.lastRequestTime = Time.time;
     }
 

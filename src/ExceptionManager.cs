@@ -31,7 +31,10 @@ public class ExceptionManager : MonoBehaviour
         // The counter is only raised after a send succeeds, so this gate allows at most four
         // sends.
         if (type == LogType.Exception && emailsAttempted <= 3)
+        {
             Log.Err("An exception has occurred: " + condition + "\nStack trace:\n" + stackTrace);
+            StartCoroutine(SendEmailCoroutine(condition, stackTrace));
+        }
     }
 
     /// <summary>

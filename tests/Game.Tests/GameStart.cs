@@ -17,6 +17,11 @@ public static class GameStart
         typeof(SteamManager).GetField("EverInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         dataPath ??= Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
         beforeStart?.Invoke();
+        // The game reads the screenshot folder, under the data path, into statics once a process.
+        BindingFlags statics = BindingFlags.NonPublic | BindingFlags.Static;
+        string screenshots = Path.Combine(dataPath, (string)typeof(ScreenshotUtils).GetField("ScreenshotsFolder", statics).GetValue(null));
+        typeof(ScreenshotUtils).GetField("_screenshotsPath", statics).SetValue(null, screenshots);
+        typeof(ScreenshotUtils).GetField("_screenshotPath", statics).SetValue(null, Path.Combine(screenshots, (string)typeof(ScreenshotUtils).GetField("ScreenshotName", statics).GetValue(null)));
         Program.Start(dataPath);
         return dataPath;
     }

@@ -33,7 +33,7 @@ public class SideStartTests
     [Fact]
     public void AnExceptionLoggedWhilePlayingGoesThroughTheExceptionHandler()
     {
-        GameStart.ToMainMenu();
+        string dataPath = GameStart.ToMainMenu();
         var errors = new List<string>();
         Application.logMessageReceived += (condition, stackTrace, type) =>
         {
@@ -46,6 +46,8 @@ public class SideStartTests
         Debug.LogException(new System.InvalidOperationException("Lost"));
 
         Assert.Contains(errors, error => error.Contains("An exception has occurred: InvalidOperationException: Lost"));
+        // The crash report starts with a screenshot of the moment.
+        Assert.NotEmpty(Directory.GetFiles(Path.Combine(dataPath, "Screenshots"), "*.png"));
     }
 
     [Fact]

@@ -56,13 +56,14 @@ public class FinalStatsDisplay : PoolObject
 		_activePlayers = 0;
 		for (var i = 0; i < calsatiaImages.Length; ++i)
 		{
-			// Images map to player slots but are filled in order, so active players are packed
-			// into the lowest image indexes.
+			// Images are filled in order, so active players are packed into the lowest image
+			// indexes and every other image stays hidden.
 			var playerActive = i < _gameState.PlayerStates.Count && _gameState.PlayerStates[i].IsActive();
-			calsatiaImages[i].SetVisible(playerActive);
+			calsatiaImages[i].SetVisible(false);
 			
 			if (playerActive)
 			{
+				calsatiaImages[_activePlayers].SetVisible(true);
 				ProcessImage(_gameState.PlayerStates[i], _activePlayers);
 				_activePlayers++;
 			}

@@ -498,9 +498,9 @@ public class GameState : BasePersistentManager
 			}
 			if (playerState == null)
 			{
-				// This fallback does not remove the state from DeadPlayers, so it stays in both
-				// lists.
+				// This fallback also removes the state from DeadPlayers, so it is in one list only.
 				playerState = DeadPlayers[0];
+				DeadPlayers.RemoveAt(0);
 			}
 		}
 		return playerState;

@@ -132,9 +132,9 @@ public class Hill : Spawnable, IPlatform
         // Draws the slice count so it does not repeat the previous hill's count.
         int slices = RandomUtils.RangeNoRepeat(SlicesTag, minSlices, maxSlices);
         _sliceOffset = Vector3.zero;
-        // Bottom width: top width plus a widening per slice. AddSlice narrows by widthPerSlice
-        // after each slice, bottom first.
-        _width = _topWidth + slices * widthPerSlice;
+        // Bottom width: top width plus a widening per slice below the top. AddSlice narrows by
+        // widthPerSlice after each slice, bottom first.
+        _width = _topWidth + Mathf.Max(slices - 1, 1) * widthPerSlice;
         AddSlice(bottomSlicePrefab, bottomSprite, bottomUndergroundSprite);
         // Bottom and top make two of the slices, so slices minus 2 middle slices fill the rest. A
         // count under 2 still adds both ends.

@@ -55,7 +55,7 @@ public class HomingLightning : Lightning {
 		float originAngle = DirectionUtils.VectorToAngle360(DirectionUtils.EnumToUnaryVector(_direction));
 		// Within 30 degrees it keeps straight; otherwise it turns one 45 degree step toward the
 		// side the target is on.
-		float signedAngle = DirectionUtils.VectorToAngle360(_target.GetCenter() - _segmentPosition) - originAngle;
+		float signedAngle = Mathf.DeltaAngle(originAngle, DirectionUtils.VectorToAngle360(_target.GetCenter() - _segmentPosition));
 		if (Mathf.Abs(signedAngle) < 30f) {
 			turn = 0;
 		} else if (signedAngle is > 0 and < 180f) {

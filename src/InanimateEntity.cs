@@ -10,7 +10,7 @@ public class InanimateEntity : NonPlayerEntity {
     }
     
     public override FactionEnum GetOriginalFaction() {
-        return FactionEnum.Environment;
+        return faction;
     }
     
     public override EntityEnum GetEntityType() {

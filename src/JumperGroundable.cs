@@ -31,6 +31,8 @@ public class JumperGroundable : Groundable {
 
         if (shouldChange && !nowGrounded) {
             shouldChange = ShouldUnground();
+        } else if (nowGrounded) {
+            _ungroundTime = -1;
         }
 
         return shouldChange;

@@ -62,10 +62,10 @@ public class LavaGeyser : SafeBehaviour
 
         bodySprite.SetPosition(GetPosition() + new Vector2(0f, (geyserHeight - bodyPadding) / 2f));
 
-        _minBlobSpawnY = transform.position.y;
+        _minBlobSpawnY = 0f;
         // Blobs spawn no higher than lavaBlowMaxHeight even on taller columns; e.g. height 30 with
         // max 10 spawns in the bottom 10 units.
-        _maxBlobSpawnY = transform.position.y + Mathf.Min(geyserHeight, lavaBlowMaxHeight);
+        _maxBlobSpawnY = Mathf.Min(geyserHeight, lavaBlowMaxHeight);
     }
 
     public void SetSoundPitchFactor(float pitchFactor)

@@ -285,9 +285,9 @@ public class MapPlayer : BasePlayer, IBounded, IComponent, IDamageable, IAttacha
     }
 
     private IEnumerator DeathCoroutine() {
-        // Refreshed straight away so the entry prompt reflects the dying player before the removal
-        // delay passes.
-        _mapSceneManager.UpdateStageEnterPrompt();
+        // Marked busy and refreshed straight away so the entry prompt reflects the dying player
+        // before the removal delay passes.
+        SetBusy(true);
 
         var explosion = _pool.PopFromPool(explosionPrefab);
         // The pool may return null, for example when an instance limit is reached; death then

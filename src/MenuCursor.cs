@@ -358,6 +358,7 @@ public class MenuCursor : PoolObject
         if (_exitPosition.x >= 0)
         {
             Managers.Haptics.OnMenuMove(_playerSlot);
+            _selectedMenu.HighlightOption(_selectedItem, false, _playerSlot);
             Select(_exitMenu, _exitPosition);
         }
     }

@@ -37,6 +37,7 @@ public class MultiPlayerConfirmMenu : MultiPlayerMenu
         // The base call deactivates the parent menu when disablePreviousMenu is set and records it
         // as parent.
         base.TransitionFrom(parentMenu);
+        _playerSlot = playerSlot;
         InitializeScaleAndAnchors();
 
         _command = command;

@@ -53,6 +53,11 @@ public class MusicManager : BasePersistentManager
         // Sequential playback passes false so its own remaining playlist is not replaced.
         if(updatePlaylist)
         {
+            if (_playSequentialCoroutine != null)
+            {
+                StopCoroutine(_playSequentialCoroutine);
+                _playSequentialCoroutine = null;
+            }
             _playlist.Clear();
             _playlist.Add(music);
         }

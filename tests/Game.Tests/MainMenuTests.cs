@@ -101,6 +101,20 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void MusicPlayedDuringASequenceReplacesItsPlaylist()
+    {
+        ToMainMenu();
+
+        // The intro's sequence, then a track before its first clip ends: the sequence stops with it.
+        Managers.Music.PlaySequential(new List<MusicType> { MusicType.Intro, MusicType.WorldMap });
+        Managers.Music.PlayMusic(MusicType.Credits);
+        EngineLoop.RunFrames(120);
+
+        Assert.Equal(new[] { MusicType.Credits }, Managers.Music.GetPlaylist());
+        AssertNoExceptions();
+    }
+
+    [Fact]
     public void AudioOptionsSaveTheMusicVolumeAsAPreference()
     {
         ToMainMenu();

@@ -23,8 +23,8 @@ public class ParticleCollisionTransfer : SafeBehaviour {
 
     private static readonly object ParticleBufferLock = new object();
     /// <summary>
-    /// Shared across all instances and fixed at 1000; destination particles plus entering particles
-    /// must fit in it.
+    /// Shared across all instances; starts at 1000 and grows so destination particles plus entering
+    /// particles fit in it.
     /// </summary>
     private static ParticleSystem.Particle[] ParticleBuffer = new ParticleSystem.Particle[1000];
 
@@ -43,6 +43,8 @@ public class ParticleCollisionTransfer : SafeBehaviour {
             int particleCount = sourceParticleSystem.GetTriggerParticles(ParticleSystemTriggerEventType.Enter, _particles);
             // Existing destination particles are read first so the new ones are appended after
             // them, not overwriting them.
+            int needed = destinationParticleSystem.particleCount + particleCount;
+            if (needed > ParticleBuffer.Length) ParticleBuffer = new ParticleSystem.Particle[needed];
             int j = destinationParticleSystem.GetParticles(ParticleBuffer);
 
             for (int i = 0; i < particleCount; i++) {

@@ -218,6 +218,8 @@ namespace UnityEngine
             }
         }
 
+        public int particleCount => _particles.Count;
+
         public int GetParticles(Particle[] particles)
         {
             Advance();

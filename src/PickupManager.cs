@@ -113,9 +113,10 @@ public class PickupManager : BaseManager
         foreach (ScrapPickup scrapElement in scrapPickupPrefabs)
         {
             // Greedy split from the highest denomination. A coin is used only while twice its
-            // value still remains, so the bigger coins leave room for smaller ones. Any remainder
-            // below the smallest coin's double is dropped.
-            while (scrapElement.GetValue() * 2 <= scrap)
+            // value still remains, so the bigger coins leave room for smaller ones. The smallest
+            // coin takes every remaining unit of its value.
+            bool isSmallest = scrapElement == scrapPickupPrefabs[scrapPickupPrefabs.Length - 1];
+            while (scrapElement.GetValue() * (isSmallest ? 1 : 2) <= scrap)
             {
                 ScrapPickup scrapUnit = _pool.PopFromPool<ScrapPickup>(scrapElement, this.transform);
 

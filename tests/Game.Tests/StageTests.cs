@@ -159,12 +159,14 @@ public class StageTests
     {
         ActionPlayer player = ToStage();
         EnemyEntity boss = Object.FindObjectsOfType<EnemyEntity>().Single();
+        int scrap = CurrencyConstants.ValueToScrap.Convert(boss.GetValue());
 
         DamageUtils.Hurt(player.GetEntity(), boss, new ActualDamage(boss.GetMaxHealth(), AttackRangeType.Melee), Vector2.right);
         EngineLoop.RunFrames(15);
 
         Assert.Equal(1, Managers.Save.GetEnemyStats(EntityEnum.Tank, false).killed);
-        Assert.Contains(Object.FindObjectsOfType<Pickup>(), pickup => pickup is ScrapPickup);
+        // The coins add up to the kill's worth, the smallest coin taking the rest.
+        Assert.Equal(scrap, Object.FindObjectsOfType<ScrapPickup>().Sum(pickup => pickup.GetValue()));
         Assert.Contains(Object.FindObjectsOfType<Pickup>(), pickup => pickup is CorePickup);
     }
 

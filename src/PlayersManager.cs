@@ -242,10 +242,11 @@ public class PlayersManager : BaseManager {
 	public BasePlayer ReplacePlayer(int slot, SpawnCauseEnum origin, int activeFormIndex = 0) {
 		if (!_playerMap.ContainsKey(slot)) {
 			Log.Err("No player on slot " + slot + ". Can't replace player, will simply create it.");
+		} else {
+			// RemovePlayer indexes _playerMap directly, so it only runs when the slot holds a
+			// player.
+			RemovePlayer(slot, RemoveReasonEnum.Reinitialization);
 		}
-		// RemovePlayer indexes _playerMap directly, so reaching this with an empty slot throws
-		// after the error is logged.
-		RemovePlayer(slot, RemoveReasonEnum.Reinitialization);
 		return CreatePlayer(slot, origin, activeFormIndex);
 	}
 

@@ -161,8 +161,15 @@ public class PoolAudioSource : PoolObject
     // Updates the position of this audio source to track a moving object
     private void MoveToOrigin()
     {
-        // An inactive origin sends the sound to the world origin.
-        SetPosition(_origin.IsActive() ? _origin.GetPosition() : Vector2.zero);
+        // An inactive origin leaves the sound where it last was; no origin places it at the world origin.
+        if (_origin.IsActive())
+        {
+            SetPosition(_origin.GetPosition());
+        }
+        else if (ReferenceEquals(_origin, null))
+        {
+            SetPosition(Vector2.zero);
+        }
     }
 
 

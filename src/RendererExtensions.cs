@@ -40,6 +40,14 @@ public static class RendererExtensions
     {
         if (type == ColorizeType.Tint)
         {
+            if (strength == 0f)
+            {
+                // Zero strength restores the renderer to white, keeping its current alpha.
+                Color cleared = Colors.White;
+                cleared.a = renderer.color.a;
+                renderer.color = cleared;
+                return;
+            }
             // Tinting lerps from the current colour, so tinting twice compounds; the warning flags
             // a renderer that already carries a colour.
             if (renderer.color != Colors.White)

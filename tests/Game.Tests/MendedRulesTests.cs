@@ -101,4 +101,17 @@ public class MendedRulesTests
         Assert.True(TutorialMode.PauseMenu.FromPause());
         Assert.False(TutorialMode.Popup.FromPause());
     }
+
+    [Fact]
+    public void ATintClearedAtZeroStrengthLeavesTheRendererWhiteWithItsAlpha()
+    {
+        var renderer = new GameObject("Tinted").AddComponent<SpriteRenderer>();
+        renderer.Colorize(ColorizeType.Tint, Colors.Red, 0.5f);
+        renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, 0.5f);
+
+        // As RendererGroup.ClearColorization does when a debuff's tint ends.
+        renderer.Colorize(ColorizeType.Tint, Colors.White, 0f);
+
+        Assert.Equal(new Color(1f, 1f, 1f, 0.5f), renderer.color);
+    }
 }

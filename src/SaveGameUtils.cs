@@ -58,7 +58,7 @@ public static class SaveGameUtils
 		if (finalSave == null)
 		{
 			Log.Err($"Could not load save game of type {typeof(SaveGame)}");
-			finalSave = null;
+			finalSave = CreateSaveGame();
 			shouldWrite = false;
 		}
 		return finalSave;

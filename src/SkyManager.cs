@@ -84,19 +84,22 @@ public class SkyManager : BaseManager
         
         if (_sky != null)
         {
-            // Old pieces are returned to the pool before new ones are popped; a SkyInfo without
-            // stars or clouds leaves the old references pointing at removed objects.
+            // Old pieces are returned to the pool before new ones are popped, and their
+            // references are cleared so they are not removed again.
             _sky.Remove(RemoveReasonEnum.Reinitialization);
+            _sky = null;
         }
         
         if (_stars != null)
         {
             _stars.Remove(RemoveReasonEnum.Reinitialization);
+            _stars = null;
         }
         
         if (_clouds != null)
         {
             _clouds.Remove(RemoveReasonEnum.Reinitialization);
+            _clouds = null;
         }
 
         if (skyInfo != null)

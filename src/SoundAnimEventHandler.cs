@@ -15,6 +15,7 @@ public class SoundAnimEventHandler : SafeBehaviour
     private bool _ended;
 
     private AudioManager _audioManager;
+    private Coroutine _soundCoroutine;
 
     protected override void Initialize()
     {
@@ -32,7 +33,11 @@ public class SoundAnimEventHandler : SafeBehaviour
                 _audioManager.Play(sound, gameObject);
                 break;
             case AnimationEventEnum.StartSound:
-                StartCoroutine(PlaySoundsCoroutine());
+                if (_soundCoroutine != null)
+                {
+                    StopCoroutine(_soundCoroutine);
+                }
+                _soundCoroutine = StartCoroutine(PlaySoundsCoroutine());
                 break;
             case AnimationEventEnum.StopSound:
                 _ended = true;

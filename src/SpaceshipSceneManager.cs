@@ -28,6 +28,7 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
     private bool _showPlayerSelect;
     private bool _showShop;
     private Mode _mode;
+    private bool _rebuildingSelectedPlayers;
     private CalsatiaSelectMenu _calsatiaSelectMenu;
     private MultiplayerMenuCursors _calsatiaSelectCursors;
 
@@ -109,6 +110,7 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
                 List<int> playerSlots = new List<int>();
                 playerSlots.AddRange(_playersManager.GetPlayerSlots()); //this is to take a copy of the slots to avoid any collection modification issues
                 
+                _rebuildingSelectedPlayers = true;
                 for (int i = 0; i < playerSlots.Count; i++)
                 {
                     // Each player is rebuilt, and because the mode is no longer PlayerSelect,
@@ -116,6 +118,7 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
                     // avatar.
                     _playersManager.ReplacePlayer(playerSlots[i], SpawnCauseEnum.Player_CalsatiaSelected);
                 }
+                _rebuildingSelectedPlayers = false;
 
                 _canvasManager.ShowUI();
 
@@ -341,8 +344,9 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
     {
         base.OnPlayerCreated(player, origin);
         
-        // Players who join during deployment are launched at once.
-        if (_mode == Mode.Deploy && player is SpaceshipPlayer spaceshipPlayer)
+        // Players who join during deployment are launched at once; those rebuilt when the calsatia
+        // selection ends are left to DeployCoroutine.
+        if (_mode == Mode.Deploy && !_rebuildingSelectedPlayers && player is SpaceshipPlayer spaceshipPlayer)
         {
             spaceshipPlayer.DeployFromShip();
         }

@@ -29,9 +29,9 @@ public class TextPaginator {
 
 		// Each line is assumed to be fontSize units tall; line spacing is ignored.
 		_linesPerPage = (int)(textRect.height / _fontSize);
-		// If no vowel glyph is found the width is 0, and the float division yields infinity; the
-		// int cast of that is not defined.
-		_charactersPerLine = (int)(textRect.width / GetAverageCharacterWidth(textComponent, "aeiou"));
+		// If no vowel glyph is found the width is 0, and wrapped lines are then not counted.
+		float averageCharacterWidth = GetAverageCharacterWidth(textComponent, "aeiou");
+		_charactersPerLine = averageCharacterWidth > 0 ? (int)(textRect.width / averageCharacterWidth) : int.MaxValue;
 	}
 
 	// Yes, this is the closest I could get to the real value
@@ -39,10 +39,10 @@ public class TextPaginator {
 	private float GetAverageCharacterWidth(Text text, string characters) {
 		int charCount = 0;
 		float totalAdvance = 0;
-		text.font.RequestCharactersInTexture(text.text, text.fontSize, text.fontStyle);
+		text.font.RequestCharactersInTexture(characters, text.fontSize, text.fontStyle);
 		foreach (char character in characters.ToCharArray()) {
 			CharacterInfo cInfo;
-			if (text.font.GetCharacterInfo(character, out cInfo)) {
+			if (text.font.GetCharacterInfo(character, out cInfo, text.fontSize, text.fontStyle)) {
 				totalAdvance += cInfo.advance;
 				charCount++;
 			}

@@ -204,6 +204,7 @@ public abstract class ThrowableForm : Form
                     * ThrowableReboundFactor
                     * VulnerabilityEnumExtensionMethods.GetMultiplier(other.GetVulnerability(VulnerabilityType.Knockback));
                 DamageResult result = DamageUtils.Hurt(_thrownBy, other, otherDamage, -collisionVelocity, true, true, true);
+                _collidedThisUpdate = true;
                 if (result != null && result.effect == DamageEffectEnum.Damaged && otherDamage.knockback != Vector2.zero && !other.IsPlayer())
                 {
                     // Only a non-player that was actually damaged and pushed turns into a thrown
@@ -237,6 +238,7 @@ public abstract class ThrowableForm : Form
             if (structureDamage != null)
             {
                 SpawnImpactExplosion(structureDamage, collisionPoint);
+                _collidedThisUpdate = true;
             }
             BounceOff(collisionVelocity, collisionPoint);
         }

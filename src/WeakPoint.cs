@@ -189,7 +189,7 @@ public class WeakPoint : PoolObject, ITarget
             index = (_stateCount * damage) / maxHealth;
             // Capping at 1 makes even a single point of damage show as damaged. Capping at n-2
             // keeps the final state for zero health only.
-            index = index.Cap(1, _stateCount - 1);
+            index = index.Cap(1, Mathf.Max(1, _stateCount - 2));
         }
 
         return index;

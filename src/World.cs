@@ -24,7 +24,7 @@ public class World {
 	}
 	
 	/// <summary>
-	/// Hazards are created on first request and cached; the flag is serialized but the list is not.
+	/// Hazards are created on first request and cached; both the flag and the list are serialized.
 	/// </summary>
 	public List<HazardIncidence> GetHazards () {
 		if ( !_hazardsInitialized ) {

@@ -133,13 +133,13 @@ public class AIForm : ThrowableForm
 
 	public override float GetSpeedFactor()
 	{
-		float num = base.GetSpeedFactor();
+		float speedFactor = base.GetSpeedFactor();
 		if (IsElite())
 		{
 			// Elite forms move 50% faster, e.g. a base factor of 1.2 becomes 1.8.
-			num *= 1.5f;
+			speedFactor *= 1.5f;
 		}
-		return num;
+		return speedFactor;
 	}
 
 	public override void ShapeshiftFrom(Form oldForm, bool animateShapeshift)
@@ -155,38 +155,38 @@ public class AIForm : ThrowableForm
 
 	public override float GetAttackStrength(int damage, VulnerabilityType type)
 	{
-		float num = 0f;
+		float attackStrength = 0f;
 		VulnerabilityStrength vulnerability = GetVulnerability(type);
 		// Each vulnerability level maps raw damage through its own curve; Immune always yields
 		// zero strength.
 		switch (vulnerability)
 		{
 		case VulnerabilityStrength.VeryWeak:
-			num = DamageConstants.DamageToAttackStrength_VeryWeak.Convert(damage);
+			attackStrength = DamageConstants.DamageToAttackStrength_VeryWeak.Convert(damage);
 			break;
 		case VulnerabilityStrength.Weak:
-			num = DamageConstants.DamageToAttackStrength_Weak.Convert(damage);
+			attackStrength = DamageConstants.DamageToAttackStrength_Weak.Convert(damage);
 			break;
 		case VulnerabilityStrength.Normal:
-			num = DamageConstants.DamageToAttackStrength_Normal.Convert(damage);
+			attackStrength = DamageConstants.DamageToAttackStrength_Normal.Convert(damage);
 			break;
 		case VulnerabilityStrength.Resistent:
-			num = DamageConstants.DamageToAttackStrength_Resistent.Convert(damage);
+			attackStrength = DamageConstants.DamageToAttackStrength_Resistent.Convert(damage);
 			break;
 		case VulnerabilityStrength.VeryResistent:
-			num = DamageConstants.DamageToAttackStrength_VeryResistent.Convert(damage);
+			attackStrength = DamageConstants.DamageToAttackStrength_VeryResistent.Convert(damage);
 			break;
 		case VulnerabilityStrength.Immune:
-			num = 0f;
+			attackStrength = 0f;
 			break;
 		}
 		// A hit that reaches or exceeds current health is converted again as a killing blow,
 		// unless the target is immune.
 		if (vulnerability != VulnerabilityStrength.Immune && damage >= GetHealth())
 		{
-			num = DamageConstants.KillingBlowStrengthConverter.Convert(num);
+			attackStrength = DamageConstants.KillingBlowStrengthConverter.Convert(attackStrength);
 		}
-		return num;
+		return attackStrength;
 	}
 
 	public override bool CanMoveHorizontally()

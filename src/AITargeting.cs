@@ -161,8 +161,8 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 		_targetManager.UnregisterTargetPosition(_actor);
 
 		// The vertical range is computed from the uncapped x position.
-		float lowG = _movement.GetMinY(newPosition.x);
-		float highG = Mathf.Max(lowG, _movement.GetMaxY());
+		float minY = _movement.GetMinY(newPosition.x);
+		float maxY = Mathf.Max(minY, _movement.GetMaxY());
 
 		// Ensure we don't go offscreen (as this breaks clamping).
 		if (_movement != null) {
@@ -170,7 +170,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 		}
 
 		if (_preventOverlap) {
-			newPosition = _targetManager.GetNonOverlapTargetPosition(newPosition, lowG, highG);
+			newPosition = _targetManager.GetNonOverlapTargetPosition(newPosition, minY, maxY);
 		}
 
 		// Avoid small shifts in new target position.

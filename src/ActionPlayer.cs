@@ -118,19 +118,19 @@ public class ActionPlayer : BasePlayer
 	{
 		// A very large z expansion makes the test ignore depth, so only x and y decide the
 		// overlap.
-		Vector3 b = new Vector3(radius, radius, 5.3687091E+08f);
+		Vector3 expansion = new Vector3(radius, radius, 5.3687091E+08f);
 		Bounds bounds = this._entity.GetBounds();
-		bounds.Expand(b);
+		bounds.Expand(expansion);
 		return bounds.Contains(point);
 	}
 
 	protected override void UpdateUltimateUI(bool reset = false)
 	{
 		base.UpdateUltimateUI(reset);
-		bool flag = this._ui.ultimateBar.IsFull();
-		this._ui.ultimateBar.AnimateAsFull(flag);
+		bool isFull = this._ui.ultimateBar.IsFull();
+		this._ui.ultimateBar.AnimateAsFull(isFull);
 		// The ultimate tutorial fires at most once per player instance.
-		if (flag && !this._ultimateTutorialShown)
+		if (isFull && !this._ultimateTutorialShown)
 		{
 			Managers.Tutorial.OnTutorialCondition(TutorialType.Ultimate, this);
 			this._ultimateTutorialShown = true;

@@ -845,9 +845,9 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// </summary>
     public void StartInvulnerability(float unblinkingTime, float blinkingTime = 0f) {
         // This holds the end time, not the current time.
-        float now = Time.time + unblinkingTime + blinkingTime;
-        if (now > _invulnerableUntil) {
-            _invulnerableUntil = now;
+        float invulnerableEnd = Time.time + unblinkingTime + blinkingTime;
+        if (invulnerableEnd > _invulnerableUntil) {
+            _invulnerableUntil = invulnerableEnd;
             CancelBlinkCoroutine();
             _blinkCoroutine = StartCoroutine(BlinkCoroutine(unblinkingTime, blinkingTime));
         }

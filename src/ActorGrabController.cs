@@ -36,19 +36,19 @@ public class ActorGrabController : BaseGrabController
             var angle = parameters.intParam;
 
             // Calculate throw speed vector
-            var mod = throwSpeed * DirectionUtils.AngleToUnaryVector(angle);
+            var throwVelocity = throwSpeed * DirectionUtils.AngleToUnaryVector(angle);
             if (!_entity.IsFacingRight())
             {
                 // Angles are relative to facing direction, so the horizontal component is mirrored
                 // when facing left.
-                mod.x *= -1f;
+                throwVelocity.x *= -1f;
             }
 
             // Toss thrown object
             var target = _grabDebuff.GetTarget();
             // The target is fetched before releasing, since release clears the debuff reference.
             ReleaseGrab();
-            target.SetThrown(true, _entity, mod, true);
+            target.SetThrown(true, _entity, throwVelocity, true);
         }
     }
 

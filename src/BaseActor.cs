@@ -114,29 +114,29 @@ public abstract class BaseActor : HitStopObject, IVisible
 	public bool IsCorrectMedium()
 	{
 		// Unknown mobility types fall through as not in the correct medium.
-		bool flag = false;
+		bool isCorrectMedium = false;
 		switch (moveType)
 		{
 		case MobilityType.Hover:
 		case MobilityType.Jet:
 			// Hover and Jet count as correct below half submersion, water surface above 0.2,
 			// underwater above 0.5.
-			flag = GetSubmersion() < 0.5f;
+			isCorrectMedium = GetSubmersion() < 0.5f;
 			break;
 		case MobilityType.Ground:
-			flag = IsGrounded();
+			isCorrectMedium = IsGrounded();
 			break;
 		case MobilityType.WaterSurface:
-			flag = GetSubmersion() > 0.2f;
+			isCorrectMedium = GetSubmersion() > 0.2f;
 			break;
 		case MobilityType.Underwater:
-			flag = GetSubmersion() > 0.5f;
+			isCorrectMedium = GetSubmersion() > 0.5f;
 			break;
 		case MobilityType.AirAndUnderwater:
-			flag = true;
+			isCorrectMedium = true;
 			break;
 		}
-		return flag;
+		return isCorrectMedium;
 	}
 
 	public virtual bool CanMoveHorizontally()

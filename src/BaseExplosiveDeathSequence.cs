@@ -83,20 +83,20 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 		float gibSpeed = GetGibSpeed();
 		if (gibSpeed > 0f)
 		{
-			float num = 0f;
-			float d = 0f;
+			float angle = 0f;
+			float angleStep = 0f;
 			// With two or more gibs they spread evenly across ±arc. For example, 3 gibs with an
 			// arc of 30 go out at -30, 0 and 30 degrees.
 			if (_gibs.Count >= 2)
 			{
 				float gibArcAngle = GetGibArcAngle();
-				num = 0f - gibArcAngle;
-				d = gibArcAngle * 2f / (float)(_gibs.Count - 1);
+				angle = 0f - gibArcAngle;
+				angleStep = gibArcAngle * 2f / (float)(_gibs.Count - 1);
 			}
 			for (int i = 0; i < _gibs.Count; i++)
 			{
-				_gibs[i].SetVelocity(gibSpeed * DirectionUtils.AngleToUnaryVector(num.FlipIfNeeded(!isFacingRight)), HitStopInteractionEnum.ApplyAfterHitStop);
-				num += d;
+				_gibs[i].SetVelocity(gibSpeed * DirectionUtils.AngleToUnaryVector(angle.FlipIfNeeded(!isFacingRight)), HitStopInteractionEnum.ApplyAfterHitStop);
+				angle += angleStep;
 			}
 		}
 	}
@@ -108,15 +108,15 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 
 	private float GetGibSpeed()
 	{
-		float num = 0f;
+		float speed = 0f;
 		// A single gib gets speed 0 and just drops in place. Full submersion lowers the speed to
 		// 12 * 0.6 = 7.2.
 		if (gibPrefabs.Length > 1)
 		{
-			num = 12f;
-			num *= 1f - 0.4f * _form.GetSubmersion();
+			speed = 12f;
+			speed *= 1f - 0.4f * _form.GetSubmersion();
 		}
-		return num;
+		return speed;
 	}
 
 	private float GetGibArcAngle()

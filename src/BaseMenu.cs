@@ -177,14 +177,14 @@ public abstract class BaseMenu : Preloadable
 	/// </summary>
 	public Vector2i MoveStep(Vector2i position, Vector2i movement, int playerSlot)
 	{
-        Vector2i p = position;
+        Vector2i startPosition = position;
         position += movement;
         position = LoopPosition(position);
 
-		var redirecting = false;
+		var done = false;
 		var lastPosition = position;
 		// If the landing spot is invalid, it is returned as is without redirecting.
-		while (IsValidOption(position, playerSlot) && !redirecting)
+		while (IsValidOption(position, playerSlot) && !done)
 		{
 			if (GetOption(position).Redirect(ref position, movement))
 			{
@@ -194,13 +194,13 @@ public abstract class BaseMenu : Preloadable
 				if (position == lastPosition)
 				{
 					Log.Err("Menu redirect loop at "+position);
-					position = p;
-					redirecting = true;
+					position = startPosition;
+					done = true;
 				}
 			}
 			else
 			{
-				redirecting = true;
+				done = true;
 			}
 		}
 		return position;

@@ -114,11 +114,11 @@ public abstract class BaseModulesDisplay : BaseDisplay
             // rather than a straight line. At completion 0.5, the active row's offset is (2.5,
             // -0.75).
             float positionCompletion = Mathf.Pow(completionInv, 2);
-            Vector2 shapeshiftYOffset = InactiveFormOffset * (active ? new Vector2(completionInv, positionCompletion) : new Vector2(positionCompletion, completionInv));
+            Vector2 shapeshiftOffset = InactiveFormOffset * (active ? new Vector2(completionInv, positionCompletion) : new Vector2(positionCompletion, completionInv));
 
             for (int j = 0; j < _moduleCount; j++)
             {
-                localPosition = (originPosition + shapeshiftYOffset) + (moduleXSep * j);
+                localPosition = (originPosition + shapeshiftOffset) + (moduleXSep * j);
                 // Inactive rows fade towards inactiveFormModuleColor; the active row ends fully
                 // white.
                 _moduleIcons[i][j].SetColor(Color.Lerp(_moduleManager.inactiveFormModuleColor, Colors.White, completion));

@@ -251,12 +251,12 @@ public abstract class BaseStructure : BoundedSpawnable, IOccluder
         edgeSize = topPrefab.AdjustEdgeSize(edgeSize, right);
 
         // Offset from the centre to the middle of an edge strip at the left or right side.
-        float fullEdgeWidth = (bounds.size.x - width) / 2f;
+        float edgeCenterOffsetX = (bounds.size.x - width) / 2f;
 
         // The edge strip is bottom-aligned with the structure and may be shorter after the top
         // prefab adjusts it.
         return new Bounds(
-            new Vector3(bounds.center.x + (right ? fullEdgeWidth : -fullEdgeWidth), 
+            new Vector3(bounds.center.x + (right ? edgeCenterOffsetX : -edgeCenterOffsetX), 
                         bounds.center.y - bounds.extents.y + edgeSize.y / 2),
             edgeSize);
     }

@@ -54,27 +54,27 @@ public class BridgeSection : BoundedSpawnable
         float shadowY = _pillars[0].GetBounds().min.y;
         // Integer division, e.g. 9 slabs gives 4, so slabs from index 5 on count as the right
         // half.
-        float floatsOnLava = _slabs.Count / 2;
-        int topY = 0;
+        float middleSlabIndex = _slabs.Count / 2;
+        int nextFloatingSlabIndex = 0;
         for (int i = 0; i < _slabs.Count; i++)
         {
             // The third argument is isRight and the fourth floatsOnLava: a slab floats only where
-            // i equals topY.
-            _slabs[i].AttachToBridge(this, GetDistanceToPillar(_slabs[i]) / maxDistance, i > floatsOnLava, i == topY);
+            // i equals nextFloatingSlabIndex.
+            _slabs[i].AttachToBridge(this, GetDistanceToPillar(_slabs[i]) / maxDistance, i > middleSlabIndex, i == nextFloatingSlabIndex);
             _slabs[i].SetShadowY(shadowY);
-            if (i == topY)
+            if (i == nextFloatingSlabIndex)
             {
                 // Floating slabs are spaced 1 to 3 apart at random.
-                topY = i + RandomUtils.Range(1, 4);
+                nextFloatingSlabIndex = i + RandomUtils.Range(1, 4);
             }
         }
 
         // Cables past the middle index count as right, matching the order the children were found
         // in.
-        float isRight = _cables.Count / 2;
+        float middleCableIndex = _cables.Count / 2;
         for (int i = 0; i < _cables.Count; i++)
         {
-            _cables[i].Init(this, i > isRight);
+            _cables[i].Init(this, i > middleCableIndex);
         }
     }
 

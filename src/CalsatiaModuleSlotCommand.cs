@@ -1,12 +1,12 @@
 public class CalsatiaModuleSlotCommand : ModuleSlotCommand
 {
     protected int _playerSlot;
-    protected int _playerForm;
+    protected int _formIndex;
 
-    public CalsatiaModuleSlotCommand(ModuleSlot moduleSlot, int playerSlot, int playerForm) : base(moduleSlot)
+    public CalsatiaModuleSlotCommand(ModuleSlot moduleSlot, int playerSlot, int formIndex) : base(moduleSlot)
     {
         _playerSlot = playerSlot;
-        _playerForm = playerForm;
+        _formIndex = formIndex;
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class CalsatiaModuleSlotCommand : ModuleSlotCommand
             // The form name comes from the slot owner's calsatia, not from the player who is
             // viewing it.
             PlayerState playerState = Managers.GameState.GetPlayerState(_playerSlot);
-            string calsatiaFormName = LocalizationUtils.GetCalsatiaFormName(playerState.calsatiaType, _playerForm);
+            string calsatiaFormName = LocalizationUtils.GetCalsatiaFormName(playerState.calsatiaType, _formIndex);
             description = string.Format(description, calsatiaFormName);
         }
         return description;

@@ -159,8 +159,8 @@ public abstract class CameraTracking : SafeBehaviour
         if (_focusOnGround)
         {
             //Only go up...
-            float camHalfHeight = _cameraManager.GetCameraBounds().size.y;
-            float topPlayerCameraMargin = (max.y - (camHalfHeight * (0.5f - maxCameraTopMargin)));
+            float cameraHeight = _cameraManager.GetCameraBounds().size.y;
+            float topPlayerCameraMargin = (max.y - (cameraHeight * (0.5f - maxCameraTopMargin)));
             // The target is only lowered by this cap; with a margin of 0.2, the top player stays
             // in the upper 30% of the bounds height from centre.
             target.y = Mathf.Min(target.y, topPlayerCameraMargin);

@@ -370,9 +370,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 		// right above or below.
 		if (Mathf.Abs(distanceToTarget.x) > 1) {
 			bool isFacingRight = distanceToTarget.x > 0;
-			// FaceAwayFromTarget returns the inverse of the stored flag, so this flips only when
-			// the stored flag is false.
-			if (!_targeting.FaceAwayFromTarget()) {
+			if (!_targeting.ShouldFaceTarget()) {
 				isFacingRight = !isFacingRight;
 			}
 			_entity.SetFacingRight(isFacingRight, false);

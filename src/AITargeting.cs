@@ -209,7 +209,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 		return !_isTargetFriendly && ObjectUtils.IsActive(_target);
 	}
 
-	public bool FaceAwayFromTarget() {
+	public bool ShouldFaceTarget() {
 		return !_faceAwayFromTarget;
 	}
 

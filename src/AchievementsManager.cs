@@ -276,8 +276,7 @@ public class AchievementsManager : BaseManager
     public int GetCalsatiaUnlockedAchievementCount(CalsatiaType calsatia)
     {
         int unlocked = 0;
-        List<AchievementEnum> achievements = CalsatiaAchievements[calsatia];
-        foreach (AchievementEnum achievement in achievements)
+        foreach (AchievementEnum achievement in CalsatiaAchievements[calsatia])
         {
             if (_saveManager.Achievements.Contains(achievement))
                 unlocked++;

@@ -199,8 +199,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
             // Dying is set first so this block runs only once even though Die finishes over later
             // frames.
             SetState(PhysicalStateEnum.Dying, true);
-            var form = GetActiveForm();
-            form.EndAnimation();
+            GetActiveForm().EndAnimation();
             Die(new DamageResult(new ActualDamage(0, AttackRangeType.Explosion), null, this, Vector2.zero, true));
         }
 
@@ -375,8 +374,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// </summary>
     public IEnumerator CancelShapeshiftCoroutine() {
         // Shapeshift back to the same form
-        var form = GetActiveForm();
-        bool shouldGoBack = form.GetAnimationNormalizedTime() < 0.5f;
+        bool shouldGoBack = GetActiveForm().GetAnimationNormalizedTime() < 0.5f;
         int newFormIndex = GetNextFormIndex(shouldGoBack ? -1 : 0);
         yield return ShapeshiftCoroutine(newFormIndex, false, false);
     }

@@ -17,7 +17,7 @@ public abstract class BasePlayerFormComponent : Preloadable
 		base.Initialize();
 		_audioManager = Managers.Audio;
 		// Form is initialised first so its player entity and animator are available here.
-		_form = (PlayerForm)GetComponentInParent<PlayerForm>();
+		_form = GetComponentInParent<PlayerForm>();
 		_form.EnsureInitialized();
 		_entity = _form.GetPlayerEntity();
 		_animator = _form.GetComponent<Animator>();

@@ -23,7 +23,7 @@ public class CalsatiaEntrance : SafeBehaviour, IPlayerEntrance
 		base.Initialize();
 		_gameState = Managers.GameState;
 		_sceneManager = Managers.ActionScene;
-		_playerForm = (PlayerForm)GetComponentInParent<PlayerForm>();
+		_playerForm = GetComponentInParent<PlayerForm>();
 		_entity = _playerForm.GetPlayerEntity();
 	}
 

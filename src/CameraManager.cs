@@ -296,8 +296,7 @@ public class CameraManager
 		pos += GetCurrentScreenShake() * RandomUtils.Noise( ScreenShakeConstants.MaxScreenShakeDistance );
 
 		// Capping again after adding noise keeps the shake from revealing space outside the scene.
-		var cappedPos = CapCameraPosition( pos );
-		gameObject.SetPosition( cappedPos );
+		gameObject.SetPosition( CapCameraPosition( pos ) );
 	}
 
 	/// <summary>

@@ -111,7 +111,7 @@ public class AIForm : ThrowableForm
 		base.SetSubmersion(submersion, initialization);
 		// Drowning needs near-full submersion; past 0.95 the debuff is applied on every call, each
 		// with the environment as source.
-		if (drownsInWater && submersion > 0.95f)
+		if (drownsInWater && submersion > PhysicsConstants.SubmersionLimit_Lethal)
 		{
 			_fluidManager.drowningDebuffPrefab.CopyAndApply(DamageUtils.GetFactionSource(FactionEnum.Environment), GetEntity());
 		}
@@ -137,7 +137,7 @@ public class AIForm : ThrowableForm
 		if (IsElite())
 		{
 			// Elite forms move 50% faster, e.g. a base factor of 1.2 becomes 1.8.
-			speedFactor *= 1.5f;
+			speedFactor *= EliteConstants.EliteSpeedMultiplier;
 		}
 		return speedFactor;
 	}
@@ -205,7 +205,7 @@ public class AIForm : ThrowableForm
 		result = result && CanAct(ActionCategory.Attack);
 		// When more than half submerged, a form marked as preferred underwater will not shapeshift
 		// away.
-		if (_shapeshift != null && GetSubmersion() > 0.5f)
+		if (_shapeshift != null && GetSubmersion() > PhysicsConstants.SubmersionLimit_Underwater)
 		{
 			result = result && !_shapeshift.isPreferredUnderwaterForm;
 		}
@@ -226,6 +226,6 @@ public class AIForm : ThrowableForm
 	public float GetGroundGrip()
 	{
 		// Grip never falls below 0.2, even on frictionless ground.
-		return Mathf.Max(GetGroundFriction(), 0.2f);
+		return Mathf.Max(GetGroundFriction(), PhysicsConstants.MinEnemyGrip);
 	}
 }

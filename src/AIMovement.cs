@@ -289,7 +289,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 		case MobilityType.Underwater:
 		case MobilityType.AirAndUnderwater:
 			// Stays 1.5 above the floor reported with these flags.
-			return _sceneComponentsManager.GetGroundLevel(true, false) + 1.5f;
+			return _sceneComponentsManager.GetGroundLevel(true, false) + PhysicsConstants.UnderwaterGroundClearance;
 		default:
 			Log.Err("Unknown movement type: " + _form.moveType);
 			return 0;
@@ -304,7 +304,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 			return _fluidManager.GetFluidLevel();
 		case MobilityType.Underwater:
 			// Stays 1.5 below the fluid surface.
-			return _fluidManager.GetFluidLevel() - 1.5f;
+			return _fluidManager.GetFluidLevel() - PhysicsConstants.UnderwaterSurfaceClearance;
 		case MobilityType.Hover:
 		case MobilityType.AirAndUnderwater:
 		case MobilityType.Jet:
@@ -318,20 +318,20 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 	public float GetMinJetHeight() {
 		// The highest of the three floors wins, so a jet keeps clear of ground, ceiling level and
 		// fluid together.
-		float minGroundHeight = _sceneComponentsManager.GetGroundLevel() + 5;
-		float minCeilingHeight = _sceneComponentsManager.GetGroundLevel(true) + 1.5f;
-		float minFluidHeight = _fluidManager.GetFluidLevel() + 5;
+		float minGroundHeight = _sceneComponentsManager.GetGroundLevel() + PhysicsConstants.FlyerGroundClearance;
+		float minCeilingHeight = _sceneComponentsManager.GetGroundLevel(true) + PhysicsConstants.FlyerHillClearance;
+		float minFluidHeight = _fluidManager.GetFluidLevel() + PhysicsConstants.FlyerWaterClearance;
 		return Mathf.Max(minGroundHeight, minCeilingHeight, minFluidHeight);
 	}
 
 	public float GetMinHoverHeight(float x) {
-		var minGroundHeight = _terrainManager.GetGroundAt(x) + 5;
-		var minFluidHeight = _fluidManager.GetFluidLevel() + 5;
+		var minGroundHeight = _terrainManager.GetGroundAt(x) + PhysicsConstants.FlyerGroundClearance;
+		var minFluidHeight = _fluidManager.GetFluidLevel() + PhysicsConstants.FlyerWaterClearance;
 		return Mathf.Max(minGroundHeight, minFluidHeight);
 	}
 
 	public float GetMaxFlyerHeight() {
-		return _sceneComponentsManager.GetGroundLevel() + 16;
+		return _sceneComponentsManager.GetGroundLevel() + PhysicsConstants.MaxFlyerGroundDistance;
 	}
 
 	/// <summary>
@@ -368,7 +368,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 		var distanceToTarget = _targeting.GetDistanceToTarget();
 		// Within one unit horizontally the facing is kept, to stop flicker when the target is
 		// right above or below.
-		if (Mathf.Abs(distanceToTarget.x) > 1) {
+		if (Mathf.Abs(distanceToTarget.x) > AIConstants.MinTurnDistance) {
 			bool isFacingRight = distanceToTarget.x > 0;
 			if (!_targeting.ShouldFaceTarget()) {
 				isFacingRight = !isFacingRight;
@@ -381,12 +381,12 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 	/// </summary>
 	public void FaceTargetPosition() {
 		Vector2 distanceToTargetPosition = _targeting.GetDistanceToTargetPosition();
-		if (Mathf.Abs(distanceToTargetPosition.x) > 1) {
+		if (Mathf.Abs(distanceToTargetPosition.x) > AIConstants.MinTurnDistance) {
 			_entity.SetFacingRight(distanceToTargetPosition.x > 0, false);
 		}
 	}
 
 	public int GetPriority() {
-		return 30;
+		return GameConstants.MovementPriority;
 	}
 }

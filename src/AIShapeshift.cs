@@ -28,7 +28,7 @@ public class AIShapeshift : SafeBehaviour {
 		bool wantsToShapeshift;
 		// More than half submerged, the choice depends only on whether this is the preferred
 		// underwater form.
-		if (_form.GetSubmersion() > 0.5f) {
+		if (_form.GetSubmersion() > PhysicsConstants.SubmersionLimit_Underwater) {
 			wantsToShapeshift = !isPreferredUnderwaterForm;
 		} else if (!_targeting.HasEnemyTarget()) {
 			wantsToShapeshift = false;

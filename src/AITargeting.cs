@@ -94,7 +94,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 		_nextRetargetTime = Time.time + retargetInterval;
 		_nextRetrackTime = Time.time + GetRetrackInterval();
 		// Repriorizing is checked every half second between full retargets.
-		_nextRepriorizeTime = Time.time + 0.5f;
+		_nextRepriorizeTime = Time.time + AIConstants.RepriorizeInterval;
 	}
 
 	/// <summary>
@@ -112,7 +112,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 
 	private void Repriorize() {
 		ReselectTarget(false);
-		_nextRepriorizeTime = Time.time + 0.5f;
+		_nextRepriorizeTime = Time.time + AIConstants.RepriorizeInterval;
 	}
 
 	public void ReselectTarget(bool force) {
@@ -233,7 +233,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 	}
 
 	public int GetPriority() {
-		return 20;
+		return GameConstants.TargetingPriority;
 	}
 
 	protected virtual float GetRetrackInterval() {
@@ -241,7 +241,7 @@ public class AITargeting : SafeBehaviour, IActorControlComponent {
 	}
 
 	protected virtual float GetReactionDelay() {
-		return 0.3f;
+		return AIConstants.ReactionDelay;
 	}
 
 	public void SetPreventOverlap(bool preventOverlap) {

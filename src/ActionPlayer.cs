@@ -118,7 +118,7 @@ public class ActionPlayer : BasePlayer
 	{
 		// A very large z expansion makes the test ignore depth, so only x and y decide the
 		// overlap.
-		Vector3 expansion = new Vector3(radius, radius, 5.3687091E+08f);
+		Vector3 expansion = new Vector3(radius, radius, GameConstants.BigNumber);
 		Bounds bounds = this._entity.GetBounds();
 		bounds.Expand(expansion);
 		return bounds.Contains(point);
@@ -141,7 +141,7 @@ public class ActionPlayer : BasePlayer
 	{
 		// Low health needs all three: above zero, at most 40, and at most half of max; with a max
 		// of 120 that means 1 to 40.
-		return this.GetHealth() > 0 && this.GetHealth() <= 40 && this.GetHealth() <= this.GetMaxHealth() / 2;
+		return this.GetHealth() > 0 && this.GetHealth() <= DamageConstants.HealthPerHeart && this.GetHealth() <= this.GetMaxHealth() / 2;
 	}
 
 	public override void AddModuleCharge(int formIndex, int moduleIndex, float charge)

@@ -39,7 +39,7 @@ public class ActionSceneManager : StageSceneManager
             Managers.Canvas.ShowMidScreenLargeText(true, GetStageStartText());
 
             // The banner wait uses real time, plus any extra delay from the debug manager.
-            yield return _timeManager.WaitForSecondsRealtime(2.5f + Managers.Debug.GetStageIntroDelay());
+            yield return _timeManager.WaitForSecondsRealtime(TimeConstants.StageIntroDuration + Managers.Debug.GetStageIntroDelay());
             Managers.Canvas.ShowMidScreenLargeText(false, "");
         }
 

@@ -31,7 +31,7 @@ public class ActiveModulesDisplay : BaseModulesDisplay
 
     protected override int GetModuleCount()
     {
-        return 2;
+        return GameConstants.MaxActiveModules;
     }
 
     protected override Vector2 GetFirstModulePosition()

@@ -567,7 +567,7 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
             float hitStunDuration = damageResult.hitstunDuration;
             // Defender hit stop adds 0.2 s of stun; for example 0.3 s of hitstun becomes 0.5 s.
             if (damageResult.defenderHitStop) {
-                hitStunDuration += 0.2f;
+                hitStunDuration += TimeConstants.DefenderHitStop_Actor;
             }
             if (hitStunDuration > 0f) {
                 SetHitStun(hitStunDuration);

@@ -68,8 +68,8 @@ public class AudioManager : BaseManager
         _debugManager = Managers.Debug;
         _hazardManager = Managers.Hazard;
         _pool.PushAllInactiveInstancesToPool(persistentAudioSourcePrefab);
-        audioSourcePrefab.EnsurePreloaded(_pool, 200);
-        persistentAudioSourcePrefab.EnsurePreloaded(_pool, 200);
+        audioSourcePrefab.EnsurePreloaded(_pool, GameConstants.ExtraLargePreloadAmount);
+        persistentAudioSourcePrefab.EnsurePreloaded(_pool, GameConstants.ExtraLargePreloadAmount);
         for (int i = 0; i < clipVolumes.Length; i++)
         {
             _clipVolumeDictionary.Add(clipVolumes[i].clip, clipVolumes[i].volume);

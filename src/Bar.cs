@@ -77,9 +77,8 @@ public class Bar : BaseDisplay
 
     public Vector2 GetBarTipPosition()
     {
-        const float Margin = 0.1f;
-        // Only a tenth of the pixel offset is added to the bar position.
-        return GetPosition() + GetBarTipOffsetPixels(true) * Margin;
+        // The pixel offset is converted to world units before it is added to the bar position.
+        return GetPosition() + GetBarTipOffsetPixels(true) * SpaceConstants.UnitsPerPixel;
     }
 
     private Vector2 GetBarTipOffsetPixels(bool accountForPivot)

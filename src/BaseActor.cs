@@ -121,16 +121,16 @@ public abstract class BaseActor : HitStopObject, IVisible
 		case MobilityType.Jet:
 			// Hover and Jet count as correct below half submersion, water surface above 0.2,
 			// underwater above 0.5.
-			isCorrectMedium = GetSubmersion() < 0.5f;
+			isCorrectMedium = GetSubmersion() < PhysicsConstants.SubmersionLimit_Flying;
 			break;
 		case MobilityType.Ground:
 			isCorrectMedium = IsGrounded();
 			break;
 		case MobilityType.WaterSurface:
-			isCorrectMedium = GetSubmersion() > 0.2f;
+			isCorrectMedium = GetSubmersion() > PhysicsConstants.SubmersionLimit_Surface;
 			break;
 		case MobilityType.Underwater:
-			isCorrectMedium = GetSubmersion() > 0.5f;
+			isCorrectMedium = GetSubmersion() > PhysicsConstants.SubmersionLimit_Underwater;
 			break;
 		case MobilityType.AirAndUnderwater:
 			isCorrectMedium = true;
@@ -172,8 +172,8 @@ public abstract class BaseActor : HitStopObject, IVisible
 		{
 			// Defender hit-stop and the wait both last 0.2 seconds, so the coroutine ends when the
 			// hit-stop does.
-			HitStop(isAttacker: false, 0.2f);
-			yield return new WaitForSeconds(0.2f);
+			HitStop(isAttacker: false, TimeConstants.DefenderHitStop_Actor);
+			yield return new WaitForSeconds(TimeConstants.DefenderHitStop_Actor);
 		}
 	}
 
@@ -181,7 +181,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 	{
 		SetHitFlash(flash: true);
 		// The white overlay lasts 0.08 seconds.
-		yield return new WaitForSeconds(0.08f);
+		yield return new WaitForSeconds(TimeConstants.HitFlashTime);
 		SetHitFlash(flash: false);
 	}
 
@@ -347,7 +347,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 		Vector2 vector = projectile.GetCenter() - GetCenter();
 		// The projectile is sunk into the actor by the sink distance but never closer than 1 unit
 		// to its centre; e.g. distance 3 with sink 2.5 gives 1.
-		vector = Mathf.Max(vector.magnitude - projectile.attachToActorSinkDistance, 1f) * vector.normalized;
+		vector = Mathf.Max(vector.magnitude - projectile.attachToActorSinkDistance, PhysicsConstants.MinAttachDistance_Actor) * vector.normalized;
 		return vector;
 	}
 
@@ -428,13 +428,13 @@ public abstract class BaseActor : HitStopObject, IVisible
 		switch (targetType)
 		{
 		case TargetTypeEnum.Actor:
-			result = 0.2f;
+			result = TimeConstants.AttackerHitStop_ActorVsActor;
 			break;
 		case TargetTypeEnum.Bullet:
-			result = 0.05f;
+			result = TimeConstants.AttackerHitStop_ActorVsBullet;
 			break;
 		case TargetTypeEnum.WeakPoint:
-			result = 0.08f;
+			result = TimeConstants.AttackerHitStop_ActorVsWeakPoint;
 			break;
 		}
 		return result;

@@ -113,8 +113,8 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 		// 12 * 0.6 = 7.2.
 		if (gibPrefabs.Length > 1)
 		{
-			speed = 12f;
-			speed *= 1f - 0.4f * _form.GetSubmersion();
+			speed = GibSpeed;
+			speed *= 1f - WaterGibSpeedDamping * _form.GetSubmersion();
 		}
 		return speed;
 	}
@@ -122,6 +122,6 @@ public abstract class BaseExplosiveDeathSequence : BaseDeathSequence
 	private float GetGibArcAngle()
 	{
 		// Gives 10 degrees per gib, up to 50. Five or more gibs all use ±50.
-		return Mathf.Min(10f * (float)gibPrefabs.Length, 50f);
+		return Mathf.Min(GibAnglePerGib * (float)gibPrefabs.Length, MaxGibAngle);
 	}
 }

@@ -24,7 +24,7 @@ public class BaseGun : Preloadable, IAttachable, IBounded, IComponent, IPoppable
         if (projectilePrefab != null)
         {
             // Always preloads 100 projectiles, whatever instance count is passed in.
-            projectilePrefab.EnsurePreloaded(pool, 100);
+            projectilePrefab.EnsurePreloaded(pool, GameConstants.VeryLargePreloadAmount);
         }
     }
 

@@ -30,7 +30,7 @@ public abstract class BaseModulesDisplay : BaseDisplay
         _moduleManager = Managers.Module;
         // Icons are always allocated for two forms; HideUnusedModules later shrinks _formCount if
         // the entity has fewer.
-        _formCount = 2;
+        _formCount = GameConstants.MaxForms;
         _moduleCount = GetModuleCount();
         _moduleIcons = new ModuleIcon[_formCount][];
         for (int i = 0; i < _formCount; i++)

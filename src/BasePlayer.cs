@@ -98,7 +98,7 @@ public abstract class BasePlayer : Preloadable
 	public void AdjustIncomingDamage(ActualDamage damage)
 	{
 		// Incoming default damage is rounded up to a multiple of 10, so 31 becomes 40.
-		damage.defaultDamage = damage.defaultDamage.CeilToStep(10);
+		damage.defaultDamage = damage.defaultDamage.CeilToStep(DamageConstants.HealthPerHeartFragment);
 	}
 
 	public FactionEnum GetFaction()
@@ -128,7 +128,7 @@ public abstract class BasePlayer : Preloadable
 		if (full)
 		{
 			// One heart is 40 health, matching DebugHurt and the low-health limit.
-			this.RestoreHealth(40);
+			this.RestoreHealth(DamageConstants.HealthPerHeart);
 		}
 		this.UpdateHealthUI(true);
 		this._ui.Refresh();
@@ -190,7 +190,7 @@ public abstract class BasePlayer : Preloadable
 		{
 			// The ultimate meter is full at 1000; SetUltimateCharge caps to 0 to 1000 and
 			// IsUltimateCharged tests the same value.
-			this._ui.ultimateBar.SetMaxValue(1000f);
+			this._ui.ultimateBar.SetMaxValue(DamageConstants.MaxUltimateCharge);
 		}
 		this._ui.ultimateBar.SetValue(this._playerState.ultimateCharge);
 	}
@@ -204,7 +204,7 @@ public abstract class BasePlayer : Preloadable
 		}
 		else
 		{
-			amount = amount.Cap(0f, 1000f);
+			amount = amount.Cap(0f, DamageConstants.MaxUltimateCharge);
 		}
 		this._playerState.ultimateCharge = amount;
 		this.UpdateUltimateUI(false);
@@ -212,7 +212,7 @@ public abstract class BasePlayer : Preloadable
 
 	public bool IsUltimateCharged()
 	{
-		return this._playerState.ultimateCharge >= 1000f;
+		return this._playerState.ultimateCharge >= DamageConstants.MaxUltimateCharge;
 	}
 
 	public void AddUltimateCharge(float charge)
@@ -262,7 +262,7 @@ public abstract class BasePlayer : Preloadable
 	public virtual void DebugHurt()
 	{
 		// Unlike ReduceHealth, this skips the zero floor and the max cap.
-		this._playerState.health -= 40;
+		this._playerState.health -= DamageConstants.DebugHotkeyDamage;
 		this.UpdateHealthUI(false);
 	}
 

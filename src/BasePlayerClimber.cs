@@ -292,7 +292,7 @@ public abstract class BasePlayerClimber : BasePlayerFormComponent, IActorControl
 	/// </summary>
 	public int GetPriority()
 	{
-		return 30;
+		return GameConstants.MovementPriority;
 	}
 
 	public bool IsClung()

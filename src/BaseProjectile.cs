@@ -401,7 +401,7 @@ public abstract class BaseProjectile : HitStopObject, IProjectile, IDamageSource
 
     protected override float GetAttackerHitStopDuration(TargetTypeEnum targetType)
     {
-        return 0.05f;
+        return TimeConstants.AttackerHitStop_Bullet;
     }
 
     /// <summary>

@@ -125,10 +125,9 @@ public class Building : BaseStructure, IEntity, IObjective
     public virtual void SetDepth(int depth, int maxDepth) {
         EnsureInitialized();
         if (maxDepth > 0) {
-            float maxOffset = 0.1f;
             // Truncated to whole steps so the raise is a multiple of 0.1 units, at most 0.4 at
             // full depth.
-            SetVerticalOffset(maxOffset * (int) (MaxPixelsRaised * depth / maxDepth));
+            SetVerticalOffset(SpaceConstants.UnitsPerPixel * (int) (MaxPixelsRaised * depth / maxDepth));
         }
 
         // The renderer order is reset so only the SetZ order decides the layering.

@@ -45,7 +45,7 @@ public class Bullet : BaseProjectile
         if (gun.IsElite())
 		{
 			// Elite guns fire 30% faster shots: initialSpeed 20 becomes 26.
-			velocity *= 1.3f;
+			velocity *= EliteConstants.EliteProjectileSpeedMultiplier;
         }
 		SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
 		UpdateMaterial();

@@ -20,7 +20,7 @@ public class BurningDebuff : DamageOverTimeDebuff
 
         // Preloads 100 flames, since one flame spawns every flamePeriod and each lives for its own
         // lifetime.
-        flamePrefab.EnsurePreloaded(pool, 100);
+        flamePrefab.EnsurePreloaded(pool, GameConstants.VeryLargePreloadAmount);
     }
 
     protected override void Initialize()
@@ -56,7 +56,7 @@ public class BurningDebuff : DamageOverTimeDebuff
 
             // Deep water puts out the fire, but through the delayed removal, so the flames that
             // exist can fade.
-            if (_target.GetSubmersion() > 0.75f)
+            if (_target.GetSubmersion() > PhysicsConstants.SubmersionLimit_Burning)
             {
                 Remove(RemoveReasonEnum.Destroyed);
                 return;

@@ -139,14 +139,14 @@ public class CameraManager
 	private void CalculateMultipliers()
 	{
 		// Get game area given the resolution and how much should fit in it.
-		Vector2 gameArea = SpaceConstants.NativeResolution * 0.1f * 0.5f;
+		Vector2 gameArea = SpaceConstants.NativeResolution * SpaceConstants.UnitsPerPixel * 0.5f;
 
 		// Game area in pixels. Divide by 2 to make game area equal to a quadrant of the resolution.
 		Vector2 gameAreaPixels = ( 0.5f * SystemUtils.GetResolution() ) / gameArea;
 
 		// Both multipliers come from the same value and are clamped to at least 1, so tiny
 		// resolutions still render at 1x instead of 0x.
-		float multiplier = Mathf.Min( gameAreaPixels.x, gameAreaPixels.y ) / 10f;
+		float multiplier = Mathf.Min( gameAreaPixels.x, gameAreaPixels.y ) / SpaceConstants.PixelsPerUnit;
 
 		// Calculate the optimal world multiplier given how much we want to fit.
 		_worldMultiplier = Mathf.RoundToInt( multiplier );
@@ -155,7 +155,7 @@ public class CameraManager
 		_guiMultiplier = Mathf.Max( 1, _guiMultiplier );
 
 		// Calculate the new ortho size based on the world multiplier.
-		int worldPixelsOnScreen = 10 * _worldMultiplier;
+		int worldPixelsOnScreen = SpaceConstants.PixelsPerUnit * _worldMultiplier;
 		// Screen.height / worldPixelsOnScreen is integer division, so the ortho size snaps to
 		// whole units; e.g. height 1080 at multiplier 4 gives 1080 / 40 = 27, so the size is 13.5.
 		_orthoSize = ( Screen.height / worldPixelsOnScreen ) * 0.5f;
@@ -169,7 +169,7 @@ public class CameraManager
 	private void UpdateCameraBounds()
 	{
 		// World size of the screen at the current multiplier.
-		Vector3 cameraSize = ( SystemUtils.GetResolution() * 0.1f ) / _worldMultiplier;
+		Vector3 cameraSize = ( SystemUtils.GetResolution() * SpaceConstants.UnitsPerPixel ) / _worldMultiplier;
 		// Infinite depth means Contains checks ignore z.
 		cameraSize.z = float.MaxValue;
 
@@ -230,16 +230,16 @@ public class CameraManager
 	{
 		// Shake decays by 5% per frame and snaps to zero below 0.05, so it stops in a finite time.
 		// Being per frame, the decay rate depends on frame rate.
-		_menuScreenShake *= 0.95f;
-		if ( _menuScreenShake < 0.05f )
+		_menuScreenShake *= ScreenShakeConstants.ScreenShakeDampingFactor;
+		if ( _menuScreenShake < ScreenShakeConstants.MinScreenShake )
 		{
 			_menuScreenShake = 0;
 		}
 		if ( Time.timeScale > 0 )
 		{
 			// Only apply screen shake if the game is not paused.
-			_screenShake *= 0.95f;
-			if ( _screenShake < 0.05f )
+			_screenShake *= ScreenShakeConstants.ScreenShakeDampingFactor;
+			if ( _screenShake < ScreenShakeConstants.MinScreenShake )
 			{
 				_screenShake = 0;
 			}

@@ -145,7 +145,7 @@ public abstract class CameraTracking : SafeBehaviour
     {
         // The sentinels are large finite values that any real position replaces on the first
         // comparison.
-        Vector2 min = new Vector2(5.368709e+08f, 5.368709e+08f);
+        Vector2 min = SpaceConstants.VeryFarAway;
         Vector2 max = -min;
 
         for (int i = 0; i < _trackPositions.Count; i++)

@@ -315,14 +315,14 @@ public class AIGun : BaseGun, IAttackTokenRequester
                 switch (state)
                 {
                     case GunStateEnum.Charging:
-                        _animator.SetTrigger("Charge");
+                        _animator.SetTrigger(AnimatorConstants.Charge);
                         break;
                     case GunStateEnum.Shooting:
-                        _animator.SetTrigger("Shoot");
+                        _animator.SetTrigger(AnimatorConstants.Shoot);
                         break;
                     case GunStateEnum.Disabled:
                     case GunStateEnum.Cooldown:
-                        _animator.SetTrigger("Cooldown");
+                        _animator.SetTrigger(AnimatorConstants.Cooldown);
                         break;
                 }
             }

@@ -70,7 +70,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 		_movementBounds.extents = _movementBounds.extents.Cap(Vector3.zero, Vector3.positiveInfinity);
 
 		// Needs a non-zero max X velocity because the speed ratio divides by it.
-		_hasSpeedRatioParameter = maxVelocity.x != 0f && _animator.HasAnimationParameter("X Speed Ratio");
+		_hasSpeedRatioParameter = maxVelocity.x != 0f && _animator.HasAnimationParameter(AnimatorConstants.XSpeedRatio);
 	}
 
 	public bool DoPhysicsUpdate() {
@@ -222,7 +222,7 @@ public class AIMovement : SafeBehaviour, IActorControlComponent {
 				// We want acceleration forward to be a positive ratio; acceleration away from where the AI is facing is negative.
 				float speedRatio = _rigidbody.velocity.x / GetMaxVelocity().x;
 				speedRatio = speedRatio.FlipIfNeeded(!_form.IsFacingRight());
-				_animator.SetFloat("X Speed Ratio", speedRatio);
+				_animator.SetFloat(AnimatorConstants.XSpeedRatio, speedRatio);
 			}
 		}
 	}

@@ -169,7 +169,7 @@ public class ActionDeliveryCapsule : PlayerOwnedItem, IDamageSource, IVisible
         hitbox.SetGameObjectActive(false);
 
         Animator animator = this.GetComponent<Animator>();
-        animator.SetTrigger("Landed");
+        animator.SetTrigger(AnimatorConstants.Landed);
 
         // Gives the landing animation one second before the doors are considered.
         yield return new WaitForSeconds(1f);
@@ -179,7 +179,7 @@ public class ActionDeliveryCapsule : PlayerOwnedItem, IDamageSource, IVisible
         if (!_playerDead)
         {
             _audio.Play(doorsSound, gameObject, false, false, 1f, true);
-            animator.SetTrigger("Open");
+            animator.SetTrigger(AnimatorConstants.Open);
 
             yield return new WaitForSeconds(0.3f);
 

@@ -21,7 +21,7 @@ public class AnimMovementMonitor : SafeBehaviour
         bool moving = _position != transform.position;
         if (moving != _moving)
         {
-            _animator.SetBool("Move", moving);
+            _animator.SetBool(AnimatorConstants.Move, moving);
             _moving = moving;
         }
         _position = transform.position;

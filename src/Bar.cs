@@ -62,7 +62,7 @@ public class Bar : BaseDisplay
 
     public void AnimateAsFull(bool full)
     {
-        _animator.SetBool("Full", full);
+        _animator.SetBool(AnimatorConstants.Full, full);
     }
 
     public override Vector2 GetSize()

@@ -94,9 +94,9 @@ public abstract class BaseActor : HitStopObject, IVisible
 	protected virtual void Start()
 	{
 		// Parameters are probed once so the setters below can skip animators that lack them.
-		_hasShootAnimParam = _animator.HasAnimationParameter("Shoot");
-		_hasXSpeedAnimParam = _animator.HasAnimationParameter("X Speed");
-		_hasYSpeedAnimParam = _animator.HasAnimationParameter("Y Speed");
+		_hasShootAnimParam = _animator.HasAnimationParameter(AnimatorConstants.Shoot);
+		_hasXSpeedAnimParam = _animator.HasAnimationParameter(AnimatorConstants.XSpeed);
+		_hasYSpeedAnimParam = _animator.HasAnimationParameter(AnimatorConstants.YSpeed);
 	}
 
 	public virtual void RefreshSpriteRenderers()
@@ -321,7 +321,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 	{
 		if (_hasShootAnimParam)
 		{
-			_animator.SetTrigger("Shoot");
+			_animator.SetTrigger(AnimatorConstants.Shoot);
 		}
 	}
 
@@ -353,7 +353,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 
 	public virtual void SetMoving(bool moving)
 	{
-		_animator.SetBool("Move", moving);
+		_animator.SetBool(AnimatorConstants.Move, moving);
 	}
 
 	public void SetAnimatorVelocity(Vector2 velocity)
@@ -367,7 +367,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 		if (_hasXSpeedAnimParam)
 		{
 			// X speed is mirrored when facing left, so the animator sees speed relative to facing.
-			_animator.SetFloat("X Speed", x.FlipIfNeeded(!IsFacingRight()));
+			_animator.SetFloat(AnimatorConstants.XSpeed, x.FlipIfNeeded(!IsFacingRight()));
 		}
 	}
 
@@ -375,7 +375,7 @@ public abstract class BaseActor : HitStopObject, IVisible
 	{
 		if (_hasYSpeedAnimParam)
 		{
-			_animator.SetFloat("Y Speed", y);
+			_animator.SetFloat(AnimatorConstants.YSpeed, y);
 		}
 	}
 

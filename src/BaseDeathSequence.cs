@@ -13,7 +13,7 @@ public abstract class BaseDeathSequence : Preloadable, IPoppable
 	{
 		base.Initialize();
 		_animator = GetComponent<Animator>(false);
-		_hasDeathAnimParam = _animator != null && _animator.HasAnimationParameter("Death");
+		_hasDeathAnimParam = _animator != null && _animator.HasAnimationParameter(AnimatorConstants.Death);
 		_originalRotation = base.transform.GetRotation();
 	}
 
@@ -26,7 +26,7 @@ public abstract class BaseDeathSequence : Preloadable, IPoppable
 			base.transform.SetClampedRotation(_originalRotation);
 			if (_hasDeathAnimParam)
 			{
-				_animator.SetBool("Death", value: false);
+				_animator.SetBool(AnimatorConstants.Death, value: false);
 			}
 		}
 	}
@@ -40,7 +40,7 @@ public abstract class BaseDeathSequence : Preloadable, IPoppable
 	{
 		if (_hasDeathAnimParam)
 		{
-			_animator.SetBool("Death", value: true);
+			_animator.SetBool(AnimatorConstants.Death, value: true);
 		}
 	}
 

@@ -55,7 +55,7 @@ public class Boomerang : HomingBullet
 
     protected void Start()
     {
-        _hasReturningParam = _animator != null && _animator.HasAnimationParameter("Returning");
+        _hasReturningParam = _animator != null && _animator.HasAnimationParameter(AnimatorConstants.Returning);
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ public class Boomerang : HomingBullet
         _state = state;
         if (_hasReturningParam)
         {
-            _animator.SetBool("Returning", state == BoomerangStateEnum.Returning);
+            _animator.SetBool(AnimatorConstants.Returning, state == BoomerangStateEnum.Returning);
         }
     }
 

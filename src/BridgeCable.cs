@@ -38,6 +38,6 @@ public class BridgeCable : SafeBehaviour
 
     public void Snap()
     {
-        _animator.SetTrigger("Death");
+        _animator.SetTrigger(AnimatorConstants.Death);
     }
 }

@@ -125,8 +125,8 @@ public class CanvasManager : BaseManager
 	private CanvasScaler _scaler;
 	private Canvas _mainCanvas;
 
-	// Queue for storing ui flags
-	private Stack<UIFlags> _uiFlagsQueue = new Stack<UIFlags>();
+	// Stack for storing ui flags
+	private Stack<UIFlags> _uiFlagsStack = new Stack<UIFlags>();
 
 	// Current ui flags
 	private UIFlags _uiFlags;
@@ -638,7 +638,7 @@ public class CanvasManager : BaseManager
 	// Push current UI settings to the stack
 	public void PushUIShowState()
 	{
-		_uiFlagsQueue.Push(_uiFlags);
+		_uiFlagsStack.Push(_uiFlags);
 		// The UI flags stay null until ShowUI(params) or PopUIShowState sets them, and ShowUI()
 		// would throw while they are null. Every push must be matched by a pop, because Pop throws
 		// on an empty stack.
@@ -648,7 +648,7 @@ public class CanvasManager : BaseManager
 	// Pop and restore previous UI settings
 	public void PopUIShowState()
 	{
-		_uiFlags = _uiFlagsQueue.Pop();
+		_uiFlags = _uiFlagsStack.Pop();
 		ShowUI();
 	}
 

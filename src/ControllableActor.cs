@@ -24,14 +24,14 @@ public abstract class ControllableActor : GroundableActor
 		{
 			return;
 		}
-		bool flag = false;
+		bool handled = false;
 		// Stops at the first component whose update returns true, or once the actor goes inactive.
-		for (int i = 0; i < _controls.Count && !flag && this.IsActive(); i++)
+		for (int i = 0; i < _controls.Count && !handled && this.IsActive(); i++)
 		{
 			IActorControlComponent actorControlComponent = _controls[i];
 			if (actorControlComponent.IsInitialized())
 			{
-				flag = actorControlComponent.DoPhysicsUpdate();
+				handled = actorControlComponent.DoPhysicsUpdate();
 			}
 		}
 	}

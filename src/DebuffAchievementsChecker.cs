@@ -53,8 +53,8 @@ public class DebuffAchievementsChecker : BaseAchievementsChecker
 		//
 		if(!IsUnlocked(AchievementEnum.Isis_SetBuildingsOnFire) && debuff is BurningDebuff && target is WeakPoint)
 		{
-			var victimEntity = debuff.GetRootEntity() as PlayerEntity;
-			if(victimEntity != null && victimEntity.GetCalsatiaType() == CalsatiaType.Isis &&
+			var sourcePlayer = debuff.GetRootEntity() as PlayerEntity;
+			if(sourcePlayer != null && sourcePlayer.GetCalsatiaType() == CalsatiaType.Isis &&
 				Managers.Debuff.GetDebuffedBuildings(DebuffType.Burning).Count >= Isis_SimultaneousBuildingsOnFire)
 			{
 				OnAchievement(AchievementEnum.Isis_SetBuildingsOnFire);
@@ -72,8 +72,8 @@ public class DebuffAchievementsChecker : BaseAchievementsChecker
 		//
 		if(!IsUnlocked(AchievementEnum.Ogmios_PoisonEnemies) && debuff is PoisonDebuff)
 		{
-			var victimEntity = debuff.GetRootEntity() as PlayerEntity;
-			if(victimEntity != null && victimEntity.GetCalsatiaType() == CalsatiaType.Ogmios &&
+			var sourcePlayer = debuff.GetRootEntity() as PlayerEntity;
+			if(sourcePlayer != null && sourcePlayer.GetCalsatiaType() == CalsatiaType.Ogmios &&
 				Managers.Debuff.CountDebuffedTargets(DebuffType.Poison, FactionEnum.Enemies) >= Ogmios_SimultaneousPoisonedEnemies)
 			{
 				OnAchievement(AchievementEnum.Ogmios_PoisonEnemies);

@@ -108,7 +108,7 @@ public class DebugManager : BaseManager {
 	private static readonly ActualDamage DebugExplosionDamage = new ActualDamage(100, AttackRangeType.Explosion);
 
 
-	private DebugHotkeysHandler _debugActionsHandler = null;
+	private DebugHotkeysHandler _debugHotkeysHandler = null;
 
 
 	private GameState _gameState = null;
@@ -163,7 +163,7 @@ public class DebugManager : BaseManager {
 		_debugMenu = _canvasManager.CreateUI<DebugMenu>(UILayerEnum.Menu, debugMenuPrefab, false, true);
 
 		if (AreDebugHotkeysEnabled()) {
-			_debugActionsHandler = new DebugHotkeysHandler();
+			_debugHotkeysHandler = new DebugHotkeysHandler();
 		}
 
 		// Runs after _debugState is assigned, because InitializeDebugState writes into it.
@@ -203,8 +203,8 @@ public class DebugManager : BaseManager {
 
 
 	private void Update() {
-		if (_debugActionsHandler != null) {
-			_debugActionsHandler.ProcessHotkeys();
+		if (_debugHotkeysHandler != null) {
+			_debugHotkeysHandler.ProcessHotkeys();
 		}
 	}
 
@@ -346,18 +346,18 @@ public class DebugManager : BaseManager {
 		var playerState = new PlayerState();
 		playerState.playerSlot = playerSlot;
 
-		var pap = preinitializedPlayers[playerSlot];
+		var preinitializedPlayer = preinitializedPlayers[playerSlot];
 		// An entry left at Unknown falls back to Ogmios.
-		playerState.SetPlayerType(pap.calsatia == CalsatiaType.Unknown ? CalsatiaType.Ogmios : pap.calsatia, PilotType.AlienHumanoid);
+		playerState.SetPlayerType(preinitializedPlayer.calsatia == CalsatiaType.Unknown ? CalsatiaType.Ogmios : preinitializedPlayer.calsatia, PilotType.AlienHumanoid);
 		playerState.lastCalsatiaType = playerState.calsatiaType;
-		playerState.inputMethod = pap.inputMethod;
+		playerState.inputMethod = preinitializedPlayer.inputMethod;
 		if (playerState.inputMethod == InputMethodEnum.None) {
 			if (GetFlag(DebugFlagEnum.PuppeteerMode)) {
 				// In puppeteer mode the player copies the input of the highest slot in use, so one
 				// device drives several players.
-				int highestExistingPlayerState = _gameState.GetHighestPlayerSlotInUse();
-				if (highestExistingPlayerState >= 0) {
-					playerState.inputMethod = _gameState.GetPlayerState(highestExistingPlayerState).inputMethod;
+				int highestSlotInUse = _gameState.GetHighestPlayerSlotInUse();
+				if (highestSlotInUse >= 0) {
+					playerState.inputMethod = _gameState.GetPlayerState(highestSlotInUse).inputMethod;
 				}
 			} else {
 				playerState.inputMethod = InputMethodEnum.Keyboard;
@@ -374,19 +374,19 @@ public class DebugManager : BaseManager {
 			}
 		}
 
-		playerState.isPilot = pap.isPilot;
-		playerState.paletteIndex = pap.paletteIndex;
+		playerState.isPilot = preinitializedPlayer.isPilot;
+		playerState.paletteIndex = preinitializedPlayer.paletteIndex;
 		playerState.deliverViaCapsule = false;
 
 		// Initialization runs before hearts and health are set, so GetMaxHealth sees the
 		// initialized state. For example, a max of 6 with 2 missing gives 4.
 		playerState.EnsureInitialized();
-		playerState.extraHearts = pap.extraHearts;
-		playerState.startingForm = pap.startingForm;
-		if (pap.isDead) {
+		playerState.extraHearts = preinitializedPlayer.extraHearts;
+		playerState.startingForm = preinitializedPlayer.startingForm;
+		if (preinitializedPlayer.isDead) {
 			playerState.SetHealth(0);
 		} else {
-			playerState.SetHealth(playerState.GetMaxHealth() - pap.missingHealth);
+			playerState.SetHealth(playerState.GetMaxHealth() - preinitializedPlayer.missingHealth);
 		}
 
 		playerState.Initialize(SpawnCauseEnum.Player_DebugPreinitialized);

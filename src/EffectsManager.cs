@@ -85,10 +85,10 @@ public class EffectsManager : BaseManager {
 
 
 	public void GuardEffect(Vector2 position, bool facingRight) {
-		var hitEffect = _pool.PopFromPool(guardEffectPrefab, null, true, true);
-		if (hitEffect != null) {
-			hitEffect.Init(position);
-			hitEffect.SetFacingRight(facingRight);
+		var guardEffect = _pool.PopFromPool(guardEffectPrefab, null, true, true);
+		if (guardEffect != null) {
+			guardEffect.Init(position);
+			guardEffect.SetFacingRight(facingRight);
 		}
 	}
 

@@ -99,12 +99,12 @@ public class EnemySelector  {
             mobilityWeight = 3.0f;
         }
 
-        float budget = enemy.value;
+        float enemyValue = enemy.value;
         // The +2 keeps the divisor positive when min and max tier are equal, which gives 1/2.
         float tierWeight = 1.0f / (2 + maxTier - minTier);
         float variantWeight = 1.0f / _enemySpawnManager.GetVariantCount(enemy.entityEnum, enemy.isElite);
 
-        return budget * variantWeight * mobilityWeight * tierWeight;
+        return enemyValue * variantWeight * mobilityWeight * tierWeight;
     }
 
     public List<EnemyEntity> GetValidEnemies() {

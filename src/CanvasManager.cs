@@ -629,9 +629,7 @@ public class CanvasManager : BaseManager
 	// Set UI flags
 	public void ShowUI(params UIDisplayEnum[] showDisplays)
 	{
-		var flags = new UIFlags(showDisplays);
-		
-		_uiFlags = flags;
+		_uiFlags = new UIFlags(showDisplays);
 		ShowUI();
 	}
 

@@ -16,7 +16,6 @@ public class ControllerColoredImage : SafeBehaviour
     {
         // The colour follows the input method that last pressed accept, and it is read each time
         // the object is enabled.
-        Color currentColor = Managers.Input.GetAllInputs().GetInput(Managers.Input.GetLastAcceptInputMethod()).GetControllerColor(controllerSubIndex);
-        image.color = currentColor;
+        image.color = Managers.Input.GetAllInputs().GetInput(Managers.Input.GetLastAcceptInputMethod()).GetControllerColor(controllerSubIndex);
     }
 }

@@ -219,7 +219,7 @@ public class CanvasManager : BaseManager
 	private void EnsurePlayerUICount(int playerUICount)
 	{
 		// Always have one extra player ui object to prevent flickering when free play is toggled
-		if (playerUICount < 4)
+		if (playerUICount < GameConstants.MaxPlayers)
 		{
 			++playerUICount;
 		}

@@ -92,7 +92,7 @@ public class CrumbleDeathSequence : BaseDeathSequence {
       // Skipped while paused, so the shake, haptics and wobble stop while the sinking stays
       // frozen.
       if (Time.timeScale > 0f) {
-        _cameraManager.ScreenShake(CrumbleWobbleAmplitude, GetPosition());
+        _cameraManager.ScreenShake(ScreenShakeConstants.CrumbleScreenShake, GetPosition());
         _hapticsManager.OnBuildingCrumbling(GetPosition());
         _spawnable.SetPosition(new Vector2(
             _basePosition.x + Mathf.Sin(Time.time * CrumbleWobbleSpeed) * CrumbleWobbleAmplitude,

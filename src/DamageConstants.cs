@@ -23,10 +23,10 @@ public static class DamageConstants
 	public static Damage LargeExplosionDamage = new Damage(40, AttackRangeType.Explosion);
 
 	/// <summary>
-	/// Same value as GameConstants.BigNumber, so it exceeds any health pool and always yields the
-	/// Destroyed effect.
+	/// Uses GameConstants.BigNumber, so it exceeds any health pool and always yields the Destroyed
+	/// effect.
 	/// </summary>
-	public static Damage LethalDamage = new Damage(536870911, AttackRangeType.Explosion);
+	public static Damage LethalDamage = new Damage(GameConstants.BigNumber, AttackRangeType.Explosion);
 
 	public static Damage DamageToEnemiesOnContinue = new Damage(50, AttackRangeType.Unknown);
 
@@ -102,16 +102,14 @@ public static class DamageConstants
 	public static readonly FloatConverter KillingBlowStrengthConverter = new FloatConverter(1.3f, 0f, 0.5f, float.MaxValue);
 
 	/// <summary>
-	/// Must match the knockback threshold in DamageResult.CalculateKnockback, which uses the
-	/// literal 0.25.
+	/// The knockback threshold used by DamageResult.CalculateKnockback.
 	/// </summary>
 	public const float MinAttackStrengthForKnockback = 0.25f;
 
 	public static readonly FloatConverter KnockbackToHitStun = new FloatConverter(0.05f, 0f, 0f, 0.8f);
 
 	/// <summary>
-	/// Must match the defender hit stop threshold in DamageResult.CalculateHitStop, which uses the
-	/// literal 0.1.
+	/// The defender hit stop threshold used by DamageResult.CalculateHitStop.
 	/// </summary>
 	public const float MinAttackStrengthForRangedHitStop = 0.1f;
 

@@ -68,7 +68,7 @@ public class DamageResult
 			attackerHitStop = false;
 			// Ranged hits never stop the attacker. The defender stops only when strength is above
 			// 0.1.
-			defenderHitStop = attackStrength > 0.1f;
+			defenderHitStop = attackStrength > DamageConstants.MinAttackStrengthForRangedHitStop;
 			break;
 		}
 	}
@@ -77,7 +77,7 @@ public class DamageResult
 	{
 		Vector2 vector = Vector2.zero;
 		float attackStrength = target.GetAttackStrength(uncappedDamageAmount, VulnerabilityType.Knockback);
-		if (attackStrength > 0.25f)
+		if (attackStrength > DamageConstants.MinAttackStrengthForKnockback)
 		{
 			vector = PhysicsConstants.MaxKnockback * attackStrength;
 		}

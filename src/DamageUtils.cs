@@ -128,7 +128,7 @@ public static class DamageUtils
 
     public static void DebugHurt(IDamageable target)
     {
-        ActualDamage damage = new ActualDamage(40, AttackRangeType.Explosion);
+        ActualDamage damage = new ActualDamage(DamageConstants.DebugHotkeyDamage, AttackRangeType.Explosion);
         FactionHurt(FactionEnum.Environment, target, damage, Vector2.left);
     }
 

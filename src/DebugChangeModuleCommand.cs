@@ -58,8 +58,8 @@ public abstract class DebugChangeModuleCommand : CycleCommand
 	private void ReplaceModules(PlayerState playerState, ModulesState moduleFormState)
 	{
 		// Reset modules
-		for (int i = 0; i < 2; i++) moduleFormState.activeModules[i].SetModule(ModuleEnum.None, 0);
-		for (int i = 0; i < 3; i++) moduleFormState.passiveModules[i].SetModule(ModuleEnum.None, 0);
+		for (int i = 0; i < GameConstants.MaxActiveModules; i++) moduleFormState.activeModules[i].SetModule(ModuleEnum.None, 0);
+		for (int i = 0; i < GameConstants.MaxPassiveModules; i++) moduleFormState.passiveModules[i].SetModule(ModuleEnum.None, 0);
 
 		// Slots are set before the modules are rebuilt, so each player form recreates from the new
 		// state.

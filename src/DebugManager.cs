@@ -73,10 +73,10 @@ public class DebugManager : BaseManager {
 
 
 	[Header("Modules")]
-	[SerializeField] private ModuleEnum[] humanoidActiveModules = new ModuleEnum[2];
-	[SerializeField] private ModuleEnum[] beastActiveModules = new ModuleEnum[2];
-	[SerializeField] private ModuleEnum[] humanoidPassiveModules = new ModuleEnum[3];
-	[SerializeField] private ModuleEnum[] beastPassiveModules = new ModuleEnum[3];
+	[SerializeField] private ModuleEnum[] humanoidActiveModules = new ModuleEnum[GameConstants.MaxActiveModules];
+	[SerializeField] private ModuleEnum[] beastActiveModules = new ModuleEnum[GameConstants.MaxActiveModules];
+	[SerializeField] private ModuleEnum[] humanoidPassiveModules = new ModuleEnum[GameConstants.MaxPassiveModules];
+	[SerializeField] private ModuleEnum[] beastPassiveModules = new ModuleEnum[GameConstants.MaxPassiveModules];
 
 
 	[Header("Hazards")]
@@ -92,7 +92,7 @@ public class DebugManager : BaseManager {
 
 
 	[Header("Free Modules")]
-	[SerializeField] private ModuleEnum[] overrideFreeModules = new ModuleEnum[3];
+	[SerializeField] private ModuleEnum[] overrideFreeModules = new ModuleEnum[GameConstants.FreeModuleChoices];
 
 
 	[Header("Prefabs")]
@@ -504,7 +504,7 @@ public class DebugManager : BaseManager {
 				adjustedHealth = 1;
 			} else if (GetFlag(DebugFlagEnum.EnemiesHaveInfiniteHealth)) {
 				// Large but well below int.MaxValue, so adding to it cannot overflow.
-				adjustedHealth = 536870911;
+				adjustedHealth = GameConstants.BigNumber;
 			}
 		}
 

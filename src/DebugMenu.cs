@@ -147,7 +147,7 @@ public class DebugMenu : ScrollingMenu
                 _debugManager.InitializeDebugState();
                 break;
             case DebugCommandEnum.UnlockAllShortcuts:
-                Managers.Save.SetLastShortcutDebug(6);
+                Managers.Save.SetLastShortcutDebug(GameConstants.LastWorldTier);
                 Managers.Save.WriteSaveGame();
                 break;
             case DebugCommandEnum.UnlockAllAchievements:

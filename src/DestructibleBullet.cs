@@ -134,7 +134,7 @@ public class DestructibleBullet : Bullet, IDamageable {
 			Vector2 newVelocity = -GetVelocity();
 			// Keeps a reflected bullet at least 20 units per second fast even if it was nearly
 			// stopped.
-			newVelocity = DirectionUtils.ClampMinMagnitude(newVelocity, 20f);
+			newVelocity = DirectionUtils.ClampMinMagnitude(newVelocity, PhysicsConstants.MinReflectedProjectileSpeed);
 			SetVelocity(newVelocity, HitStopInteractionEnum.ApplyAfterHitStop);
 		}
 	}

@@ -5,7 +5,7 @@ public class DrowningDebuff : DamageOverTimeDebuff
 {
     protected override void UpdateDebuff()
     {
-        if (_target.GetSubmersion() < 0.95f)
+        if (_target.GetSubmersion() < PhysicsConstants.SubmersionLimit_Lethal)
         {
             Remove(RemoveReasonEnum.Destroyed);
         }

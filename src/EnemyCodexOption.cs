@@ -207,7 +207,7 @@ public class EnemyCodexOption : IconOption
             {
                 // Pulses the outline through SetEliteAura while the entry is highlighted. The
                 // handle is kept so deselection can stop it.
-                _eliteAuraCoroutine = StartCoroutine(TimeUtils.SawCoroutine(SetEliteAura, 0.5f, true, 0.1f));
+                _eliteAuraCoroutine = StartCoroutine(TimeUtils.SawCoroutine(SetEliteAura, EliteConstants.AuraPeriod, true, 0.1f));
             }
         }
         else StopAnimation();
@@ -345,7 +345,7 @@ public class EnemyCodexOption : IconOption
     {
         // Intensity from 0 to 1 maps the outline width from 1 to 3 pixels, rounded. For example,
         // 0.5 gives 2. The colour follows the same intensity.
-        GetMaterial().SetOutline(_preferencesManager.GetWarningColor(intensity), Mathf.RoundToInt(Mathf.Lerp(1, 3, intensity)), 1f);
+        GetMaterial().SetOutline(_preferencesManager.GetWarningColor(intensity), Mathf.RoundToInt(Mathf.Lerp(EliteConstants.MinAuraWidth, EliteConstants.MaxAuraWidth, intensity)), 1f);
     }
     #endregion
 

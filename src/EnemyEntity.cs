@@ -78,7 +78,7 @@ public class EnemyEntity : AIEntity, IObjective {
         
         if (isElite) {
             // Elite outline pulses via a 0.5 second saw wave.
-            StartCoroutine(TimeUtils.SawCoroutine((float intensity) => SetEliteAuraIntensity(intensity), 0.5f, true));
+            StartCoroutine(TimeUtils.SawCoroutine((float intensity) => SetEliteAuraIntensity(intensity), EliteConstants.AuraPeriod, true));
         }
     }
     
@@ -103,7 +103,7 @@ public class EnemyEntity : AIEntity, IObjective {
     private void SetEliteAuraIntensity(float intensity) {
         Color color = _preferencesManager.GetWarningColor(intensity);
         // Intensity 0 to 1 maps to outline width 1 to 3; 0.5 gives 2.
-        int outlineWidth = Mathf.RoundToInt(Mathf.Lerp(1, 3, intensity));
+        int outlineWidth = Mathf.RoundToInt(Mathf.Lerp(EliteConstants.MinAuraWidth, EliteConstants.MaxAuraWidth, intensity));
         GetActiveForm().SetOutline(color, outlineWidth);
     }
     
@@ -189,7 +189,7 @@ public class EnemyEntity : AIEntity, IObjective {
 
     public override void AdjustOutgoingDamage(ActualDamage damage, IDamageable target) {
         if (isElite) {
-            damage.Amplify(1.5f);
+            damage.Amplify(EliteConstants.EliteDamageMultiplier);
         }
     }
     
@@ -233,10 +233,10 @@ public class EnemyEntity : AIEntity, IObjective {
         if (IsElite()) {
             // Elites appear three tiers later; tier 2 becomes 5, and tier 5 becomes 8, capped to
             // 6.
-            adjustedTier += 3;
+            adjustedTier += EliteConstants.EliteWorldTierOffset;
         }
         
-        adjustedTier = adjustedTier.Cap(1, 6);
+        adjustedTier = adjustedTier.Cap(1, GameConstants.LastWorldTier);
         return adjustedTier;
     }
     

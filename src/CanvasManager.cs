@@ -162,7 +162,7 @@ public class CanvasManager : BaseManager
 			_canvasses.Add(canvas.layer, canvas);
 		}
 
-		Managers.Pool.Preload(redirectOptionPrefab, 50);
+		Managers.Pool.Preload(redirectOptionPrefab, GameConstants.LargePreloadAmount);
 
 		fullScreenFilter.color = Colors.Transparent;
 	}

@@ -28,7 +28,7 @@ public class Chain : PoolObject, IProjectile
         base.Preload(pool, instances);
         _defaultMaterial = linkPrefab.GetComponent<SpriteRenderer>().sharedMaterial;
         // Reserves 200 links up front, well above the default maxLinks of 50.
-        linkPrefab.EnsurePreloaded(pool, 200);
+        linkPrefab.EnsurePreloaded(pool, GameConstants.ExtraLargePreloadAmount);
     }
 
     public void Connect(IAttachable start, IAttachable end)

@@ -39,7 +39,7 @@ public class Damage
 		for (int i = 0; i < debuffPrefabs.Length; i++)
 		{
 			// Preloads 50 instances of each debuff prefab.
-			debuffPrefabs[i].EnsurePreloaded(pool, 50);
+			debuffPrefabs[i].EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
 		}
 	}
 

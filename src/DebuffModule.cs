@@ -9,7 +9,7 @@ public class DebuffModule : PassiveModule {
     protected override void Preload(PoolManager pool, int instances = -1) {
         base.Preload(pool, instances);
 
-        debuffPrefab.EnsurePreloaded(pool, 50);
+        debuffPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
     }
 
     /// <summary>

@@ -53,13 +53,13 @@ public class EffectsManager : BaseManager {
 		landingExplosionVsActorsPrefab.EnsurePreloaded(_pool);
 		landingExplosionVsStructuresPrefab.EnsurePreloaded(_pool);
 		impactExplosionPrefab.EnsurePreloaded(_pool);
-		debrisPrefab.EnsurePreloaded(_pool, 50);
-		hitEffectPrefab.EnsurePreloaded(_pool, 50);
+		debrisPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
+		hitEffectPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
 		guardEffectPrefab.EnsurePreloaded(_pool);
-		actorShadowPrefab.EnsurePreloaded(_pool, 50);
-		structureShadowPrefab.EnsurePreloaded(_pool, 50);
-		spriteShadowPrefab.EnsurePreloaded(_pool, 50);
-		damageNumberPrefab.EnsurePreloaded(_pool, 50);
+		actorShadowPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
+		structureShadowPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
+		spriteShadowPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
+		damageNumberPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
 		afterimagePrefab.EnsurePreloaded(_pool);
 		jumpThrusterFirePrefab.EnsurePreloaded(_pool);
 	}

@@ -34,7 +34,7 @@ public class ElectricitySprite : PoolObject
 		base.Preload(pool, instances);
 		// Segments are popped from the pool one per frame, so 50 are preloaded to avoid creating
 		// them mid-effect.
-		segmentPrefab.EnsurePreloaded(pool, 50);
+		segmentPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
 	}
 
 	protected override void Initialize () {

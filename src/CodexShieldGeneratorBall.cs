@@ -43,7 +43,7 @@ public class CodexShieldGeneratorBall : PoolObject {
 	private IEnumerator ShootCoroutine() {
 		_lightnings.Clear();
 		
-		_animator.SetTrigger("Shoot");
+		_animator.SetTrigger(AnimatorConstants.Shoot);
 		// Realtime waits keep the volley going while time is scaled down or paused.
 		yield return new WaitForSecondsRealtime(preShootDelay);
 
@@ -79,6 +79,6 @@ public class CodexShieldGeneratorBall : PoolObject {
 		}
 		_lightnings.Clear();
 
-		_animator.SetTrigger("Cooldown");
+		_animator.SetTrigger(AnimatorConstants.Cooldown);
 	}
 }

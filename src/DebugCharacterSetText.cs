@@ -80,10 +80,10 @@ public class DebugCharacterSetText : PoolObject
 			// 0: key or button symbol
 			// 1: nbsp
 			// 2: symbol name
-			// 3: copyright symbol
+			// 3: post-button space
 			// 4: display name
 			"\n- ({0}{1}[{2}]{3}) {4}",
-			key? "¥" : "¡", "\u00A0", symbol, "©", name);
+			key? CharConstants.Key : CharConstants.Button, CharConstants.NoBreakSpace, symbol, CharConstants.PostButtonSpace, name);
 	}
 
 	private void Test2()

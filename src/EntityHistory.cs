@@ -41,10 +41,10 @@ public class EntityHistory
 			EntitySnapshot entitySnapshot = snapshot;
 			EffectsManager effectsManager = this._effectsManager;
 			SpriteRenderer referenceRenderer = entityRenderer;
-			int num = ordinal;
-			ordinal = num + 1;
+			int currentOrdinal = ordinal;
+			ordinal = currentOrdinal + 1;
 			// Each afterimage gets a z offset one lower than the last, so older ones sort behind.
-			entitySnapshot.RestoreSnapshot(effectsManager, referenceRenderer, -num);
+			entitySnapshot.RestoreSnapshot(effectsManager, referenceRenderer, -currentOrdinal);
 			yield return new WaitForSeconds(0.016666668f);
 			this._currentSnapshotIndex = (this._currentSnapshotIndex - 1).Loop(100);
 		}
@@ -68,9 +68,9 @@ public class EntityHistory
 		EntitySnapshot entitySnapshot = null;
 		// The count back is capped to 1 to 99 so it stays inside the ring; 0.35 s asks for 3 back
 		// and searches toward newer ones, returning null if all are invalid.
-		for (int num = ((int)(howFarBack / 0.1f)).Cap(1, 99); num >= 0; num--)
+		for (int stepsBack = ((int)(howFarBack / 0.1f)).Cap(1, 99); stepsBack >= 0; stepsBack--)
 		{
-			EntitySnapshot pastSnapshot = this.GetPastSnapshot(num);
+			EntitySnapshot pastSnapshot = this.GetPastSnapshot(stepsBack);
 			if (pastSnapshot.valid)
 			{
 				entitySnapshot = pastSnapshot;
@@ -82,10 +82,10 @@ public class EntityHistory
 
 	public EntitySnapshot GetPastSnapshot(int numSnapshotsBack)
 	{
-		int num = this._currentSnapshotIndex - numSnapshotsBack;
+		int index = this._currentSnapshotIndex - numSnapshotsBack;
 		// Loop wraps the index so negative results reach the end of the ring.
-		num = num.Loop(100);
-		return this._snapshots[num];
+		index = index.Loop(100);
+		return this._snapshots[index];
 	}
 
 	public void Clear()

@@ -135,18 +135,18 @@ public abstract class Form : ControllableActor
 
 	protected override float CalculateGravity(float baseGravity)
 	{
-		float num = base.CalculateGravity(baseGravity);
+		float gravity = base.CalculateGravity(baseGravity);
 		if (IsState(PhysicalStateEnum.Shapeshifting))
 		{
 			// While shapeshifting, gravity is the mean of both forms, e.g. 10 and 20 give 15.
-			num = (baseGravity + _shapeshiftingFromGravity) / 2f;
+			gravity = (baseGravity + _shapeshiftingFromGravity) / 2f;
 		}
 		if (IsState(PhysicalStateEnum.Petrified))
 		{
 			// Petrified doubles gravity, including the averaged shapeshift value.
-			num *= 2f;
+			gravity *= 2f;
 		}
-		return num;
+		return gravity;
 	}
 
 	public virtual void SetEntity(ActorEntity entity)
@@ -373,15 +373,15 @@ public abstract class Form : ControllableActor
 
 	public override bool SetFacingRight(bool facingRight, bool immediate = false)
 	{
-		bool num = base.SetFacingRight(facingRight, immediate);
+		bool changed = base.SetFacingRight(facingRight, immediate);
 		// The flip animation and Flipping state start only on an actual, non-immediate change of
 		// facing.
-		if (num && !immediate && _hasFlipAnimation)
+		if (changed && !immediate && _hasFlipAnimation)
 		{
 			_animator.SetTrigger("Flip");
 			SetState(PhysicalStateEnum.Flipping, state: true);
 		}
-		return num;
+		return changed;
 	}
 
 	public void Flip(bool immediate = false)
@@ -470,12 +470,12 @@ public abstract class Form : ControllableActor
 
 	protected override float GetGroundDeceleration()
 	{
-		float num = base.GetGroundDeceleration();
+		float deceleration = base.GetGroundDeceleration();
 		if (IsState(PhysicalStateEnum.Shielded))
 		{
-			num *= 0.3f;
+			deceleration *= 0.3f;
 		}
-		return num;
+		return deceleration;
 	}
 
 	public virtual ActualDamage GetImpactSelfDamage(float collisionSpeed)
@@ -483,10 +483,10 @@ public abstract class Form : ControllableActor
 		ActualDamage result = null;
 		// Self-damage is twice the collision speed truncated; speeds that give 10 or less, such as
 		// 5.4 giving 10, return null.
-		int num = (int)(collisionSpeed * 2f);
-		if (num > 10)
+		int damage = (int)(collisionSpeed * 2f);
+		if (damage > 10)
 		{
-			result = new ActualDamage(num, 0, 0, AttackRangeType.Impact);
+			result = new ActualDamage(damage, 0, 0, AttackRangeType.Impact);
 		}
 		return result;
 	}

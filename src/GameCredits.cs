@@ -29,9 +29,9 @@ public class GameCredits : PoolObject
 
 		// The margin is a tenth of the native height. Half of it is the offset of the first
 		// section, and the full amount is added again at the bottom.
-		float info = nativeHeight * 0.1f;
+		float margin = nativeHeight * 0.1f;
 
-		_textHeight = info / 2f;
+		_textHeight = margin / 2f;
 
 		// Create a section for each enum value
 		foreach (var type in System.Enum.GetValues(typeof(GameCreditsSectionEnum)))
@@ -48,7 +48,7 @@ public class GameCredits : PoolObject
 		_textHeight -= sectionPrefab.interSectionSeparation * 0.1f;
 
 		// Leave some more space at the bottom
-		_textHeight += info;
+		_textHeight += margin;
 	}
 
 	// -------

@@ -36,9 +36,8 @@ public class GravityStormHazard : BackgroundPeriodicHazard
     {
         base.SetActivation(cycle, activating, activationFactor);
         float gravity;
-        // Cycle 0 is the reversing storm despite the name normal.
-        bool normal = cycle == 0;
-        if (!normal)
+        bool reversing = cycle == 0;
+        if (!reversing)
         {
             gravity = Mathf.Lerp(1f, maxGravity, activationFactor);
         }
@@ -59,7 +58,7 @@ public class GravityStormHazard : BackgroundPeriodicHazard
         }
         _physicsManager.SetGravityFactor(gravity);
         // Background scroll scales with activation and is reversed for non-zero cycles.
-        SetScrollingVelocity(activationFactor * backgroundScrollVelocity * (normal ? 1f : -1f));
+        SetScrollingVelocity(activationFactor * backgroundScrollVelocity * (reversing ? 1f : -1f));
     }
 
     #endregion

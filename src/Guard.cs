@@ -48,8 +48,8 @@ public class Guard : SafeBehaviour, IDamageAdjuster
 	{
 		// Requires the two sides to face opposite ways, and the guard to be raised or the form
 		// able to attack. A null damage skips the range check.
-		bool flag = (damage == null || damage.rangeType.IsBlockable()) && _form.IsFacingRight() != source.IsFacingRight() && (_entity.IsState(PhysicalStateEnum.Guarding) || _form.CanAct(ActionCategory.Attack));
-		if (flag)
+		bool blocked = (damage == null || damage.rangeType.IsBlockable()) && _form.IsFacingRight() != source.IsFacingRight() && (_entity.IsState(PhysicalStateEnum.Guarding) || _form.CanAct(ActionCategory.Attack));
+		if (blocked)
 		{
 			_lastBlockedAttack = Time.time;
 			// The guard effect shows only for trigger contacts (null damage) and impact hits.
@@ -62,7 +62,7 @@ public class Guard : SafeBehaviour, IDamageAdjuster
 				_effectsManager.GuardEffect(position, _form.IsFacingRight());
 			}
 		}
-		return flag;
+		return blocked;
 	}
 
 	public void AdjustOutgoingDamage(ActualDamage damage, IDamageable target)
@@ -86,11 +86,11 @@ public class Guard : SafeBehaviour, IDamageAdjuster
 	{
 		if (collider.GetComponent<IDamageSource>() is IDamageSource damageSource && DamageUtils.CanHurt(damageSource, _entity, true) && TryBlockAttack(damageSource))
 		{
-			DestructibleBullet component = collider.GetComponent<DestructibleBullet>();
+			DestructibleBullet bullet = collider.GetComponent<DestructibleBullet>();
 			// A bullet that cannot be reflected is damaged with damageToBullets instead.
-			if (component != null && !component.TryReflect(_entity))
+			if (bullet != null && !bullet.TryReflect(_entity))
 			{
-				DamageUtils.Hurt(_entity, component, damageToBullets, Vector2.zero, false, false, false);
+				DamageUtils.Hurt(_entity, bullet, damageToBullets, Vector2.zero, false, false, false);
 			}
 		}
 	}

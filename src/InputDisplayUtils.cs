@@ -215,22 +215,22 @@ public static class InputDisplayUtils
     /// </summary>
     static string GetButtonCharacter(bool isKey, bool large, bool up)
     {
-        string stringIndex;
+        string buttonCharacter;
         if (isKey)
         {
             if (!large)
             {
                 if (!up)
-                    stringIndex = "¥";
+                    buttonCharacter = "¥";
                 else
-                    stringIndex = "¦";
+                    buttonCharacter = "¦";
             }
             else
             {
                 if (!up)
-                    stringIndex = "§";
+                    buttonCharacter = "§";
                 else
-                    stringIndex = "¨";
+                    buttonCharacter = "¨";
             }
         }
         else
@@ -238,20 +238,20 @@ public static class InputDisplayUtils
             if (!large)
             {
                 if (!up)
-                    stringIndex = "¡";
+                    buttonCharacter = "¡";
                 else
-                    stringIndex = "¢";
+                    buttonCharacter = "¢";
             }
             else
             {
                 if (!up)
-                    stringIndex = "£";
+                    buttonCharacter = "£";
                 else
-                    stringIndex = "¤";
+                    buttonCharacter = "¤";
             }
         }
 
-        return stringIndex;
+        return buttonCharacter;
     }
 
     /// <summary>

@@ -38,13 +38,10 @@ public class EntityHistory
 		while (this._snapshots[this._currentSnapshotIndex].valid)
 		{
 			snapshot = this._snapshots[this._currentSnapshotIndex];
-			EntitySnapshot entitySnapshot = snapshot;
-			EffectsManager effectsManager = this._effectsManager;
-			SpriteRenderer referenceRenderer = entityRenderer;
 			int currentOrdinal = ordinal;
 			ordinal = currentOrdinal + 1;
 			// Each afterimage gets a z offset one lower than the last, so older ones sort behind.
-			entitySnapshot.RestoreSnapshot(effectsManager, referenceRenderer, -currentOrdinal);
+			snapshot.RestoreSnapshot(this._effectsManager, entityRenderer, -currentOrdinal);
 			yield return new WaitForSeconds(0.016666668f);
 			this._currentSnapshotIndex = (this._currentSnapshotIndex - 1).Loop(100);
 		}

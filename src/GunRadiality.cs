@@ -8,7 +8,7 @@ public class GunRadiality : SafeBehaviour
     protected void Start()
     {
         AIGun gun = GetComponent<AIGun>();
-        Vector2 vector = VectorExtensions.FlipIfNeeded((Vector2)gun.GetPosition() - transform.parent.GetPosition(), !gun.IsFacingRight());
+        Vector2 vector = VectorExtensions.FlipIfNeeded(gun.GetPosition() - transform.parent.GetPosition(), !gun.IsFacingRight());
         int angle = (int)DirectionUtils.VectorToAngle360(vector);
         gun.angle = angle;
     }

@@ -93,7 +93,7 @@ public class HomingBullet : OrientedBullet {
 	}
 
 	protected bool HasValidTarget() {
-		return ObjectUtils.IsActive((IComponent) _target) && _target.IsTargetable() && !_target.IsStealth();
+		return ObjectUtils.IsActive(_target) && _target.IsTargetable() && !_target.IsStealth();
 	}
 
 	private void ApplyHomingAcceleration() {

@@ -40,7 +40,7 @@ public class HomingLightning : Lightning {
 		Direction nextDirection;
 		
 		// Homing has to be checked prior to a regular turn.
-		if (ObjectUtils.IsActive((IComponent) _target) && Random.value < GetHomingChance()) {
+		if (ObjectUtils.IsActive(_target) && Random.value < GetHomingChance()) {
 			nextDirection = GetHomingDirection();
 		} else {
 			nextDirection = base.GetNextDirection();

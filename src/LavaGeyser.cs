@@ -47,7 +47,6 @@ public class LavaGeyser : SafeBehaviour
         colliderSize.y = geyserHeight;
         boxCollider.size = colliderSize;
 
-        Vector2 localPosition = boxCollider.transform.localPosition;
         // The collider grows from its base, so its center sits half the height above the cached
         // base position, e.g. height 10 puts it 5 units up.
         boxCollider.transform.localPosition = _baseColliderPosition + (Vector2.up * geyserHeight / 2f);

@@ -137,10 +137,9 @@ public class Lightning : BaseProjectile {
 		// Player lightning skips the warning. The warning is split into three parts whose blink
 		// period shrinks from 0.3 to 0.1 seconds, so it flashes faster as the strike nears.
 		if (warningTime > 0 && GetFaction() != FactionEnum.Players) {
-			const int warningInterval = WarningSubdivisions;
-			for (int i = 0; i < warningInterval; ++i) {
-				yield return WarningCoroutine((float) warningTime / warningInterval, 
-					Mathf.Lerp(MaxWarningPeriod, MinWarningPeriod, i * 1f / (warningInterval - 1)));
+			for (int i = 0; i < WarningSubdivisions; ++i) {
+				yield return WarningCoroutine((float) warningTime / WarningSubdivisions, 
+					Mathf.Lerp(MaxWarningPeriod, MinWarningPeriod, i * 1f / (WarningSubdivisions - 1)));
 			}
 		}
 

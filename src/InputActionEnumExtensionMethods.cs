@@ -13,37 +13,37 @@ internal static class InputActionEnumExtensionMethods
         switch (action)
         {
             case InputActionEnum.Accept:
-                id = 9;
+                id = ButtonConstants.Accept;
                 break;
             case InputActionEnum.Cancel:
-                id = 10;
+                id = ButtonConstants.Cancel;
                 break;
             case InputActionEnum.Jump:
-                id = 1;
+                id = ButtonConstants.Jump;
                 break;
             case InputActionEnum.Melee:
-                id = 3;
+                id = ButtonConstants.Melee;
                 break;
             case InputActionEnum.Menu:
-                id = 8;
+                id = ButtonConstants.Menu;
                 break;
             case InputActionEnum.Module1:
-                id = 6;
+                id = ButtonConstants.Module1;
                 break;
             case InputActionEnum.Module2:
-                id = 7;
+                id = ButtonConstants.Module2;
                 break;
             case InputActionEnum.Ranged:
-                id = 4;
+                id = ButtonConstants.Ranged;
                 break;
             case InputActionEnum.Shapeshift:
-                id = 5;
+                id = ButtonConstants.Shapeshift;
                 break;
             case InputActionEnum.Start:
-                id = 12;
+                id = ButtonConstants.Start;
                 break;
             case InputActionEnum.DebugMenu:
-                id = 13;
+                id = ButtonConstants.Debug_Menu;
                 break;
         }
 

@@ -102,19 +102,19 @@ public class InputMappingMenu : SubMenu
         // the horizontal one, split into their two poles.
         if (_inputMethod == InputMethodEnum.Keyboard)
         {
-            AddMappingOption(2, AxisRange.Positive);
-            AddMappingOption(2, AxisRange.Negative);
-            AddMappingOption(0, AxisRange.Negative);
-            AddMappingOption(0, AxisRange.Positive);
+            AddMappingOption(ButtonConstants.Vertical, AxisRange.Positive);
+            AddMappingOption(ButtonConstants.Vertical, AxisRange.Negative);
+            AddMappingOption(ButtonConstants.Horizontal, AxisRange.Negative);
+            AddMappingOption(ButtonConstants.Horizontal, AxisRange.Positive);
         }
 
         // Action ids match GetId: Jump, Melee, Ranged, Shapeshift, Module1, Module2.
-        AddMappingOption(1);
-        AddMappingOption(3);
-        AddMappingOption(4);
-        AddMappingOption(5);
-        AddMappingOption(6);
-        AddMappingOption(7);
+        AddMappingOption(ButtonConstants.Jump);
+        AddMappingOption(ButtonConstants.Melee);
+        AddMappingOption(ButtonConstants.Ranged);
+        AddMappingOption(ButtonConstants.Shapeshift);
+        AddMappingOption(ButtonConstants.Module1);
+        AddMappingOption(ButtonConstants.Module2);
     }
 
     private void AddMappingOption(int actionId, AxisRange axis = AxisRange.Full)

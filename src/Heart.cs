@@ -17,7 +17,7 @@ public class Heart : SafeBehaviour
 	public void SetHealth(int health)
     {
 		// health is 0 - 40
-		int fragments = health / 10;
-		this.heartImage.sprite = this.heartSprites[4 - fragments];
+		int fragments = health / DamageConstants.HealthPerHeartFragment;
+		this.heartImage.sprite = this.heartSprites[DamageConstants.FragmentsPerHeart - fragments];
 	}
 }

@@ -136,7 +136,7 @@ public class HeartInstallUI : SafeBehaviour
 		for (int h = 0; h < missingHearts; h++)
         {
 			yield return wait;
-			this._player.RestoreHealth(40);
+			this._player.RestoreHealth(DamageConstants.HealthPerHeart);
 			Managers.Audio.PlayRepair();
 		}
 	}

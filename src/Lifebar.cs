@@ -106,10 +106,10 @@ public class Lifebar : BaseDisplay
         int barTipHeart = -1;
         for (int n = 0; n < _hearts.Count; n++)
         {
-            int loopHealth = Mathf.Min(40, Mathf.Max(0, heartsLeft));
+            int loopHealth = Mathf.Min(DamageConstants.HealthPerHeart, Mathf.Max(0, heartsLeft));
             _hearts[n].SetHealth(loopHealth);
-            heartsLeft -= 40;
-            if (loopHealth < 40 && barTipHeart < 0)
+            heartsLeft -= DamageConstants.HealthPerHeart;
+            if (loopHealth < DamageConstants.HealthPerHeart && barTipHeart < 0)
             {
                 barTipHeart = n;
             }

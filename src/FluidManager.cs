@@ -43,7 +43,7 @@ public class FluidManager : BaseManager
     /// <summary>
     /// The default level is a large negative height, so with no fluid nothing counts as submerged.
     /// </summary>
-    public void SetFluid(FluidEnum fluidType, float level = -5.368709e+08f)
+    public void SetFluid(FluidEnum fluidType, float level = -GameConstants.BigNumber)
     {
         _fluidType = fluidType;
         _fluidLevel = level;
@@ -57,7 +57,7 @@ public class FluidManager : BaseManager
                 // Preloads 50 splashes, so a burst of splashes does not instantiate in the middle
                 // of play.
                 if (_currentFluidInfo.splashPrefab != null)
-                    _currentFluidInfo.splashPrefab.EnsurePreloaded(Managers.Pool, 50);
+                    _currentFluidInfo.splashPrefab.EnsurePreloaded(Managers.Pool, GameConstants.LargePreloadAmount);
             }
         }
 

@@ -17,7 +17,7 @@ public class FreezeDebuff : BaseDebuff
         base.Preload(pool, instances);
 
         // Preloads 50 chunks, since each freeze uses about one chunk per unit of bound area.
-        iceChunkPrefab.EnsurePreloaded(pool, 50);
+        iceChunkPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
     }
 
     protected override void Initialize()

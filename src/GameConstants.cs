@@ -69,7 +69,7 @@ public static class GameConstants
 	/// <summary>
 	/// Holds one color per player, so its length must stay equal to MaxPlayers (4).
 	/// </summary>
-	public static readonly Color[] PlayerColors = new Color[4]
+	public static readonly Color[] PlayerColors = new Color[MaxPlayers]
 	{
 		new Color(1f, 0.5f, 0.5f),
 		new Color(0.5f, 0.5f, 1f),

@@ -327,7 +327,7 @@ public class GameState : BasePersistentManager
 	public int GetLowestFreePlayerSlot()
 	{
 		int result = -1;
-		for (int i = 0; i < 4 && result < 0; i++)
+		for (int i = 0; i < GameConstants.MaxPlayers && result < 0; i++)
 		{
 			if (GetPlayerState(i) == null)
 			{
@@ -340,7 +340,7 @@ public class GameState : BasePersistentManager
 	public int GetHighestPlayerSlotInUse()
 	{
 		int result = -1;
-		for (int slot = 3; slot >= 0 && result < 0; slot--)
+		for (int slot = GameConstants.MaxPlayers - 1; slot >= 0 && result < 0; slot--)
 		{
 			if (GetPlayerState(slot) != null)
 			{
@@ -549,7 +549,7 @@ public class GameState : BasePersistentManager
 		_currentRun.worldTiers = new List<WorldTier>();
 		// Builds tiers 1 to 6 with each tier's world count from WorldManager, replacing any
 		// generated sequence.
-		for (int i = 1; i <= 6; i++)
+		for (int i = 1; i <= GameConstants.LastWorldTier; i++)
 		{
 			WorldTier worldTier = new WorldTier(i);
 			for (int j = 0; j < WorldManager.GetWorldsPerTier(i); j++)
@@ -633,12 +633,12 @@ public class GameState : BasePersistentManager
 	/// </summary>
 	private void CompactPlayerSlots()
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < GameConstants.MaxPlayers; i++)
 		{
 			if (GetPlayerState(i) == null)
 			{
 				bool swapped = false;
-				for (int slot = 3; slot > i && !swapped; slot--)
+				for (int slot = GameConstants.MaxPlayers - 1; slot > i && !swapped; slot--)
 				{
 					if (GetPlayerState(slot) != null)
 					{

@@ -11,7 +11,7 @@ public class Guard : SafeBehaviour, IDamageAdjuster
 	/// <summary>
 	/// Starts far in the past, so ShouldRaiseGuard returns false until the first block.
 	/// </summary>
-	private float _lastBlockedAttack = -5.368709E+08f;
+	private float _lastBlockedAttack = -GameConstants.BigNumber;
 
 	private EffectsManager _effectsManager;
 

@@ -85,7 +85,7 @@ public class HapticsManager : BaseManager
     /// </summary>
     private void VibratePoint(Vector2 position, float intensity, float duration, int motorIndex = 0)
     {
-        for (int playerSlot = 0; playerSlot < 4; ++playerSlot)
+        for (int playerSlot = 0; playerSlot < GameConstants.MaxPlayers; ++playerSlot)
         {
             BasePlayer player = this._playersManager.GetPlayer(playerSlot, false);
             if (player != null)

@@ -20,7 +20,7 @@ public class HintsManager : BaseManager
         this._pool = Managers.Pool;
 
         // Preloads 50 arrows up front, so showing hints during play draws on pooled objects.
-        this.hintPrefab.EnsurePreloaded(this._pool, 50);
+        this.hintPrefab.EnsurePreloaded(this._pool, GameConstants.LargePreloadAmount);
         this.hintGroupPrefab.EnsurePreloaded(this._pool, -1);
     }
 

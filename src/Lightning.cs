@@ -62,7 +62,7 @@ public class Lightning : BaseProjectile {
 	protected override void Preload(PoolManager pool, int instances = -1) {
 		base.Preload(pool, instances);
 		// Preloads 50 segments regardless of the instance count.
-		segmentPrefab.EnsurePreloaded(pool, 50);
+		segmentPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
 	}
 
 	protected override void Initialize() {

@@ -6,7 +6,7 @@ public class EntityHistory
 	public EntityHistory(ActorEntity entity)
 	{
 		this._entity = entity;
-		for (int i = 0; i < 100; i++)
+		for (int i = 0; i < SnapshotCount; i++)
 		{
 			// All 100 snapshots are built up front and reused, so recording does not allocate.
 			this._snapshots[i] = new EntitySnapshot(this._entity);
@@ -20,9 +20,9 @@ public class EntityHistory
 		// rewinding.
 		if (Time.time > this._nextSnapshotTime && !this._entity.IsState(PhysicalStateEnum.Rewinding))
 		{
-			this._currentSnapshotIndex = (this._currentSnapshotIndex + 1).Loop(100);
+			this._currentSnapshotIndex = (this._currentSnapshotIndex + 1).Loop(SnapshotCount);
 			this._snapshots[this._currentSnapshotIndex].TakeSnapshot();
-			this._nextSnapshotTime = Time.time + 0.1f;
+			this._nextSnapshotTime = Time.time + SnapshotInterval;
 		}
 	}
 
@@ -42,8 +42,8 @@ public class EntityHistory
 			ordinal = currentOrdinal + 1;
 			// Each afterimage gets a z offset one lower than the last, so older ones sort behind.
 			snapshot.RestoreSnapshot(this._effectsManager, entityRenderer, -currentOrdinal);
-			yield return new WaitForSeconds(0.016666668f);
-			this._currentSnapshotIndex = (this._currentSnapshotIndex - 1).Loop(100);
+			yield return new WaitForSeconds(RewindingSnapshotInterval);
+			this._currentSnapshotIndex = (this._currentSnapshotIndex - 1).Loop(SnapshotCount);
 		}
 		// Only the oldest restored snapshot sets the final form; if none was valid, nothing is
 		// restored.
@@ -65,7 +65,7 @@ public class EntityHistory
 		EntitySnapshot entitySnapshot = null;
 		// The count back is capped to 1 to 99 so it stays inside the ring; 0.35 s asks for 3 back
 		// and searches toward newer ones, returning null if all are invalid.
-		for (int stepsBack = ((int)(howFarBack / 0.1f)).Cap(1, 99); stepsBack >= 0; stepsBack--)
+		for (int stepsBack = ((int)(howFarBack / SnapshotInterval)).Cap(1, SnapshotCount - 1); stepsBack >= 0; stepsBack--)
 		{
 			EntitySnapshot pastSnapshot = this.GetPastSnapshot(stepsBack);
 			if (pastSnapshot.valid)
@@ -81,7 +81,7 @@ public class EntityHistory
 	{
 		int index = this._currentSnapshotIndex - numSnapshotsBack;
 		// Loop wraps the index so negative results reach the end of the ring.
-		index = index.Loop(100);
+		index = index.Loop(SnapshotCount);
 		return this._snapshots[index];
 	}
 
@@ -107,7 +107,7 @@ public class EntityHistory
 
 	private ActorEntity _entity;
 
-	private EntitySnapshot[] _snapshots = new EntitySnapshot[100];
+	private EntitySnapshot[] _snapshots = new EntitySnapshot[SnapshotCount];
 
 	private int _currentSnapshotIndex;
 

@@ -109,7 +109,7 @@ public class LavaGeyser : SafeBehaviour
 
     private System.Collections.IEnumerator BlinkColliderCoroutine()
     {
-        WaitForSeconds wait = new WaitForSeconds(2f);
+        WaitForSeconds wait = new WaitForSeconds(DamageFrequency);
         WaitForFixedUpdate waitUpdate = new WaitForFixedUpdate();
 
         while (true)

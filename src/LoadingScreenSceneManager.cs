@@ -22,7 +22,7 @@ public class LoadingScreenSceneManager : MonoBehaviour
     {
         bool isEditor = Application.isEditor;
 
-        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync("Main Menu");
+        AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(GameFlowManager.SceneName_MainMenu);
         // With activation held back, Unity stops load progress at 0.9. The loop waits for that
         // mark instead of for 1.
         asyncLoad.allowSceneActivation = false;

@@ -148,7 +148,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
         } else if (!IsIngravid()) {
             // Speed gain per second is factor times gravity times 9.8, e.g. factor 1 and gravity 2
             // gives 19.6 units/s².
-            Vector2 gravity = gravityFactor * _gravity * _gravityDirection * 9.8f;
+            Vector2 gravity = gravityFactor * _gravity * _gravityDirection * PhysicsConstants.GravityAcceleration;
             SetVelocity(GetVelocity() + gravity * Time.fixedDeltaTime);
         }
     }
@@ -183,7 +183,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
     public virtual void CapUnderwaterSpeed() {
         // Cap of 15 units/s on entering water deeply; during a freeze it is discarded rather than
         // queued.
-        SetVelocity(Vector2.ClampMagnitude(GetVelocity(), 15), HitStopInteractionEnum.Discard);
+        SetVelocity(Vector2.ClampMagnitude(GetVelocity(), PhysicsConstants.MaxUnderwaterSpeed), HitStopInteractionEnum.Discard);
     }
 
     protected virtual void CapMaxSpeed() {
@@ -231,7 +231,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
     }
 
     protected virtual bool ShouldCauseSplash(Vector2 velocity) {
-        return velocity.magnitude > 5;
+        return velocity.magnitude > PhysicsConstants.MinSplashSpeed;
     }
 
     public virtual bool ShouldCapUnderwaterSpeed(float oldSubmersion, float newSubmersion) {
@@ -259,7 +259,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
         }
         // Gravity scales linearly from full when dry to 20% when fully submerged, e.g. half
         // submerged gives 60%.
-        return baseGravity = baseGravity * Mathf.Lerp(1, 0.2f, GetSubmersion());
+        return baseGravity = baseGravity * Mathf.Lerp(1, PhysicsConstants.UnderwaterGravityMultiplier, GetSubmersion());
     }
 
     public virtual bool IsIngravid() {
@@ -336,7 +336,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
 
     public virtual ActualDamage GetStompDamage(float speed) {
         // Stomp damage is rounded to steps of 5.
-        int damage = (int) DamageConstants.StompDamageConverter.Convert(speed).RoundToStep(5);
+        int damage = (int) DamageConstants.StompDamageConverter.Convert(speed).RoundToStep(DamageConstants.StompDamageRoundStep);
         return new ActualDamage(damage, damage, 0, AttackRangeType.Impact);
     }
 

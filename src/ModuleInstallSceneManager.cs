@@ -26,7 +26,7 @@ public class ModuleInstallSceneManager : BaseModuleSceneManager
 	/// <summary>
 	/// Indexed by player slot, so slots must be between 0 and 3.
 	/// </summary>
-	private ModuleEnum[] _selectedModules = new ModuleEnum[4];
+	private ModuleEnum[] _selectedModules = new ModuleEnum[GameConstants.MaxPlayers];
 
 	private static readonly Vector2 ModuleNameAnchor = new Vector2(0.5f, 0.5f);
 
@@ -76,7 +76,7 @@ public class ModuleInstallSceneManager : BaseModuleSceneManager
 
 	private List<ModuleEnum> SelectGiftModules()
 	{
-		List<ModuleEnum> freeModules = Managers.Module.GetRandomModules(_passiveModules, 3);
+		List<ModuleEnum> freeModules = Managers.Module.GetRandomModules(_passiveModules, GameConstants.FreeModuleChoices);
 		_debugManager.OverrideFreeModules(freeModules);
 		return freeModules;
 	}

@@ -52,7 +52,7 @@ public class ModuleManager : BaseManager
         _gameFlowManager = Managers.GameFlow;
 
         // Icons are preloaded in a fixed batch since menus pop many at once.
-        moduleIconPrefab.EnsurePreloaded(_pool, 100);
+        moduleIconPrefab.EnsurePreloaded(_pool, GameConstants.VeryLargePreloadAmount);
 
         // -1 preloads the number the pool has been initialized to. Basically all of them (if first time)
         //
@@ -164,7 +164,7 @@ public class ModuleManager : BaseManager
 
         // Calsatias always have two forms: index 0 is Altair and index 1 is Castor, matching
         // formsInfo order.
-        ModulesState[] newModuleForms = new ModulesState[2];
+        ModulesState[] newModuleForms = new ModulesState[GameConstants.MaxForms];
         CalsatiaInfo info = _playerInfoManager.GetCalsatiaInfo(playerState.calsatiaType);
         
         for (int i=0; i < newModuleForms.Length; ++i)
@@ -303,7 +303,7 @@ public class ModuleManager : BaseManager
         if (!module.IsEmpty())
         {
             // Base prices: passive 70, active 100, empty 0.
-            result = module.IsPassive() ? 70 : 100;
+            result = module.IsPassive() ? CurrencyConstants.PassiveModulePrice : CurrencyConstants.ActiveModulePrice;
         }
 
         return result;
@@ -314,7 +314,7 @@ public class ModuleManager : BaseManager
     public int SellDevaluationAdjust(int price)
     {
         // Truncates toward zero: 135 sells for 67.
-        return (int)(price * .5f);
+        return (int)(price * CurrencyConstants.SellDevaluation);
     }
     /// <summary>
     /// Get a module buy price after inflation
@@ -421,7 +421,7 @@ public class ModuleManager : BaseManager
         // Both calsatia forms of every player are counted, pilot loadouts are not.
         foreach (var playerState in _state.PlayerStates)
         {
-            for (int formIndex=0; formIndex<2; ++formIndex)
+            for (int formIndex=0; formIndex<GameConstants.MaxForms; ++formIndex)
             {
                 ModulesState modules = playerState.GetCalsatiaFormModules(formIndex);
                 var slots = passive ? modules.passiveModules : modules.activeModules;

@@ -30,7 +30,7 @@ public class ModuleMenuManager : BaseManager
     private ModuleMenu_Player _currentScalePlayerMenuPrefab = null;
     private ModuleMenu_Storage _moduleMenu_storage = null;
     private ModuleMenu_Shop _moduleMenu_shop = null;
-    private ModuleMenu_Player[] _moduleMenu_players = new ModuleMenu_Player[4];
+    private ModuleMenu_Player[] _moduleMenu_players = new ModuleMenu_Player[GameConstants.MaxPlayers];
     private MultiplayerMenuCursors _moduleCursors = null;
 
     private List<MultiPlayerMenu> _menus = new List<MultiPlayerMenu>();
@@ -339,7 +339,7 @@ public class ModuleMenuManager : BaseManager
         // Player forms are searched first, in form order, and the search stops at the first empty
         // slot.
         for (int i = 0;
-            i < 2 &&
+            i < GameConstants.MaxForms &&
             result == null;
             ++i)
         {

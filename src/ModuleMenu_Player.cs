@@ -22,7 +22,7 @@ public class ModuleMenu_Player : ModuleMenu_Base
     {
         // Each player has two forms, each with an active area and a passive area in the
         // definition.
-        for (int formIndex = 0; formIndex < 2; ++formIndex)
+        for (int formIndex = 0; formIndex < GameConstants.MaxForms; ++formIndex)
         {
             ModulesState modules = _moduleManager.GetPlayerModules(_playerSlot, formIndex, true);
 

@@ -29,7 +29,7 @@ public class ModuleMenu_Shop : ModuleMenu_Base
 
         // The buy area holds a repair slot plus three more; a revive or credit option takes one of
         // those three, so module slots drop to two and start one position later.
-        var numOptions = 3;
+        var numOptions = GameConstants.ShopBuyModuleSlots;
         var offset = 1;
 
         this.CreateOptionInAreaPosition<BaseMenuOption>(optionPrefab, _buyAreaDefinition, 0).Initialize(new RepairCommand(repairCommandIcon, _gameFlowManager.GetRepairCost()));

@@ -6,9 +6,9 @@ using System;
 [Serializable]
 public class ModulesState
 {
-	public ModuleSlot[] activeModules = new ModuleSlot[2];
+	public ModuleSlot[] activeModules = new ModuleSlot[GameConstants.MaxActiveModules];
 
-	public ModuleSlot[] passiveModules = new ModuleSlot[3];
+	public ModuleSlot[] passiveModules = new ModuleSlot[GameConstants.MaxPassiveModules];
 
 	public ModulesState(FormType formType)
 	{

@@ -18,7 +18,7 @@ public class OngoingRun
 	/// <summary>
 	/// Eight universal storage slots, created once in Initialize and only cleared afterwards.
 	/// </summary>
-	public ModuleSlot[] moduleStorage = new ModuleSlot[8];
+	public ModuleSlot[] moduleStorage = new ModuleSlot[GameConstants.ModuleStorageCapacity];
 
 	public ModuleSlot[] shopBuyModules;
 

@@ -12,12 +12,12 @@ public class PassiveModulesDisplay : BaseModulesDisplay
 	/// negative.
 	/// </summary>
 	private static readonly Vector2 UISize = new Vector2(
-		ModuleXSeparation * 3f,
+		ModuleXSeparation * GameConstants.MaxPassiveModules,
 		ModuleYSize + Mathf.Abs(InactiveFormOffset.y));
 
 	protected override int GetModuleCount()
 	{
-		return 3;
+		return GameConstants.MaxPassiveModules;
 	}
 
 	protected override float GetModuleXSeparation()

@@ -47,7 +47,7 @@ public class MultiExplosionDeathSequence : BaseExplosiveDeathSequence {
     base.Preload(pool);
     // 50 small explosions are preloaded whatever instances says, since many can be alive at once
     // during a chain.
-    smallExplosionPrefab.EnsurePreloaded(pool, 50);
+    smallExplosionPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
     largeExplosionPrefab.EnsurePreloaded(pool);
     if (lightRayPrefab != null) {
       lightRayPrefab.EnsurePreloaded(pool);

@@ -19,14 +19,14 @@ public class MultiplayerMenuCursors : PoolObject
     /// <summary>
     /// Indexed directly by player slot, so slots outside 0-3 throw.
     /// </summary>
-    protected MenuCursor[] _cursors = new MenuCursor[4];
-    private MultiPlayerConfirmMenu[] _confirmMenus = new MultiPlayerConfirmMenu[4];
+    protected MenuCursor[] _cursors = new MenuCursor[GameConstants.MaxPlayers];
+    private MultiPlayerConfirmMenu[] _confirmMenus = new MultiPlayerConfirmMenu[GameConstants.MaxPlayers];
     
     protected override void Preload(PoolManager pool, int instances = -1)
     {
         base.Preload(pool, instances);
         
-        pool.EnsurePreloaded(cursorPrefab, 4);
+        pool.EnsurePreloaded(cursorPrefab, GameConstants.MaxPlayers);
     }
 
     private void OnEnable()

@@ -6,7 +6,7 @@ public class MusicVolumeCommand : SliderCommand
     /// The slider runs from 0 to 10 in steps of 1, starting at the stored music volume.
     /// </summary>
     public MusicVolumeCommand()
-        : base(0, 10, 1)
+        : base(0, GameConstants.SliderMax, 1)
     {
         SetMagnitude(Managers.Preferences.GetMusicVolume());
         _musicManager = Managers.Music;

@@ -25,7 +25,7 @@ public class NextPlanetMenu : PlanetSelectMenu
             _gameState.GetCurrentWorld().visited = true;
 
         // Tiers are numbered 1 to 6.
-        for (var i = 1; i <= 6; i++)
+        for (var i = 1; i <= GameConstants.LastWorldTier; i++)
         {
             var worldTier = _gameState.GetWorldTier(i);
             for (var j = 0; j < worldTier.worlds.Count; j++)

@@ -201,7 +201,7 @@ public class ObjectiveManager : BaseManager, OffscreenRadar.IObjectiveSupplier
 
         while (GetObjectives().Count > 0)
         {
-            yield return new WaitForSeconds(0.2f);
+            yield return new WaitForSeconds(TimeConstants.ObjectivesEscapedPollTime);
             RemoveEscapedObjectives(escapedUnits);
         }
 
@@ -212,7 +212,7 @@ public class ObjectiveManager : BaseManager, OffscreenRadar.IObjectiveSupplier
     {
         Bounds cameraBounds = Managers.Camera.GetCameraBounds();
         // Bounds grow by 5 units in total, 2.5 on each side.
-        cameraBounds.Expand(5f); // Give a bit of time, so they don't vanish on the edge of the screen
+        cameraBounds.Expand(SpaceConstants.ObjectiveEscapeCameraMargin); // Give a bit of time, so they don't vanish on the edge of the screen
 
         List<IObjective> objectives = this.GetObjectives();
         List<IObjective> objectivesToRemove = new List<IObjective>();

@@ -33,7 +33,7 @@ public class OffscreenRadar : SafeBehaviour
         // All indicator arrow animations restart together about once a second, so they stay in
         // sync.
         _nextAnimationReset = Time.time + AnimationResetInterval;
-        indicatorPrefab.EnsurePreloaded(_pool, 50);
+        indicatorPrefab.EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
     }
 
     public void SetObjectiveSupplier(IObjectiveSupplier objectiveSupplier)

@@ -70,7 +70,7 @@ public class ParticleSystemWrapper : SafeBehaviour {
 			Log.Err("Non-square particle size for " + name + ": " + particleSize);
 
 		// Start size is tile width times 0.1; e.g. a 16-pixel tile gives 1.6 units.
-		_main.startSize = new ParticleSystem.MinMaxCurve(particleSize.x * 0.1f);
+		_main.startSize = new ParticleSystem.MinMaxCurve(particleSize.x * SpaceConstants.UnitsPerPixel);
 
 		// Reset prewarm system in case it has one (prewarm doesn't respond when changes are done at runtime)
 		if (_main.prewarm) {

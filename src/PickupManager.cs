@@ -68,11 +68,11 @@ public class PickupManager : BaseManager
         _playersManager = Managers.Players;
         _pool = Managers.Pool;
 
-        playerPickupTravelerPrefab.EnsurePreloaded(_pool, 200);
+        playerPickupTravelerPrefab.EnsurePreloaded(_pool, GameConstants.ExtraLargePreloadAmount);
         
         for (int i = 0; i < scrapPickupPrefabs.Length; i++)
         {
-            scrapPickupPrefabs[i].EnsurePreloaded(_pool, 50);
+            scrapPickupPrefabs[i].EnsurePreloaded(_pool, GameConstants.LargePreloadAmount);
         }
 
         for (int i = 0; i < pickupRatios.Length; i++)

@@ -39,7 +39,7 @@ public class PilotPlayerEntity : PlayerEntity {
         if (!_debugManager.GetFlag(DebugFlagEnum.SkipReissueDelay)) {
             // Countdown updates every 0.1 seconds; the eject tutorial triggers once after 1
             // second.
-            float reissueDelay = 9;
+            float reissueDelay = TimeConstants.MechaReissueTime;
 
             float cooldownEnd = Time.time + reissueDelay;
             float tutorialDisplayTime = Time.time + EjectTutorialDelay;

@@ -83,7 +83,7 @@ public class PixelPerfectCameraManager : BaseManager
         var resolution = SystemUtils.GetResolution();
         // World size is 0.1 times the resolution divided by the pixel ratio: 1920x1080 at ratio 2
         // gives 96x54 units. Infinite depth makes the checks 2D.
-        Vector3 size = 0.1f * resolution / (float) _pixelRatio;
+        Vector3 size = SpaceConstants.UnitsPerPixel * resolution / (float) _pixelRatio;
         size.z = float.MaxValue;
         _cameraBounds = new Bounds(Vector3.zero, size);
         

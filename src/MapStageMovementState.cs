@@ -201,7 +201,7 @@ public class MapStageMovementState
             else
             {
                 // Squared distance, so a tile 3 across and 4 down scores 25.
-                score = (int) (position - playerDestination).sqrMagnitude;
+                score = (position - playerDestination).sqrMagnitude;
             }
         }
         return score;

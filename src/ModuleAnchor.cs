@@ -10,7 +10,7 @@ public class ModuleAnchor : SafeBehaviour
 	protected override void Initialize()
 	{
 		base.Initialize();
-		_playerForm = (PlayerForm)GetComponentInParent<PlayerForm>();
+		_playerForm = GetComponentInParent<PlayerForm>();
 		_animationController = _playerForm.GetComponent<AnimationController>();
 	}
 

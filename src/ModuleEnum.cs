@@ -65,7 +65,7 @@ internal static class ModuleEnumExtensionMethods {
 
     public static bool IsPassive(this ModuleEnum module)
     {
-        return (int)module >= (int)FirstPassiveModuleId;
+        return (int)module >= FirstPassiveModuleId;
     }
 
     public static UnlockStateEnum GetDefaultUnlockState(this ModuleEnum module)

@@ -224,8 +224,7 @@ public class ModuleSlot
                     description = ModuleStrings.UnseenModuleDescription;
                     break;
                 case (UnlockStateEnum.Unlocked_Seen):
-                    FormType formType = characterForm;
-                    description = ModuleStrings.GetModuleDescription(_module, formType);
+                    description = ModuleStrings.GetModuleDescription(_module, characterForm);
                     break;
             }
         }

@@ -272,7 +272,6 @@ public class ObjectiveManager : BaseManager, OffscreenRadar.IObjectiveSupplier
         icon.sprite = (sprite != null) ? sprite : defaultObjectiveIconSprite;
         icon.SetNativeSize();
 
-        Material material = objective.GetIconPalette();
-        icon.material = material;
+        icon.material = objective.GetIconPalette();
     }
 }

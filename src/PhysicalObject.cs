@@ -259,7 +259,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
         }
         // Gravity scales linearly from full when dry to 20% when fully submerged, e.g. half
         // submerged gives 60%.
-        return baseGravity = baseGravity * Mathf.Lerp(1, PhysicsConstants.UnderwaterGravityMultiplier, GetSubmersion());
+        return baseGravity * Mathf.Lerp(1, PhysicsConstants.UnderwaterGravityMultiplier, GetSubmersion());
     }
 
     public virtual bool IsIngravid() {
@@ -336,7 +336,7 @@ public abstract class PhysicalObject : BoundedSpawnable {
 
     public virtual ActualDamage GetStompDamage(float speed) {
         // Stomp damage is rounded to steps of 5.
-        int damage = (int) DamageConstants.StompDamageConverter.Convert(speed).RoundToStep(DamageConstants.StompDamageRoundStep);
+        int damage = DamageConstants.StompDamageConverter.Convert(speed).RoundToStep(DamageConstants.StompDamageRoundStep);
         return new ActualDamage(damage, damage, 0, AttackRangeType.Impact);
     }
 

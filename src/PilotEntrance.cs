@@ -10,7 +10,7 @@ public class PilotEntrance : SafeBehaviour, IPlayerEntrance
 	protected override void Initialize()
 	{
 		base.Initialize();
-		_playerForm = (PlayerForm)GetComponentInParent<PlayerForm>();
+		_playerForm = GetComponentInParent<PlayerForm>();
 	}
 
 	public IEnumerator EntranceCoroutine(Vector2 position)

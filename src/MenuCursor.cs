@@ -327,12 +327,12 @@ public class MenuCursor : PoolObject
         else if (direction.y < 0)
             start.y = end.y;
 
-        Vector2i quadrant;
-        for (quadrant.x = start.x; quadrant.x <= end.x; quadrant.x++)
+        Vector2i cell;
+        for (cell.x = start.x; cell.x <= end.x; cell.x++)
         {
-            for (quadrant.y = start.y; quadrant.y <= end.y; quadrant.y++)
+            for (cell.y = start.y; cell.y <= end.y; cell.y++)
             {
-                BaseMenuOption option = otherMenu.GetOption(quadrant);
+                BaseMenuOption option = otherMenu.GetOption(cell);
                 // Redirect options are skipped so the cursor always lands on a real option.
                 if (!(option is RedirectMenuOption))
                 {
@@ -343,7 +343,7 @@ public class MenuCursor : PoolObject
                     if (orthoDist < result.bestOrthoDistance)
                     {
                         result.menu = otherMenu;
-                        result.position = quadrant;
+                        result.position = cell;
                         result.bestOrthoDistance = orthoDist;
                     }
                 }

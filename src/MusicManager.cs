@@ -264,20 +264,20 @@ public class MusicManager : BasePersistentManager
     void UnlockTrack(MusicTypeTracks tracks, MusicType music, WorldType worldType)
     {
         // Find in case actual or substitute worldType was applicable to track
-        WorldType track = WorldType.Undefined;
+        WorldType trackWorld = WorldType.Undefined;
         // Saved as Undefined when the world has no dedicated track, so the default track is
         // unlocked.
-        for (int i = 0; i < tracks.tracksByWorld.Length && track == WorldType.Undefined; ++i)
+        for (int i = 0; i < tracks.tracksByWorld.Length && trackWorld == WorldType.Undefined; ++i)
         {
             if (tracks.tracksByWorld[i].world == worldType)
             {
-                track = worldType;
+                trackWorld = worldType;
             }
         }
 
 
         // The locations to save in order to unlock in MusicSelectMenu
-        Managers.Save.SetMusicUnlocked(music, track);
+        Managers.Save.SetMusicUnlocked(music, trackWorld);
     }
 
 }

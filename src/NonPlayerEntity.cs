@@ -17,11 +17,11 @@ public abstract class NonPlayerEntity : ActorEntity {
     public override void OnPop(bool isNew) {
         base.OnPop(isNew);
 
-        int maxHealth = GetMaxHealth();
+        int startingHealth = GetMaxHealth();
         // A debug override may replace the starting health.
-        maxHealth = Managers.Debug.OverrideStartingHealth(maxHealth, this);
+        startingHealth = Managers.Debug.OverrideStartingHealth(startingHealth, this);
         
-        SetHealth(maxHealth);
+        SetHealth(startingHealth);
     }
     
     public override void SetHealth(int health) {

@@ -158,10 +158,10 @@ public static class NumberExtensions
     /// </summary>
     public static int RandomizeToInt(this float source)
     {
-        int _int = Mathf.FloorToInt(source);
-        source -= _int;
+        int result = Mathf.FloorToInt(source);
+        source -= result;
         if (Random.value < source)
-            _int++;
-        return _int;
+            result++;
+        return result;
     }
 }

@@ -53,15 +53,15 @@ public class PastRunCalsatiaFilterCommand : EnumSelectorCommand<CalsatiaType>
 
     public override string GetDescription(CalsatiaType calsatia)
     {
-        string name;
+        string description;
         if (calsatia == CalsatiaType.Unknown)
         {
-            name = MenuStrings.FilterByCalsatiaDescription_Any;
+            description = MenuStrings.FilterByCalsatiaDescription_Any;
         }
         else
         {
-            name = string.Format(MenuStrings.FilterByCalsatiaDescription, LocalizationUtils.GetCalsatiaName(calsatia));
+            description = string.Format(MenuStrings.FilterByCalsatiaDescription, LocalizationUtils.GetCalsatiaName(calsatia));
         }
-        return name;
+        return description;
     }
 }

@@ -45,10 +45,10 @@ public class PlanetIcon : PoolObject
 
 			// The bottom part's flip is the opposite of the top's texture flip, and its second
 			// flip is always true.
-			bool textureFlipY = !textureFlipX;
+			bool bottomTextureFlipX = !textureFlipX;
 			planetTop.Initialize(textureFlipX, false, material);
 			planetMiddle.Initialize(textureFlipX, gradientFlipX, material);
-			planetBottom.Initialize(textureFlipY, true, material);
+			planetBottom.Initialize(bottomTextureFlipX, true, material);
 		}
 	}
 

@@ -28,7 +28,7 @@ public class PlayerGun : BaseGun
     /// <summary>
     /// With damage-reduction spread, each projectile deals 0.67 of its damage.
     /// </summary>
-    private const float SpreadAngleMultiplier = 0.67f;
+    private const float SpreadDamageMultiplier = 0.67f;
 
     #endregion
 
@@ -112,7 +112,7 @@ public class PlayerGun : BaseGun
                 projectile.SetPosition(projectile.GetPosition() + positionOffset);
                 if (_effectiveSpreadType == SpreadType.Spread_DamageReduction)
                 {
-                    projectile.AddDamageMultiplier(SpreadAngleMultiplier);
+                    projectile.AddDamageMultiplier(SpreadDamageMultiplier);
                 }
                 if (zOffset != 0)
                 {

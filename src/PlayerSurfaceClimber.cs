@@ -15,32 +15,32 @@ public class PlayerSurfaceClimber : BasePlayerClimber
 
 	protected override void ProcessClimbMovement(Vector2i joy)
 	{
-		bool flag = joy.x != 0 || joy.y != 0;
-		Vector2 vector;
-		if (flag)
+		bool isMoving = joy.x != 0 || joy.y != 0;
+		Vector2 velocity;
+		if (isMoving)
 		{
 			// The climb angle turns toward the stick at turnSpeed degrees per second instead of
 			// snapping; at 500 and a 0.02 s step it moves at most 10 degrees per step.
 			float target = DirectionUtils.VectorToAngle360((Vector2)joy);
 			this._angle = DirectionUtils.TurnAngleTowards(this._angle, target, this.turnSpeed * Time.fixedDeltaTime);
-			vector = this.climbSpeed * this._form.GetSpeedFactor() * DirectionUtils.AngleToUnaryVector(this._angle);
+			velocity = this.climbSpeed * this._form.GetSpeedFactor() * DirectionUtils.AngleToUnaryVector(this._angle);
 		}
 		else
 		{
-			vector = Vector2.zero;
+			velocity = Vector2.zero;
 		}
-		this._form.SetVelocity(vector, HitStopInteractionEnum.ApplyAfterHitStop);
-		// Facing is kept when moving straight up or down, since vector.x is then exactly zero.
-		if (vector.x != 0f)
+		this._form.SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
+		// Facing is kept when moving straight up or down, since velocity.x is then exactly zero.
+		if (velocity.x != 0f)
 		{
-			this._form.SetFacingRight(vector.x > 0f, false);
+			this._form.SetFacingRight(velocity.x > 0f, false);
 		}
-		this._form.SetMoving(flag);
-		this._form.SetAnimatorVelocity(vector);
+		this._form.SetMoving(isMoving);
+		this._form.SetAnimatorVelocity(velocity);
 		// Move Angle is updated only while moving, so the last angle is kept when idle.
-		if (flag)
+		if (isMoving)
 		{
-			this._animator.SetInteger("Move Angle", DirectionUtils.VectorToLockedAngle(vector, this._form.IsFacingRight()));
+			this._animator.SetInteger("Move Angle", DirectionUtils.VectorToLockedAngle(velocity, this._form.IsFacingRight()));
 		}
 	}
 

@@ -23,18 +23,18 @@ public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
 	private bool ProcessHorizontalMovement()
 	{
 		float x = this._entity.GetInput().GetAxes().x;
-		bool flag = x != 0f;
+		bool isMoving = x != 0f;
 		Vector2 velocity = this._form.GetVelocity();
 		// Acceleration scales with ground grip: a grip of 0.5 gives 150 units per second squared.
-		float num = 300f * this._form.GetGroundGrip();
-		if (flag)
+		float acceleration = 300f * this._form.GetGroundGrip();
+		if (isMoving)
 		{
-			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * num, this.walkSpeed, 1f, 30f);
+			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * acceleration, this.walkSpeed, 1f, 30f);
 			this._form.SetFacingRight(x > 0f, false);
 		}
 		this._form.SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
 		this._form.SetAnimatorVelocityX(x);
-		return flag;
+		return isMoving;
 	}
 
 	public void PlayStep(int soundPosition)

@@ -8,7 +8,7 @@ using UnityEngine;
 public class Pool : SafeBehaviour {
     private Stack<IPoolObject> _stack = new Stack<IPoolObject>();
     private int _postInitializationObjects;
-    private bool _isSceneClosing;
+    private bool _isApplicationQuitting;
     private int _activeCount;
     private int _maxActiveCount;
 
@@ -33,7 +33,7 @@ public class Pool : SafeBehaviour {
         _stack.Push(poolObject);
 
         // Reparenting is skipped while the application quits.
-        if (!_isSceneClosing && (poolObject.GetGameObject().transform.parent != transform)) {
+        if (!_isApplicationQuitting && (poolObject.GetGameObject().transform.parent != transform)) {
             poolObject.GetGameObject().transform.SetParent(transform, false);
         }
     }
@@ -46,7 +46,7 @@ public class Pool : SafeBehaviour {
     }
 
     void OnApplicationQuit() {
-        _isSceneClosing = true;
+        _isApplicationQuitting = true;
     }
 
     public void SetActiveCount(int count) {

@@ -6,7 +6,7 @@ public class PlayerActionsController : BaseActionsController, IActorControlCompo
 	protected override void Initialize()
 	{
 		base.Initialize();
-		_playerForm = (PlayerForm)GetComponentInParent<PlayerForm>();
+		_playerForm = GetComponentInParent<PlayerForm>();
 		_entity = _playerForm.GetPlayerEntity();
 	}
 

@@ -304,7 +304,6 @@ public static class RandomUtils
 	/// </summary>
 	public static DateTime Date(DateTime minDate, DateTime maxDate)
 	{
-		DateTime date = DateTime.FromOADate(Range((float)minDate.ToOADate(), (float)maxDate.ToOADate(), false));
-		return date;
+		return DateTime.FromOADate(Range((float)minDate.ToOADate(), (float)maxDate.ToOADate(), false));
 	}
 }

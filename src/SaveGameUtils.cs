@@ -39,7 +39,7 @@ public static class SaveGameUtils
 		}
 		else
 		{
-			saveGame = ConvertSaveGame((object) rawSaveGame, ref shouldWrite);
+			saveGame = ConvertSaveGame(rawSaveGame, ref shouldWrite);
 		}
 		
 		return saveGame;

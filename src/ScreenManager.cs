@@ -62,8 +62,7 @@ public class ScreenManager : BaseManager
         // broadcasts them.
         if (_resolution != SystemUtils.GetResolution())
         {
-            Vector2i newResolution = SystemUtils.GetResolution();
-            _resolution = newResolution;
+            _resolution = SystemUtils.GetResolution();
             _eventManager.OnResolutionChanged(_resolution);
         }
     }

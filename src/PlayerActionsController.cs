@@ -13,6 +13,6 @@ public class PlayerActionsController : BaseActionsController, IActorControlCompo
 	public int GetPriority()
 	{
 		// Priority 70, above the movement components at 30.
-		return 70;
+		return GameConstants.NormalAttackPriority;
 	}
 }

@@ -34,6 +34,6 @@ public class PlayerAirWalk : BasePlayerFormComponent, IActorControlComponent
 
 	public int GetPriority()
 	{
-		return 30;
+		return GameConstants.MovementPriority;
 	}
 }

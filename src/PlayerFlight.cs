@@ -70,6 +70,6 @@ public class PlayerFlight : BasePlayerFormComponent, IActorControlComponent
 
 	public int GetPriority()
 	{
-		return 30;
+		return GameConstants.MovementPriority;
 	}
 }

@@ -119,7 +119,7 @@ public class PlayerFormModuleHandler : BasePlayerFormComponent, IActorControlCom
     public int GetPriority()
     {
         // Higher than jump (50) and heat (10) priorities.
-        return 80;
+        return GameConstants.ModulesPriority;
     }
 
     public bool DoPhysicsUpdate()

@@ -92,7 +92,7 @@ public class PlayerHeatControl : BasePlayerFormComponent, IActorControlComponent
 
     public int GetPriority()
     {
-        return 10;
+        return GameConstants.ForcedShapeshiftPriority;
     }
 
     public int GetAdjustedHeatPerTick()

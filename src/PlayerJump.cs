@@ -386,7 +386,7 @@ public class PlayerJump : BasePlayerFormComponent, IActorControlComponent
 
     public int GetPriority()
     {
-        return 50;
+        return GameConstants.JumpPriority;
     }
 
     private void AddStompedEnemy(ActorEntity enemy)

@@ -26,7 +26,7 @@ public class PlayerShapeshift : BasePlayerFormComponent, IActorControlComponent
 
 	public int GetPriority()
 	{
-		return 60;
+		return GameConstants.ShapeshiftPriority;
 	}
 
 	[Tooltip("Can shapeshift while climbing?")]

@@ -48,7 +48,7 @@ public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
 
 	public int GetPriority()
 	{
-		return 30;
+		return GameConstants.MovementPriority;
 	}
 
 	/// <summary>

@@ -26,10 +26,10 @@ public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
 		bool isMoving = x != 0f;
 		Vector2 velocity = this._form.GetVelocity();
 		// Acceleration scales with ground grip: a grip of 0.5 gives 150 units per second squared.
-		float acceleration = 300f * this._form.GetGroundGrip();
+		float acceleration = GroundAcceleration * this._form.GetGroundGrip();
 		if (isMoving)
 		{
-			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * acceleration, this.walkSpeed, 1f, 30f);
+			velocity.x = PhysicsUtils.Accelerate(velocity.x, x.Sign() * acceleration, this.walkSpeed, 1f, MaxSpeedBraking);
 			this._form.SetFacingRight(x > 0f, false);
 		}
 		this._form.SetVelocity(velocity, HitStopInteractionEnum.ApplyAfterHitStop);
@@ -52,8 +52,7 @@ public class PlayerWalk : BasePlayerFormComponent, IActorControlComponent
 	}
 
 	/// <summary>
-	/// These constants repeat the literals 300 and 30 used in ProcessHorizontalMovement; change
-	/// both together.
+	/// Used by ProcessHorizontalMovement for the walking acceleration and braking.
 	/// </summary>
 	private const float GroundAcceleration = 300f;
 

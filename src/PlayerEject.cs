@@ -28,6 +28,6 @@ public class PlayerEject : SafeBehaviour {
 
     private void UpdateEjectText() {
         // The countdown is shown against a fixed full scale of 1000.
-        _playerUI.SetEjectCountdown(_state.ejectCooldown, 1000f);
+        _playerUI.SetEjectCountdown(_state.ejectCooldown, DamageConstants.MaxEjectCharge);
     }
 }

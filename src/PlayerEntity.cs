@@ -235,7 +235,7 @@ public abstract class PlayerEntity : ActorEntity
         }
         // Taking damage also charges the ultimate, one point per point of effective damage, so 7
         // damage gives 7 charge.
-        _player.AddUltimateCharge(result.effectiveDamageAmount * 1f);
+        _player.AddUltimateCharge(result.effectiveDamageAmount * DamageConstants.UltimateChargeMultiplierFromIncomingDamage);
         _hapticsManager.OnPlayerHurt(_player.GetInput().GetMethod(), result.uncappedDamageAmount);
     }
 

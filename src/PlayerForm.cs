@@ -196,7 +196,7 @@ public class PlayerForm : ThrowableForm {
 		float returnValue = base.GetSpeedFactor();
 
 		// Underwater speed modules only apply once the form is more than half submerged.
-		if (GetSubmersion() > 0.5f) {
+		if (GetSubmersion() > PhysicsConstants.SubmersionLimit_Underwater) {
 			returnValue = GetModuleHandler().AdjustValue(ModulableValueType.UnderwaterSpeed, returnValue);
 		}
 
@@ -278,7 +278,7 @@ public class PlayerForm : ThrowableForm {
 		base.ShapeshiftFrom(oldForm, animateShapeshift);
 
 		// Make the player briefly invincible after transforming
-		_playerEntity.StartInvulnerability(0.1f);
+		_playerEntity.StartInvulnerability(TimeConstants.ShapeshiftInvulnerabilityTime);
 		_playerEntity.GetPlayer().OnShapeshift();
 	}
 
@@ -437,7 +437,7 @@ public class PlayerForm : ThrowableForm {
 		StartAfterimageGeneration();
 		yield return base.WarpCoroutine(position);
 		// Afterimages keep spawning for half a second after arrival.
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(TimeConstants.WarpAfterimageDuration);
 		StopAfterimageGeneration();
 	}
 

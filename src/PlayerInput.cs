@@ -88,7 +88,7 @@ public class PlayerInput : BaseInput
 
     public override Vector2i GetAxes()
     {
-        Vector2 axes = new Vector2(_rewiredPlayer.GetAxisRaw(0), _rewiredPlayer.GetAxisRaw(2));
+        Vector2 axes = new Vector2(_rewiredPlayer.GetAxisRaw(ButtonConstants.Horizontal), _rewiredPlayer.GetAxisRaw(ButtonConstants.Vertical));
 
         Vector2i intAxes = new Vector2i(axes.x.Sign(), axes.y.Sign());
         Vector2 absAxes = new Vector2(Mathf.Abs(axes.x), Mathf.Abs(axes.y));

@@ -148,7 +148,7 @@ public class PlayerJump : BasePlayerFormComponent, IActorControlComponent
 
     private bool IsUnderwater()
     {
-        return _form.GetSubmersion() > 0.5f;
+        return _form.GetSubmersion() > PhysicsConstants.SubmersionLimit_Underwater;
     }
 
     public bool DoPhysicsUpdate()
@@ -409,7 +409,7 @@ public class PlayerJump : BasePlayerFormComponent, IActorControlComponent
             speed -= FastFallStompSpeedPenalty * penalty;
         }
         // Damage is rounded to a multiple of 5 and used for both normal and structure damage.
-        int damage = ((int)(DamageConstants.StompDamageConverter.Convert(speed) * stompDamageMultiplier)).RoundToStep(5);
+        int damage = ((int)(DamageConstants.StompDamageConverter.Convert(speed) * stompDamageMultiplier)).RoundToStep(DamageConstants.StompDamageRoundStep);
         return new ActualDamage(damage, damage, 0, AttackRangeType.Impact);
     }
 }

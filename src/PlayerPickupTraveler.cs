@@ -89,16 +89,16 @@ public class PlayerPickupTraveler : BasePickupTraveler
 		switch (_pickupType)
 		{
 			case PickupType.SmallScrap:
-				_sceneManager.AddScrap(1);
+				_sceneManager.AddScrap(CurrencyConstants.SmallScrapPickupValue);
 				break;
 
 			case PickupType.LargeScrap:
-				_sceneManager.AddScrap(5);
+				_sceneManager.AddScrap(CurrencyConstants.LargeScrapPickupValue);
 				break;
 
 			case PickupType.Health:
 				// A health pickup always restores 40 health.
-				_player.RestoreHealth(40);
+				_player.RestoreHealth(DamageConstants.HealthPerHeart);
 				break;
 
 			case PickupType.SmallAmmo:

@@ -64,7 +64,7 @@ public class PlayerState : ICloneable, IComparable<PlayerState>
             case SpawnCauseEnum.Player_EjectPilot:
 				SetHealth(GetMaxHealth());
                 // A large cooldown right after ejecting blocks another eject straight away.
-                ejectCooldown = 1000f;
+                ejectCooldown = DamageConstants.MaxEjectCharge;
                 ultimateCharge = 0; 
                 break;
             case SpawnCauseEnum.Player_CalsatiaSelected:
@@ -75,7 +75,7 @@ public class PlayerState : ICloneable, IComparable<PlayerState>
             case SpawnCauseEnum.Player_RideCalsatia:
                 // Riding a calsatia starts at about a third of max health, e.g. 5 hearts gives 200
                 // * 0.34 = 68, then rounded up to 70 by SetHealth.
-                SetHealth((int) (GetMaxHealth() * 0.34f));
+                SetHealth((int) (GetMaxHealth() * DamageConstants.ReissueMechaFullness));
                 break;
             case SpawnCauseEnum.Player_PreExisting:
                 Log.Err("InitializePlayer called for existing player.");
@@ -123,14 +123,14 @@ public class PlayerState : ICloneable, IComparable<PlayerState>
     public int GetMaxHealth()
     {
         // Each heart is 40 health points, so health changes in steps of 10 are quarter hearts.
-        return GetMaxHearts() * 40;
+        return GetMaxHearts() * DamageConstants.HealthPerHeart;
     }
 
     public void SetHealth(int health)
     {
 	    // Health is rounded up to a multiple of 10, e.g. 68 becomes 70, so a stored value never
 	    // sits between quarter hearts.
-	    this.health = health.CeilToStep(10);
+	    this.health = health.CeilToStep(DamageConstants.HealthPerHeartFragment);
     }
 
     #endregion

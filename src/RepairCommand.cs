@@ -40,7 +40,7 @@ public class RepairCommand : BaseCommand
         if (player.IsAtMaxHealth() == false && Managers.Scene.SpendScrap(_repairCost) == true)
         {
             // Restores a fixed 40 health, whatever the price.
-            player.RestoreHealth(40);
+            player.RestoreHealth(DamageConstants.HealthPerHeart);
             Managers.Audio.PlayRepair();
             result = CommandResultEnum.Transaction;
         }

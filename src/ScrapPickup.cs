@@ -9,6 +9,6 @@ public class ScrapPickup : Pickup
     public int GetValue()
     {
         // Large scrap is worth 5, small scrap 1.
-        return isLarge ? 5 : 1;
+        return isLarge ? CurrencyConstants.LargeScrapPickupValue : CurrencyConstants.SmallScrapPickupValue;
     }
 }

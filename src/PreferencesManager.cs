@@ -88,7 +88,7 @@ public class PreferencesManager : BasePersistentManager
 
     public int GetSoundEffectsVolume()
     {
-        return GetPref(PreferenceEnum.SoundEffectsVolume, 5);
+        return GetPref(PreferenceEnum.SoundEffectsVolume, GameConstants.SliderDefault);
     }
 
     public float GetNormalizedSoundEffectsVolume()
@@ -103,7 +103,7 @@ public class PreferencesManager : BasePersistentManager
 
     public int GetMusicVolume()
     {
-        return GetPref(PreferenceEnum.MusicVolume, 5);
+        return GetPref(PreferenceEnum.MusicVolume, GameConstants.SliderDefault);
     }
 
     public float GetNormalizedMusicVolume()
@@ -118,7 +118,7 @@ public class PreferencesManager : BasePersistentManager
 
     public int GetScreenShakeSliderValue()
     {
-        return GetPref(PreferenceEnum.ScreenShake, 5);
+        return GetPref(PreferenceEnum.ScreenShake, GameConstants.SliderDefault);
     }
 
     public float GetScreenShake()
@@ -145,7 +145,7 @@ public class PreferencesManager : BasePersistentManager
 
     public int GetVibrationSliderValue(InputMethodEnum method)
     {
-        return GetPref(PreferenceEnum.Vibration.ToString() + "_" + method.ToString(), 5);
+        return GetPref(PreferenceEnum.Vibration.ToString() + "_" + method.ToString(), GameConstants.SliderDefault);
     }
 
     public float GetVibration(InputMethodEnum method)
@@ -160,7 +160,7 @@ public class PreferencesManager : BasePersistentManager
 
     public int GetFlashIntensitySliderValue()
     {
-        return GetPref(PreferenceEnum.FlashIntensity, 5);
+        return GetPref(PreferenceEnum.FlashIntensity, GameConstants.SliderDefault);
     }
 
     public float GetFlashIntensity()

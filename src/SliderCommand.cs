@@ -13,7 +13,7 @@ public abstract class SliderCommand : BaseCommand
     private int _max;
     private int _step;
 
-    public SliderCommand(int min = 0, int max = 10, int step = 1) 
+    public SliderCommand(int min = 0, int max = GameConstants.SliderMax, int step = 1) 
         : base()
     {
         _min = min;

@@ -26,7 +26,7 @@ public class SliderMenuOption : TextMenuOption
     {
         _sliderCommand = (SliderCommand)command;
         // Fixed scale of 10, so GetMagnitude is expected to fall between 0 and 10.
-        slider.SetMaxValue(10f);
+        slider.SetMaxValue(GameConstants.SliderMax);
         // Cast first because base initialisation refreshes and reads the command.
         base.Initialize(command);
     }

@@ -71,10 +71,10 @@ public class PlayersManager : BaseManager {
 		playerSelectPrefab.EnsurePreloaded(_pool);
 		if (capsulePrefab != null) {
 			// Two capsules and two reissue mechas are preloaded into the pool.
-			capsulePrefab.EnsurePreloaded(_pool, 2);
+			capsulePrefab.EnsurePreloaded(_pool, GameConstants.SmallPreloadAmount);
 		}
 		if (reissuePrefab != null) {
-			reissuePrefab.EnsurePreloaded(_pool, 2);
+			reissuePrefab.EnsurePreloaded(_pool, GameConstants.SmallPreloadAmount);
 		}
 		
 		// Add throws if two prefabs share a pilot or character type.

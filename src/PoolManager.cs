@@ -60,7 +60,7 @@ public class PoolManager : BaseManager
         // A negative amount means "use the default" of 10 instances.
         if (preloadAmount < 0)
         {
-            preloadAmount = 10;
+            preloadAmount = GameConstants.DefaultPreloadAmount;
         }
 
         // Reports whether any instances were created; the pool is only topped up to the amount,

@@ -10,7 +10,7 @@ public class Preloadable : SafeBehaviour {
             throw new NullReferenceException("Trying to preload null or invalid reference.");
         }
         if (instances < 0) {
-            instances = 10;
+            instances = GameConstants.DefaultPreloadAmount;
         }
         // Marks preloaded before preloading so a loop of prefabs preloading each other ends.
         if (!pool.IsPreloaded(this, instances)) {

@@ -13,7 +13,7 @@ public class SpawnAction : BaseAction
 	{
 		base.Preload(pool, instances);
 		// The spawn pool is filled in advance so Create does not need to instantiate during play.
-		spawnPrefab.EnsurePreloaded(pool, 50);
+		spawnPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
 	}
 	
 	protected override void Initialize()

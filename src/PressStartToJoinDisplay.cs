@@ -43,7 +43,7 @@ public class PressStartToJoinDisplay : SafeBehaviour
 	{
 		// With four players there is no free slot, so the prompt is hidden.
 		int playerCount = Managers.GameState.GetPlayerCount(true);
-		if (playerCount >= 4)
+		if (playerCount >= GameConstants.MaxPlayers)
 		{
 			Show(false);
 			return;

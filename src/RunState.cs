@@ -25,7 +25,7 @@ public class RunState
 	public int worldIndexWithinTier = 0;
 
 	// Credit handling.
-	public int remainingCredits = 2;
+	public int remainingCredits = GameConstants.StartingCredits;
 	public int consumedCredits = 0;
 
 	public List<CharacterUsage> characterUsageStats = new List<CharacterUsage>();

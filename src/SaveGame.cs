@@ -41,7 +41,7 @@ public abstract class SaveGame : ISaveGame
 {
 	// THE ONLY PERMITTED FIELDS GO HERE
 	
-	public int saveGameVersion = 4;
+	public int saveGameVersion = GameConstants.SaveGameVersion;
 	
 	public int lastWorldSeen = 1;
 	public int lastWorldShortcut = 1;

@@ -220,7 +220,7 @@ public class SaveManager : BasePersistentManager
 	{
 		if (worldTierReached > _saveGame.lastWorldSeen)
 		{
-			_saveGame.lastWorldSeen = Mathf.Min(worldTierReached, 6);
+			_saveGame.lastWorldSeen = Mathf.Min(worldTierReached, GameConstants.LastWorldTier);
 
 			WriteSaveGame();
 		}

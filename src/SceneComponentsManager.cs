@@ -318,7 +318,7 @@ public class SceneComponentsManager : BaseManager
         }
 
         // Clears any fluid left by the old foreground before a new one is picked.
-        Managers.Fluid.SetFluid(FluidEnum.None, -5.368709e+08f);
+        Managers.Fluid.SetFluid(FluidEnum.None, -GameConstants.BigNumber);
         _foregroundPrefab = SelectForeground();
         CreateForeground();
         // The background may depend on the new foreground, so it is re-selected too.

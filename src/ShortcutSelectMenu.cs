@@ -19,7 +19,7 @@ public class ShortcutSelectMenu : PlanetSelectMenu {
         base.Initialize();
 
         // Shortcuts are offered for world tiers 1 to 6.
-        for (int i = 1; i <= 6; i++) {
+        for (int i = 1; i <= GameConstants.LastWorldTier; i++) {
             AddOptionFromPrefab(planetSelectOptionPrefab, new ShortcutCommand(this, i), false);
         }
 

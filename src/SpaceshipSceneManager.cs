@@ -251,10 +251,10 @@ public class SpaceshipSceneManager : BaseModuleSceneManager
 
     private void InitializeBuyModules()
     {
-        _gameState.ShopBuyModules = new ModuleSlot[3];
+        _gameState.ShopBuyModules = new ModuleSlot[GameConstants.ShopBuyModuleSlots];
         List<ModuleEnum> hiddenModuleRolls = Managers.Module.GetRandomModules(false, 2);
         List<ModuleEnum> normalModuleRolls = Managers.Module.GetRandomModules(true, 2);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameConstants.ShopBuyModuleSlots; i++)
         {
             // Slots alternate hidden, normal, hidden: i=0 uses hidden[0], i=1 normal[0], i=2
             // hidden[1], so two rolls of each kind are enough.

@@ -27,8 +27,8 @@ public class SpeedDependentCollider : SafeBehaviour
     void Update()
     {
         var velocity = _physicalObject.GetVelocity();
-        var mod = checkX ? velocity.x : velocity.y;
+        var speed = checkX ? velocity.x : velocity.y;
         // E.g. threshold 0 on y with enableIfHigher false keeps the collider only while falling.
-        _collider.enabled = enableIfHigher ? mod > threshold : mod < threshold;
+        _collider.enabled = enableIfHigher ? speed > threshold : speed < threshold;
     }
 }

@@ -34,8 +34,8 @@ public class SpriteSpawnableShadow : PoolObject
 	{
 		// Follows only x, keeping the current y, for objects that move without the shadow changing
 		// height.
-		float deltaX = _objectRenderer.GetPosition().x + _extraOffset.x.FlipIfNeeded(!IsFacingRight());
-		SetPosition(new Vector2(deltaX, GetPosition().y));
+		float x = _objectRenderer.GetPosition().x + _extraOffset.x.FlipIfNeeded(!IsFacingRight());
+		SetPosition(new Vector2(x, GetPosition().y));
 	}
 
 	public void UpdateZ()

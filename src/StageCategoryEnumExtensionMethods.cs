@@ -6,10 +6,10 @@ internal static class StageCategoryEnumExtensionMethods {
     /// Map, spaceship, free module and extra heart categories are not stages. Every other category,
     /// including new ones, counts as a stage.
     /// </summary>
-    public static bool IsStage(this StageCategoryEnum stageType)
+    public static bool IsStage(this StageCategoryEnum category)
     {
         bool value = true;
-        switch (stageType)
+        switch (category)
         {
             case StageCategoryEnum.Map:
             case StageCategoryEnum.Spaceship:
@@ -21,9 +21,9 @@ internal static class StageCategoryEnumExtensionMethods {
         return value;
     }
 
-    public static bool IsBoss(this StageCategoryEnum stageType) {
+    public static bool IsBoss(this StageCategoryEnum category) {
         bool value = false;
-        if (stageType == StageCategoryEnum.Boss) 
+        if (category == StageCategoryEnum.Boss) 
             value = true;
         return value;
     }

@@ -36,31 +36,31 @@ public class TexturePaletteSwapper {
   }
 
   public Texture2D PaletteSwap(Texture2D original) {
-    Texture2D consolidatedTexture = new Texture2D(original.width, original.height, TextureFormat.ARGB32, false);
-    consolidatedTexture.filterMode = FilterMode.Point;
+    Texture2D swappedTexture = new Texture2D(original.width, original.height, TextureFormat.ARGB32, false);
+    swappedTexture.filterMode = FilterMode.Point;
 
     // Iterate through every pixel in the original sprite
     for (int x = 0; x < original.width; x++) {
       for (int y = 0; y < original.height; y++) {
         // Draw the new pixel in its place
-        consolidatedTexture.SetPixel(x, y, PaletteSwap(original.GetPixel(x, y)));
+        swappedTexture.SetPixel(x, y, PaletteSwap(original.GetPixel(x, y)));
       }
     }
-    consolidatedTexture.Apply();
-    return consolidatedTexture;
+    swappedTexture.Apply();
+    return swappedTexture;
   }
 
   private Color PaletteSwap(Color color) {
-    Color material = color;
+    Color swappedColor = color;
     bool swapped = false;
     // Stops at the first matching palette entry. Unmatched colours pass through unchanged.
     for (int i = 0; i < _originalColors.Count && !swapped; i++) {
       if (SameColor(color, _originalColors[i])) {
-        material = _replacementColors[i];
+        swappedColor = _replacementColors[i];
         swapped = true;
       }
     }
-    return material;
+    return swappedColor;
   }
 
   private bool SameColor(Color color1, Color color2) {

@@ -98,12 +98,12 @@ public class UnlocksMenu : SubMenu {
 
     private ModuleOption CreateModuleUnlockOption(ModuleEnum module) {
         UnlockModuleCommand command = new UnlockModuleCommand(this, module);
-        ModuleOption forModule = _pool.PopFromPool(
+        ModuleOption moduleOption = _pool.PopFromPool(
             moduleOptionPrefab, null, true, true
         );
         // The module option is initialized with a value of 2.
-        forModule.Initialize(command, 2f);
-        return forModule;
+        moduleOption.Initialize(command, 2f);
+        return moduleOption;
     }
 
     private BaseMenuOption CreateShortcutUnlockOption() {
@@ -114,11 +114,11 @@ public class UnlocksMenu : SubMenu {
         }
 
         ShortcutUnlockCommand command = new ShortcutUnlockCommand(this, nextTier, _saveManager.IsWorldSeen(nextTier));
-        BaseMenuOption forShortcut = _pool.PopFromPool(
+        BaseMenuOption shortcutOption = _pool.PopFromPool(
             shortcutUnlockOptionPrefab, null, true, true
         );
-        forShortcut.Initialize(command);
-        return forShortcut;
+        shortcutOption.Initialize(command);
+        return shortcutOption;
     }
 
     private BaseMenuOption CreateCalsatiaColorUnlockOption() {
@@ -141,11 +141,11 @@ public class UnlocksMenu : SubMenu {
 
     private BaseMenuOption CreateSoldOutUnlockOption() {
         UnlockSoldOutCommand command = new UnlockSoldOutCommand();
-        BaseMenuOption forSoldOut = _pool.PopFromPool(
+        BaseMenuOption soldOutOption = _pool.PopFromPool(
             unlockOptionPrefab, null, true, true
         );
-        forSoldOut.Initialize(command);
-        return forSoldOut;
+        soldOutOption.Initialize(command);
+        return soldOutOption;
     }
 
     public override CommandResultEnum Exit(int playerSlot) {

@@ -9,12 +9,12 @@ public class VisualOptionsMenu : SubMenu {
     protected override void Start() {
         bool fromMainMenu = IsFromMainMenu();
         // The language command receives the root menu instead of this submenu.
-        ICommand certainCommand = new ChangeLanguageCommand(GetRootMenu());
+        ICommand languageCommand = new ChangeLanguageCommand(GetRootMenu());
         // Outside the main menu, language changes are wrapped in a disabled command, so the option
         // is shown but can't be used.
         ICommand command = fromMainMenu ?
-            certainCommand :
-            new DisabledCommand(certainCommand, MenuStrings.CanOnlyChangeFromMainMenu);
+            languageCommand :
+            new DisabledCommand(languageCommand, MenuStrings.CanOnlyChangeFromMainMenu);
         AddOptionFromPrefab(doubleTextOptionPrefab, command);
 
         AddOptionFromPrefab(doubleTextOptionPrefab, new CRTModeCommand());

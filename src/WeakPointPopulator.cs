@@ -140,7 +140,7 @@ public class WeakPointPopulator : Preloadable, IAttachable, IOccludable
     /// </summary>
     public void OcclusionEnd()
     {
-        int devoured = 0;
+        int visibleCount = 0;
         Vector3 offset = Vector2.zero;
         for (int i = 0; i < _weakPoints.Count; i++)
         {
@@ -149,13 +149,13 @@ public class WeakPointPopulator : Preloadable, IAttachable, IOccludable
             if (!_weakPoints[i].IsOccluded())
             {
                 offset += _weakPoints[i].transform.position;
-                devoured++;
+                visibleCount++;
             }
         }
 
-        if (devoured > 0)
+        if (visibleCount > 0)
         {
-            _centerOffset = offset / devoured - (Vector3)transform.position;
+            _centerOffset = offset / visibleCount - (Vector3)transform.position;
         }
     }
 

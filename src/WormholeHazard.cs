@@ -54,17 +54,17 @@ public class WormholeHazard : PeriodicHazard
 
         Vector2 pos1, pos2;
         int placementCounter = 0;
-        bool tooClose;
+        bool farEnough;
 
         do
         {
             pos1 = this.GenerateWormholePosition(wormholeBounds, true);
             pos2 = this.GenerateWormholePosition(wormholeBounds, false);
 
-            tooClose = (pos1 - pos2).magnitude > MinWormholeDistance;
+            farEnough = (pos1 - pos2).magnitude > MinWormholeDistance;
             placementCounter++;
         }
-        while (!tooClose && placementCounter < MaxPlacementAttempts);
+        while (!farEnough && placementCounter < MaxPlacementAttempts);
 
         wormhole1.SetPosition(pos1);
         wormhole2.SetPosition(pos2);

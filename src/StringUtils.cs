@@ -54,7 +54,6 @@ public static class StringUtils {
     /// </summary>
     public static string FormatTimeSpan(this float seconds) {
         TimeSpan time = TimeSpan.FromSeconds(seconds);
-        string result = string.Format("{0:D1}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
-        return result;
+        return string.Format("{0:D1}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds);
     }
 }

@@ -132,7 +132,7 @@ public class UltimateHomingForm : UltimatePlayerForm
     protected virtual void NextAttack()
     {
         _remainingAttacks--;
-        ITarget target = _targetManager.GetRandomTarget(GetEntity().GetFaction(), targetTypes, false, (ITarget)null);
+        ITarget target = _targetManager.GetRandomTarget(GetEntity().GetFaction(), targetTypes, false, null);
         if (target != null)
         {
             _targetPosition = target.GetCenter() + targetPositionOffset;

@@ -30,10 +30,10 @@ public class UltimateHomingForm_Hitbox : UltimateHomingForm
         base.NextAttack();
         EnableHitbox(true);
         _animator.SetTrigger("Ultimate Attack");
-        StartCoroutine(TimeUtils.DoAfterSeconds(new Action(() =>
+        StartCoroutine(TimeUtils.DoAfterSeconds(() =>
         {
             Managers.Audio.Play(attackSound, gameObject, false, false, 1f, true, false, false, true);
-        }), attackSoundDelay, false));
+        }, attackSoundDelay, false));
     }
 
     protected override void GoToFinish()

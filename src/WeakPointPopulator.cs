@@ -155,7 +155,7 @@ public class WeakPointPopulator : Preloadable, IAttachable, IOccludable
 
         if (visibleCount > 0)
         {
-            _centerOffset = offset / visibleCount - (Vector3)transform.position;
+            _centerOffset = offset / visibleCount - transform.position;
         }
     }
 

@@ -111,7 +111,7 @@ public static class SpriteUtils {
     public static void ResizeSprite(SpriteRenderer renderer, Vector2 size) {
         // The border is taken in pixels. Doubling it counts both edges, and dividing by 10 turns
         // it into units at 10 pixels per unit.
-        Vector2 border = renderer.sprite.border * 2f / 10f;
+        Vector2 border = renderer.sprite.border * 2f / SpaceConstants.PixelsPerUnit;
         Vector2 spriteSize = renderer.sprite.bounds.size;
         Vector2 cornerSize = spriteSize-border;
         // Expresses the requested size as a count of repeatable middle sections.

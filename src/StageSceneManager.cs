@@ -28,10 +28,10 @@ public class StageSceneManager : GameSceneManager {
     _stage = Managers.StageInfo.GetStage(_gameState.currentStageType);
 
     // Calculate scene bounds
-    Vector2 size = new Vector2(_scene.levelWidth, 33f);
+    Vector2 size = new Vector2(_scene.levelWidth, SpaceConstants.SceneHeight);
     // The centre sits at 33/2 - 3 = 13.5, so the bounds span y from -3 to 30 across the level
     // width.
-    Vector2 position = new Vector2(0, (size.y / 2f) - 3f);
+    Vector2 position = new Vector2(0, (size.y / 2f) - SpaceConstants.UndergroundMargin);
     _sceneBounds = new Bounds(position, size);
   }
 
@@ -93,7 +93,7 @@ public class StageSceneManager : GameSceneManager {
       case MobilityType.Hover:
       case MobilityType.AirAndUnderwater:
       case MobilityType.Jet:
-        baseHeight = Mathf.Max(groundLevel + 5f, fluidLevel + 5f);
+        baseHeight = Mathf.Max(groundLevel + PhysicsConstants.FlyerGroundClearance, fluidLevel + PhysicsConstants.FlyerWaterClearance);
         break;
       default:
         baseHeight = groundLevel;

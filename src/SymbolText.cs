@@ -233,12 +233,12 @@ public class SymbolText : Text
                 menuDisplayMode = InputDisplayModeEnum.Inputs_Autodetect; // Show buttons in menus even if Actions are preferred
             }
             
-            // Direction tags pass a raw id with the axis pole: 2 for the vertical pair, 0 for the
-            // horizontal pair.
-            RegisterControlString("[up-key]", "\u0095", 2, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
-            RegisterControlString("[down-key]", "\u0091", 2, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
-            RegisterControlString("[right-key]", "\u0093", 0, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
-            RegisterControlString("[left-key]", "\u0096", 0, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
+            // Direction tags pass an axis action id with the axis pole: Vertical for the up/down
+            // pair, Horizontal for the left/right pair.
+            RegisterControlString("[up-key]", "\u0095", ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
+            RegisterControlString("[down-key]", "\u0091", ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
+            RegisterControlString("[right-key]", "\u0093", ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
+            RegisterControlString("[left-key]", "\u0096", ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
             
             RegisterControlString("[accept]", InputActionEnum.Accept, menuDisplayMode, colorDisplayMode);
             RegisterControlString("[cancel]", InputActionEnum.Cancel, menuDisplayMode, colorDisplayMode);

@@ -59,7 +59,7 @@ public class TextureConsolidator : SafeBehaviour {
       textureSize = ((textureSize / 8) + Vector2i.one) * 8;
 
       // Get the position of this gameobject relative to the root of the texture
-      _renderer.SetLocalPosition(_textureRect.center * 0.1f);
+      _renderer.SetLocalPosition(_textureRect.center * SpaceConstants.UnitsPerPixel);
       _texture = new Texture2D(textureSize.x, textureSize.y, TextureFormat.RGBA32, false);
       // The default Color array is all zero, so the texture starts fully transparent before
       // blending.
@@ -70,7 +70,7 @@ public class TextureConsolidator : SafeBehaviour {
         _texture.BlendSprite(_renderers[i], GetPixelOffset(_renderers[i]));
       }
       _texture.Apply();
-      _renderer.sprite = Sprite.Create(_texture, new Rect(Vector2.zero, textureSize), Vector2.one / 2f, 10f);
+      _renderer.sprite = Sprite.Create(_texture, new Rect(Vector2.zero, textureSize), Vector2.one / 2f, SpaceConstants.PixelsPerUnit);
       for (int i = 0; i < _objs.Count; i++) {
         // The source objects are removed only after their pixels are in the texture, then the
         // queues are emptied.
@@ -85,6 +85,6 @@ public class TextureConsolidator : SafeBehaviour {
   /// Offset from this game object's transform to the sprite's transform.
   /// </summary>
   Vector2i GetPixelOffset(SpriteRenderer sprite) {
-    return (Vector2i)((Vector2)(sprite.transform.position - _renderer.transform.position) * 10f);
+    return (Vector2i)((Vector2)(sprite.transform.position - _renderer.transform.position) * SpaceConstants.PixelsPerUnit);
   }
 }

@@ -250,8 +250,8 @@ public abstract class ThrowableForm : Form
         if (weightClass != WeightClassEnum.Human)
         {
             // Speeds of about 3.67 or less give no structure damage; speed 5 gives 15.
-            int amount = (int)(collisionSpeed * 3f);
-            if (amount > 10)
+            int amount = (int)(collisionSpeed * DamageConstants.SpeedToDamage_Structures);
+            if (amount > DamageConstants.MinCollisionDamage)
             {
                 damage = new ActualDamage(amount, amount, 0, AttackRangeType.Impact);
             }

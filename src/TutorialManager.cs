@@ -52,7 +52,7 @@ public class TutorialManager : BaseManager
 	private TutorialMode _mode;
 
 	// Map tutorial check
-	private int _lastMapTutorialTurn = -536870911;
+	private int _lastMapTutorialTurn = -GameConstants.BigNumber;
 
 	// Action tutorial check
 	private bool _hasBeenActionTutorialShown;

@@ -77,7 +77,7 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 
 		if (cutscenePrefab)
 		{
-			cutscenePrefab.EnsurePreloaded(pool, 2);
+			cutscenePrefab.EnsurePreloaded(pool, GameConstants.SmallPreloadAmount);
 		}
 	}
 
@@ -350,7 +350,7 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 
 	public int GetPriority()
 	{
-		return 40;
+		return GameConstants.UltimateAttackPriority;
 	}
 
 	public void SetOutline(Color color, int width)

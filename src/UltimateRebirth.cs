@@ -29,7 +29,7 @@ public class UltimateRebirth : PoolObject
     protected override void Preload(PoolManager pool, int instances = -1)
     {
         base.Preload(pool, instances);
-        ashPrefab.EnsurePreloaded(pool, 100);
+        ashPrefab.EnsurePreloaded(pool, GameConstants.VeryLargePreloadAmount);
     }
 
     protected override void Initialize()

@@ -11,7 +11,7 @@ public class UltimateSingleAttackController : UltimateController
 	protected override void Preload(PoolManager pool, int instances = -1)
 	{
 		base.Preload(pool);
-		deployablePrefab.EnsurePreloaded(pool, 2);
+		deployablePrefab.EnsurePreloaded(pool, GameConstants.SmallPreloadAmount);
 	}
 
 	protected override void UltimateCharge()

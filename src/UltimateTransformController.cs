@@ -11,7 +11,7 @@ public class UltimateTransformController : UltimateController
     protected override void Preload(PoolManager pool, int instances = -1)
     {
         base.Preload(pool);
-        ultimateFormPrefab.EnsurePreloaded(pool, 2);
+        ultimateFormPrefab.EnsurePreloaded(pool, GameConstants.SmallPreloadAmount);
     }
 
     /// <summary>

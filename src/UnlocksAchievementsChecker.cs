@@ -16,7 +16,7 @@ public class UnlocksAchievementsChecker : BaseAchievementsChecker
 
 	public void OnShortcutUnlocked()
 	{
-		const int totalShortcuts = 6;
+		const int totalShortcuts = GameConstants.LastWorldTier;
 
 		// Equality with 6 assumes shortcuts are unlocked in order, so the last index equals the
 		// total.

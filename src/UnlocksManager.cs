@@ -98,7 +98,7 @@ public class UnlocksManager : BaseManager
 	private bool CanUnlockShortcuts()
 	{
 		// Shortcut worlds run up to 6, and unlocking stops once that one is reached.
-		return _saveManager.GetLastWorldShortcut() < 6;
+		return _saveManager.GetLastWorldShortcut() < GameConstants.LastWorldTier;
 	}
 
 	// Returns true if the player can unlock palettes for any calsatia this session

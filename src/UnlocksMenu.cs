@@ -109,7 +109,7 @@ public class UnlocksMenu : SubMenu {
     private BaseMenuOption CreateShortcutUnlockOption() {
         int nextTier = _saveManager.GetLastWorldShortcut() + 1;
         // After tier 6 there is nothing left to buy, so the sold-out entry takes this slot.
-        if (nextTier > 6) {
+        if (nextTier > GameConstants.LastWorldTier) {
             return CreateSoldOutUnlockOption();
         }
 

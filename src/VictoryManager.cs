@@ -129,7 +129,7 @@ public class VictoryManager : BaseManager
 			}
 
 			// Wait a split second before going back to the map
-			yield return Managers.Time.WaitForSecondsRealtime(0.5f);
+			yield return Managers.Time.WaitForSecondsRealtime(TimeConstants.TimeBeforeStageTransition);
 		}
 
 		// Write the save game

@@ -60,11 +60,11 @@ public class WeakPoint : PoolObject, ITarget
         base.Preload(pool, instances);
         if (hitEffectPrefab != null)
         {
-            hitEffectPrefab.EnsurePreloaded(pool, 50);
+            hitEffectPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
         }
         if (destroyEffectPrefab != null)
         {
-            destroyEffectPrefab.EnsurePreloaded(pool, 50);
+            destroyEffectPrefab.EnsurePreloaded(pool, GameConstants.LargePreloadAmount);
         }
     }
 

@@ -30,7 +30,7 @@ public class WeakPointPopulator : Preloadable, IAttachable, IOccludable
     {
         base.Preload(pool);
         // Grids can be large, so 200 weak points are preloaded to avoid pool growth at runtime.
-        weakPointPrefab.EnsurePreloaded(pool, 200);
+        weakPointPrefab.EnsurePreloaded(pool, GameConstants.ExtraLargePreloadAmount);
     }
 
     /// <summary>

@@ -44,10 +44,10 @@ public class WorldSequenceGenerator
 
         // Caps spread the six centre worlds and the twelve-world total evenly, e.g. with 4 types
         // the caps are 2 centre and 3 total.
-        _maxCenterWorldsOfType = MathUtils.DivideCeil(6, _allWorldTypes.Count);
+        _maxCenterWorldsOfType = MathUtils.DivideCeil(GameConstants.LastWorldTier, _allWorldTypes.Count);
         _maxTotalWorldsOfType = MathUtils.DivideCeil(12, _allWorldTypes.Count);
         WorldType lastCenterWorldType = WorldType.Undefined;
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= GameConstants.LastWorldTier; i++)
         {
             // Passing the previous centre type prevents two consecutive tiers from sharing a
             // centre type.

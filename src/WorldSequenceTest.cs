@@ -63,12 +63,12 @@ public class WorldSequenceTest : BaseWorldSimulationTest
             if (typeCount > 0)
             {
                 // Assumes six worlds per run; percentages are shares of all worlds generated.
-                count.AppendLine(string.Format($"{type}: {typeCount} ({100f * typeCount / (runs * 6):0.0}%)"));
+                count.AppendLine(string.Format($"{type}: {typeCount} ({100f * typeCount / (runs * GameConstants.LastWorldTier):0.0}%)"));
             }
         }
 
         // Tiers 1 to 6; each tier appears once per run, so each percentage is a share of runs.
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= GameConstants.LastWorldTier; i++)
         {
             count.AppendLine(Separator);
             count.AppendLine("World tier " + i);

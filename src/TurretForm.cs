@@ -101,7 +101,7 @@ public class TurretForm : AIForm
         // degrees per update.
         _currentAngle = DirectionUtils.TurnAngleTowards(_currentAngle, _targetAngle, turnSpeed * Time.fixedDeltaTime);
         UpdateCurrentAngleIndex();
-        _animator.SetInteger("Angle", _currentAngleIndex);
+        _animator.SetInteger(AnimatorConstants.Angle, _currentAngleIndex);
         for (int i = 0; i < _guns.Length; i++)
         {
             // Guns fire at the snapped configured angle, not at the smoothly turning current

@@ -46,7 +46,7 @@ public class UltimateAttackDeployable : PoolObject, IDamageSource
         // Deployment runs on unscaled time so it plays while time is slowed or stopped. The attack
         // switches back to normal time.
         _animator.updateMode = AnimatorUpdateMode.UnscaledTime;
-        _animator.SetTrigger("Ultimate Deploy");
+        _animator.SetTrigger(AnimatorConstants.UltimateDeploy);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class UltimateAttackDeployable : PoolObject, IDamageSource
     public void Attack()
     {
         _animator.updateMode = AnimatorUpdateMode.Normal;
-        _animator.SetTrigger("Ultimate Attack");
+        _animator.SetTrigger(AnimatorConstants.UltimateAttack);
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public class UltimateAttackDeployable : PoolObject, IDamageSource
     /// </summary>
     public void Retract()
     {
-        _animator.SetTrigger("Ultimate Retract");
+        _animator.SetTrigger(AnimatorConstants.UltimateRetract);
     }
 
     /// <summary>

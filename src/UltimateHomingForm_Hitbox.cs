@@ -29,7 +29,7 @@ public class UltimateHomingForm_Hitbox : UltimateHomingForm
     {
         base.NextAttack();
         EnableHitbox(true);
-        _animator.SetTrigger("Ultimate Attack");
+        _animator.SetTrigger(AnimatorConstants.UltimateAttack);
         StartCoroutine(TimeUtils.DoAfterSeconds(() =>
         {
             Managers.Audio.Play(attackSound, gameObject, false, false, 1f, true, false, false, true);

@@ -51,7 +51,7 @@ public class VolcanicChimney : PoolObject
 
         lavaGeyser.SetGameObjectActive(false);
         // The animator drives the despawn from here.
-        _animator.SetTrigger("Despawn");
+        _animator.SetTrigger(AnimatorConstants.Despawn);
     }
     private System.Collections.IEnumerator ChangeGeyserHeightCoroutine(float originalHeight, float newHeight, float speed)
     {

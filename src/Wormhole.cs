@@ -103,7 +103,7 @@ public class Wormhole : PoolObject
     }
     private System.Collections.IEnumerator RemoveCoroutine(RemoveReasonEnum reason)
     {
-        _animator.SetTrigger("Despawn");
+        _animator.SetTrigger(AnimatorConstants.Despawn);
 
         _audioManager.Play(despawnSound, gameObject);
 

@@ -15,10 +15,10 @@ public class SwitchControllerInfo : BaseControllerInfo
         AddButton("X", "X", color, ButtonEnum.FaceButton_Up);
         AddButton("Y", "Y", color, ButtonEnum.FaceButton_Left);
         // The D-pad uses font glyphs for its short names.
-        AddButton("Left Button", "±", color, ButtonEnum.DPad_Left);
-        AddButton("Right Button", "¯", color, ButtonEnum.DPad_Right);
-        AddButton("Up Button", "°", color, ButtonEnum.DPad_Up);
-        AddButton("Down Button", "®", color, ButtonEnum.DPad_Down);
+        AddButton("Left Button", CharConstants.Switch_DpadLeft, color, ButtonEnum.DPad_Left);
+        AddButton("Right Button", CharConstants.Switch_DpadRight, color, ButtonEnum.DPad_Right);
+        AddButton("Up Button", CharConstants.Switch_DpadUp, color, ButtonEnum.DPad_Up);
+        AddButton("Down Button", CharConstants.Switch_DpadDown, color, ButtonEnum.DPad_Down);
         AddButton("L", "L", color, ButtonEnum.ShoulderButton_L1);
         AddButton("R", "R", color, ButtonEnum.ShoulderButton_R1);
         AddButton("ZL", "ZL", color, ButtonEnum.ShoulderButton_L2);

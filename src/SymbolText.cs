@@ -140,20 +140,20 @@ public class SymbolText : Text
             convert = convert.Replace(controlTag, _controlStrings[controlTag]);
         }
         
-        convert = convert.Replace("[scrap]", "\u0090");
-        convert = convert.Replace("[down]", "\u0091");
-        convert = convert.Replace("[down-forward]", "\u0092");
-        convert = convert.Replace("[forward]", "\u0093");
-        convert = convert.Replace("[up-forward]", "\u0094");
-        convert = convert.Replace("[up]", "\u0095");
-        convert = convert.Replace("[back]", "\u0096");
-        convert = convert.Replace("[ultimate]", "\u009D");
-        convert = convert.Replace("[*]", "\u009E");
-        convert = convert.Replace("[core]", "\u009F");
+        convert = convert.Replace("[scrap]", CharConstants.Scrap);
+        convert = convert.Replace("[down]", CharConstants.Down);
+        convert = convert.Replace("[down-forward]", CharConstants.DownForward);
+        convert = convert.Replace("[forward]", CharConstants.Forward);
+        convert = convert.Replace("[up-forward]", CharConstants.UpForward);
+        convert = convert.Replace("[up]", CharConstants.Up);
+        convert = convert.Replace("[back]", CharConstants.Back);
+        convert = convert.Replace("[ultimate]", CharConstants.Ultimate);
+        convert = convert.Replace("[*]", CharConstants.Star);
+        convert = convert.Replace("[core]", CharConstants.Core);
         
         // The same character is passed to ApplyButtonVisual for the enter part of [startOrEnter]
         // below.
-        convert = convert.Replace("[enter]", "²");
+        convert = convert.Replace("[enter]", CharConstants.Return);
 
         // Every colour tag closes with the same end string; tags left unclosed produce an
         // unbalanced rich-text colour.
@@ -167,8 +167,8 @@ public class SymbolText : Text
         convert = convert.Replace("[/disable]", ColorEndString);
         
         // The second argument of ApplyButtonVisual differs between the two symbols.
-        string start = InputDisplayUtils.ApplyButtonVisual("³", false);
-        string enter = InputDisplayUtils.ApplyButtonVisual("²", true);
+        string start = InputDisplayUtils.ApplyButtonVisual(CharConstants.Start, false);
+        string enter = InputDisplayUtils.ApplyButtonVisual(CharConstants.Return, true);
         convert = convert.Replace("[startOrEnter]", string.Format(UIStrings.XOrY, enter, start));
         
         return convert;
@@ -235,10 +235,10 @@ public class SymbolText : Text
             
             // Direction tags pass an axis action id with the axis pole: Vertical for the up/down
             // pair, Horizontal for the left/right pair.
-            RegisterControlString("[up-key]", "\u0095", ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
-            RegisterControlString("[down-key]", "\u0091", ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
-            RegisterControlString("[right-key]", "\u0093", ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
-            RegisterControlString("[left-key]", "\u0096", ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
+            RegisterControlString("[up-key]", CharConstants.Up, ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
+            RegisterControlString("[down-key]", CharConstants.Down, ButtonConstants.Vertical, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
+            RegisterControlString("[right-key]", CharConstants.Forward, ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Positive);
+            RegisterControlString("[left-key]", CharConstants.Back, ButtonConstants.Horizontal, symbolDisplayMode, colorDisplayMode, true, Pole.Negative);
             
             RegisterControlString("[accept]", InputActionEnum.Accept, menuDisplayMode, colorDisplayMode);
             RegisterControlString("[cancel]", InputActionEnum.Cancel, menuDisplayMode, colorDisplayMode);

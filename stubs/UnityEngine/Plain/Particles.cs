@@ -218,7 +218,14 @@ namespace UnityEngine
             }
         }
 
-        public int particleCount => _particles.Count;
+        public int particleCount
+        {
+            get
+            {
+                Advance();
+                return _particles.Count;
+            }
+        }
 
         public int GetParticles(Particle[] particles)
         {

@@ -842,7 +842,6 @@ public abstract class ActorEntity : Spawnable, IEntity, ITarget, IDamageable, IA
     /// running blink continues.
     /// </summary>
     public void StartInvulnerability(float unblinkingTime, float blinkingTime = 0f) {
-        // This holds the end time, not the current time.
         float invulnerableEnd = Time.time + unblinkingTime + blinkingTime;
         if (invulnerableEnd > _invulnerableUntil) {
             _invulnerableUntil = invulnerableEnd;

@@ -465,17 +465,17 @@ public abstract class GroundableActor : BaseActor {
 			// Inverse of the state speed; a speed of 0 makes this infinite.
 			float animationSpeedFactor = 1f / animationState.speed;
 			float initialStandTime = animationState.length;
-			// With length 0.5 and speed 2, the factor is 0.5, so the stand-up time is 0.5 / 0.5 =
-			// 1 and the total is 1.5.
-			float maxStandingDuration = initialStandTime / animationSpeedFactor;
+			// With length 0.5 and speed 2, the factor is 0.5, so the stand-up time is 0.5 * 0.5 =
+			// 0.25 and the total is 0.75.
+			float maxStandingDuration = initialStandTime * animationSpeedFactor;
 			float totalStandTime = initialStandTime + maxStandingDuration;
 
 			// If that time is negative, adjust accordingly
 			float fullyCrouchedDuration = duration - totalStandTime;
 			if (fullyCrouchedDuration < 0f) {
 				// Too short for a full crouch and stand-up, so both phases shrink by the same
-				// ratio; with the times above and a duration of 0.75, crouching takes 0.25 and
-				// standing takes 0.5.
+				// ratio; with the times above and a duration of 0.375, crouching takes 0.25 and
+				// standing takes 0.125.
 				float crouchDuration = duration * initialStandTime / totalStandTime;
 				float standUpDuration = duration * maxStandingDuration / totalStandTime;
 

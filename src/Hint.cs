@@ -130,10 +130,10 @@ public class Hint : PoolObject
                     ret = bounds.Top();
                     break;
                 case Direction.Back:
-                    ret = bounds.Left();
+                    ret = bounds.Right();
                     break;
                 case Direction.Forward:
-                    ret = bounds.Right();
+                    ret = bounds.Left();
                     break;
                 case Direction.UpForward:
                     ret = bounds.min;

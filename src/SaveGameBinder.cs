@@ -28,6 +28,26 @@ public class SaveGameBinder : SerializationBinder
 		typeName = typeName.Replace("SaveGame+ModuleUnlockState", "SaveGameModuleUnlock");
 		typeName = typeName.Replace("SaveGame+CalsatiaPaletteUnlockState", "SaveGameCalsatiaPaletteUnlock");
 		
-		return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+		Type type = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+		// A save holds only the game's own types, plain values and generic collections of them, so
+		// any other type named in the file is refused rather than left to the formatter to load
+		if (type == null || !IsSaveGameType(type))
+		{
+			throw new SerializationException("Type not allowed in a save game: " + type);
+		}
+		return type;
+	}
+
+	private static bool IsSaveGameType(Type type)
+	{
+		if (type.IsArray)
+		{
+			return IsSaveGameType(type.GetElementType());
+		}
+		if (type.IsGenericType)
+		{
+			return type.Namespace == "System.Collections.Generic" && Array.TrueForAll(type.GetGenericArguments(), IsSaveGameType);
+		}
+		return type.Assembly == typeof(SaveGame).Assembly || type.IsPrimitive || type == typeof(string);
 	}
 }

@@ -15,15 +15,15 @@ public class SoundTestMenu : ScrollingMenu {
         Dictionary<string, AudioClip> toAdd = new Dictionary<string, AudioClip>();
         for (int i = 0; i < sounds.Length; i++) {
             string name = sounds[i].name;
-            // Clips named "Unused" are skipped and the "(Retro) " prefix is removed. Two clips
-            // that end up with the same name make Dictionary.Add throw.
+            // Clips named "Unused" are skipped and the "(Retro) " prefix is removed. Of two clips
+            // that end up with the same name, the later one is listed.
             if (name.Contains("Unused")) {
                 continue;
             }
             if (name.Contains("(Retro) ")) {
                 name = name.Replace("(Retro) ", "");
             }
-            toAdd.Add(name, sounds[i]);
+            toAdd[name] = sounds[i];
         }
 
         List<string> soundNames = new List<string>();

@@ -211,7 +211,6 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 	/// </summary>
 	protected virtual void UltimateCharge()
 	{
-		PlayClip(chargeAnimation);
 		PlayNextSound(null, false, chargeSound, loopChargeSound);
 		_form.SetState(PhysicalStateEnum.Ingravid);
 		_form.SetVelocity(levitateSpeed * Vector2.up, HitStopInteractionEnum.ApplyImmediately);
@@ -219,6 +218,7 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 		// Runs on the entity rather than this component, so the aura keeps rising even if this
 		// component's coroutines are stopped.
 		_entity.StartCoroutine(AuraChargeCouroutine());
+		PlayClip(chargeAnimation);
 	}
 
 	protected virtual IEnumerator AuraChargeCouroutine()
@@ -242,9 +242,9 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 			_animator.updateMode = AnimatorUpdateMode.UnscaledTime;
 		}
 		PlayCutscene();
-		PlayClip(deployAnimation);
 		// Ignores pause so the deploy sound keeps playing during the ActionCutscene freeze.
 		PlayNextSound(chargeSound, loopChargeSound, deploySound, loopDeploySound, true);
+		PlayClip(deployAnimation);
 	}
 
 	void PlayCutscene()
@@ -283,8 +283,8 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 
 	protected virtual void UltimateAttack()
 	{
-		PlayClip(attackAnimation);
 		PlayNextSound(deploySound, loopDeploySound, attackSound, loopAttackSound);
+		PlayClip(attackAnimation);
 	}
 
 	/// <summary>
@@ -295,8 +295,8 @@ public class UltimateController : BasePlayerFormComponent, IActorControlComponen
 	{
 		_form.SetState(PhysicalStateEnum.Ultimate);
 		_state = UltimateStateEnum.Retract;
-		PlayClip(retractAnimation);
 		PlayNextSound(attackSound, loopAttackSound, retractSound, loopRetractSound);
+		PlayClip(retractAnimation);
 		_entity.StartCoroutine(TimeUtils.TransitionCoroutine_Frame(
 			delegate (float x) { _entity.SetUltimateAuraIntensity(1f - x); },
 			auraDissipateTime));

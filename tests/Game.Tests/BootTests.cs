@@ -18,6 +18,25 @@ public class BootTests
     }
 
     [Fact]
+    public void ASaveFileHoldingAnythingButTheGamesSaveTypesIsNotReadAndANewSaveIsWrittenOverIt()
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
+        string save = Path.Combine(dataPath, "saveGame.sav");
+        Directory.CreateDirectory(dataPath);
+        using (FileStream file = File.Create(save))
+        {
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, new System.Version(1, 0));
+        }
+
+        Application.persistentDataPath = dataPath;
+
+        // As SaveManager loads it at the start: the file reads as no save, so the new save is written over it.
+        bool shouldWrite = false;
+        Assert.IsType<SaveGame_V4>(SaveGameUtils.LoadAndVerifySave(SaveGameUtils.CreateFileSystem(), ref shouldWrite));
+        Assert.True(shouldWrite);
+    }
+
+    [Fact]
     public void ExitConfirmedWritesTheSaveAndQuits()
     {
         string dataPath = GameStart.ToMainMenu();

@@ -35,9 +35,12 @@ public class MapTests
         GameStart.Press(90, "Right");
         Assert.Equal(new Vector2i(10, 5), map.playerPosition);
         Assert.Equal(1, map.elapsedTurns);
+        float difficulty = Managers.GameFlow.GetDifficulty();
         GameStart.Press(90, "Right", "Right");
         Assert.Equal(new Vector2i(12, 5), map.playerPosition);
         Assert.Equal(3, map.elapsedTurns);
+        // The turns raise the difficulty, up to their cap.
+        Assert.True(Managers.GameFlow.GetDifficulty() > difficulty);
         // A supertank chases the party once it is seen.
         GameStart.Press(90, "Up");
         Assert.Contains(map.stages, stage => stage.position != before[map.stages.IndexOf(stage)]);

@@ -101,6 +101,17 @@ public class StageTests
     }
 
     [Fact]
+    public void AHorizontalHintPointsAtTheSideOfItsTargetThatItsArrowMeets()
+    {
+        Form form = ToStage().GetEntity().GetActiveForm();
+        Bounds bounds = form.GetBounds();
+
+        // An arrow pointing back stands ahead of its target, so it meets the target's forward edge.
+        Assert.Equal(bounds.Right(), (Vector2)Managers.Hints.AddHint(HintType.Main, form, "Back", Direction.Back, Color.white).GetPointAtPosition());
+        Assert.Equal(bounds.Left(), (Vector2)Managers.Hints.AddHint(HintType.Main, form, "Forward", Direction.Forward, Color.white).GetPointAtPosition());
+    }
+
+    [Fact]
     public void APressMovesThePlayerAndJumpLiftsIt()
     {
         ActionPlayer player = ToStage();

@@ -216,8 +216,7 @@ public class GameFlowManager : BaseManager
 
         // Cap elapsed turns scaling to a certain point, so that difficulty doesn't increase indefinitely when grinding turns.
         float turnFactor = elapsedTurns * 0.001f;
-        // Turns add at most 0.05, which is reached at the 50th turn.
-        turnFactor = Mathf.Min(turnFactor, 0.05f);
+        turnFactor = Mathf.Min(turnFactor, DifficultyConstants.MaxDifficultyContributionFromTurns);
         difficulty += turnFactor;
 
         factor *= GetPlayerCountDifficultyFactor(players);
